@@ -1,0 +1,4 @@
+public partial class user_indextop
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

@@ -1,0 +1,13 @@
+public partial class admin_sendermail
+{
+    protected global::System.Web.UI.WebControls.TextBox fromaddress;
+    protected global::System.Web.UI.WebControls.TextBox smtp;
+    protected global::System.Web.UI.WebControls.TextBox mailname;
+    protected global::System.Web.UI.WebControls.TextBox mailpassword;
+    protected global::System.Web.UI.WebControls.DropDownList clientlist;
+    protected global::System.Web.UI.WebControls.TextBox titlel;
+    protected global::FredCK.FCKeditorV2.FCKeditor nr;
+    protected global::System.Web.UI.WebControls.Button sender;
+    protected global::System.Web.UI.WebControls.Panel addedit;
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}
