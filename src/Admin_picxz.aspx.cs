@@ -29,7 +29,7 @@ public partial class PicDownloadPage : System.Web.UI.Page
     protected void readsort()
     {
         string readnewssortsql = "select * from picsort where attributeid=0";
-        SqlDataReader dr = db.readsql(readnewssortsql);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(readnewssortsql);
         while (dr.Read())
         {
             sort.Items.Add(new ListItem(dr["name"].ToString(), dr["id"].ToString()));
@@ -49,7 +49,7 @@ public partial class PicDownloadPage : System.Web.UI.Page
         int att = 0;
         string ii = "";
         string sqlstr = "select * from picsort where attributeid=" + sortid + "";
-        SqlDataReader dr = db.readsql(sqlstr);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(sqlstr);
         while (dr.Read())
         {
             if (int.Parse(dr["attributeid"].ToString()) != att)
@@ -85,7 +85,7 @@ public partial class PicDownloadPage : System.Web.UI.Page
         {
             sqlstr = "select spic from pic where sortid=" + selectedsortid + " and sx='" + SizeDropDown.SelectedValue.Trim().Replace("'", "''") + "'";
         }
-        SqlDataReader dr1 = db.readsql(sqlstr);
+        System.Data.OleDb.OleDbDataReader dr1 = db.readsql(sqlstr);
         DownloadList.Text = DownloadList.Text + "<table align=\"center\" class=\"sc\" cellpadding=\"3\" cellspacing=\"1\" border=\"0\" style=\"Font-size:12px;color:#FF0000;font-weight:bold;\"><tr><td>共生成" + db.adaptersql(sqlstr).Tables[0].Rows.Count.ToString() + "个图片下载地址</td></tr></table>";
         while (dr1.Read())
         {

@@ -35,4 +35,8 @@ public partial class admin_down
     protected global::System.Web.UI.WebControls.Button ss;
     protected global::System.Web.UI.WebControls.Panel down;
     protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    protected global::System.Web.UI.WebControls.Literal sortts;
+    protected global::System.Web.UI.WebControls.CheckBox html;
+    protected global::System.Web.UI.WebControls.TextBox yxpx;
+    protected global::System.Web.UI.WebControls.DropDownList kzmb;
 }

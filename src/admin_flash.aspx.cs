@@ -125,7 +125,7 @@ public partial class admin_flash : System.Web.UI.Page
         int id;
         int.TryParse(Request["id"], out id);
         string sql = "select * from flash where id=" + id + "";
-        SqlDataReader sdr = db.readsql(sql);
+        System.Data.OleDb.OleDbDataReader sdr = db.readsql(sql);
         sdr.Read();
         flashname.Text = sdr["flashname"].ToString();
         Notitlel.Checked = bool.Parse(sdr["titlel"].ToString());

@@ -93,7 +93,7 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
     }
     protected void ReadConfig() {
         string sql= "select * from data where name='html'";
-         System.Data.SqlClient.SqlDataReader dr= db.readsql(sql);
+         System.Data.OleDb.OleDbDataReader dr= db.readsql(sql);
         dr.Read();
         char[] delimiter= {','};
         CategoryDir = dr["values"].ToString().Split(delimiter)[0].ToString();
@@ -140,7 +140,7 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
         sr.Dispose();
         // 分类开始 
          string sql= "select * from picsort order by id desc";
-         System.Data.SqlClient.SqlDataReader dr= db.readsql(sql);
+         System.Data.OleDb.OleDbDataReader dr= db.readsql(sql);
         while (dr.Read()) {
              System.Net.WebRequest wRequest2= System.Net.WebRequest.Create("http://" + System.Web.HttpContext.Current.Request.Url.Host.ToString() + "/pic.aspx?sortid=" + dr["id"].ToString() + "");
              System.IO.Stream str2= wRequest2.GetResponse().GetResponseStream();
@@ -185,7 +185,7 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
         Response.Write("<script>document.write('<table align=\"center\" cellpadding=\"3\" cellspacing=\"1\" border=\"0\" style=\"Font-size:12px;Font-weight:bold;color:#FF0000;\"><tr><td>正在生成，请勿刷新本页面.....</td></tr></table>')</script>\n");
         Response.Flush();
          string sql= "select id from pic order by id desc";
-         System.Data.SqlClient.SqlDataReader dr= db.readsql(sql);
+         System.Data.OleDb.OleDbDataReader dr= db.readsql(sql);
         while (dr.Read()) {
              string url= "http://" + System.Web.HttpContext.Current.Request.Url.Host.ToString() + "/pic.aspx?id=" + dr["id"].ToString() + "&";
              string mc= "../" + CategoryDir + "/" + dr["id"].ToString() + "" + FileExtension;

@@ -130,7 +130,7 @@ public partial class admin_pic : System.Web.UI.Page
     protected void readsort()
     {
         string readnewssortsql = "select * from picsort where attributeid=0";
-        SqlDataReader dr = db.readsql(readnewssortsql);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(readnewssortsql);
         while (dr.Read())
         {
             sort.Items.Add(new ListItem(dr["name"].ToString(), dr["id"].ToString()));
@@ -150,7 +150,7 @@ public partial class admin_pic : System.Web.UI.Page
         int att = 0;
         string ii = "";
         string sqlstr = "select * from picsort where attributeid=" + sortid + "";
-        SqlDataReader dr = db.readsql(sqlstr);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(sqlstr);
         while (dr.Read())
         {
             if (int.Parse(dr["attributeid"].ToString()) != att)
@@ -182,7 +182,7 @@ public partial class admin_pic : System.Web.UI.Page
     protected void readsorttree()
     {
         string readpicsorttreesql = "select * from picsort where attributeid=0";
-        SqlDataReader dr = db.readsql(readpicsorttreesql);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(readpicsorttreesql);
         TreeNode firstsortnode = new TreeNode();
         firstsortnode.Text = "[ 全部图片 ]";
         firstsortnode.NavigateUrl = "pic.aspx?action=pic";
@@ -209,7 +209,7 @@ public partial class admin_pic : System.Web.UI.Page
     protected void chlidtree(TreeNode parenode)
     {
         string sqlstr = "select * from picsort where attributeid=" + sortid + "";
-        SqlDataReader dr = db.readsql(sqlstr);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(sqlstr);
         while (dr.Read())
         {
             TreeNode chlnode = new TreeNode();
@@ -262,7 +262,7 @@ public partial class admin_pic : System.Web.UI.Page
     {
         string sqlstr;
         sqlstr = "select * from picsort where  attributeid=" + sortid + "";
-        SqlDataReader dr = db.readsql(sqlstr);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(sqlstr);
         while (dr.Read())
         {
             condition = condition + " or " + Session["idz"] + " sortid=" + dr["id"].ToString() + "";
@@ -324,7 +324,7 @@ public partial class admin_pic : System.Web.UI.Page
                 readnews = "select top " + newspage.ToString() + " titlel,id,sortname,color,font from pic where " + condition.Replace("idz", " id<=" + newid + " and  ") + "";
             }
 
-            SqlDataReader dr = db.readsql(readnews);
+            System.Data.OleDb.OleDbDataReader dr = db.readsql(readnews);
 
             pictable.Text = "<table class=\"adminhtmltable\" cellpadding=\"5\" cellspacing=\"1\" border=\"0\" style=\"background-color: #ffffff;\">";
             while (dr.Read())
@@ -407,7 +407,7 @@ public partial class admin_pic : System.Web.UI.Page
         int id;
         int.TryParse(Request["id"], out id);
         string readnewssql = "select * from pic where id=" + id + "";
-        SqlDataReader dr = db.readsql(readnewssql);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(readnewssql);
         dr.Read();
         sort.SelectedValue = dr["sortid"].ToString();
         titlel.Text = dr["titlel"].ToString();
@@ -469,7 +469,7 @@ public partial class admin_pic : System.Web.UI.Page
     protected void readchildsortid()
     {
         string sqlstr = "select * from picsort where attributeid=" + sortid + "";
-        SqlDataReader dr = db.readsql(sqlstr);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(sqlstr);
         while (dr.Read())
         {
             condition = condition + " or sortid=" + dr["id"].ToString() + " ";
@@ -492,7 +492,7 @@ public partial class admin_pic : System.Web.UI.Page
 
         //读取参数
         string readwatersql = "select * from data where name='picwater'";
-        SqlDataReader dr = db.readsql(readwatersql);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(readwatersql);
         dr.Read();
         string seditpicw = dr["values"].ToString().Split(',')[0];
         string savewater = dr["values"].ToString().Split(',')[3];
@@ -564,7 +564,7 @@ public partial class admin_pic : System.Web.UI.Page
         if (scjt.Checked.ToString() == "True")
         {
             string sjgj = "select top 1 id from pic order by id desc";
-            SqlDataReader dr2 = db.readsql(sjgj);
+            System.Data.OleDb.OleDbDataReader dr2 = db.readsql(sjgj);
             dr2.Read();
             Response.Write("<script>location.href='html.aspx?id=" + dr2["id"].ToString() + "'</script>");
             dr2.Close();
@@ -583,7 +583,7 @@ public partial class admin_pic : System.Web.UI.Page
         //初始化参数
 
         string readwatersql = "select * from data where name='picwater'";
-        SqlDataReader dr = db.readsql(readwatersql);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(readwatersql);
         dr.Read();
         string seditpicw = dr["values"].ToString().Split(',')[0];
         string savewater = dr["values"].ToString().Split(',')[3];

@@ -12,7 +12,6 @@ using System.DirectoryServices;
 using FredCK;
 using FredCK.FCKeditorV2;
 using System.Drawing.Imaging;
-using www.mibevio.cn.control;
 using System.Timers;
 using System.Web.SessionState;
 

@@ -6,9 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;   
-using City;
 using System.Drawing.Imaging;
-using Reco;
 public partial class admintop : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     protected System.Web.Profile.DefaultProfile Profile

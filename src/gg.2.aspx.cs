@@ -120,7 +120,7 @@ public partial class admin_gg : System.Web.UI.Page
     {
         string sql;
         sql = "select * from gg where id=" + Convert.ToInt32(Request["id"]) + "";
-        SqlDataReader dr = db.readsql(sql);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(sql);
         dr.Read();
         ggmc.Text = dr["ggmc"].ToString();
         ggbq.Text = dr["ggbq"].ToString();
@@ -133,7 +133,7 @@ public partial class admin_gg : System.Web.UI.Page
     {
         string sql;
         sql = "select * from gg where id=" + Convert.ToInt32(Request["id"]) + "";
-        SqlDataReader dr = db.readsql(sql);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(sql);
         dr.Read();
         Session["file"] = dr["ggdz"].ToString();
         dr.Close();

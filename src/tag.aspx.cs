@@ -120,7 +120,7 @@ public partial class admin_tag : System.Web.UI.Page
     {
         string sql;
         sql = "select * from tag where id=" + Convert.ToInt32(Request["id"]) + "";
-        SqlDataReader dr = db.readsql(sql);
+        System.Data.OleDb.OleDbDataReader dr = db.readsql(sql);
         dr.Read();
         name.Text = dr["name"].ToString();
         content.Value = dr["content"].ToString();

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 
 namespace valtaria
 {
-    public class database
+    public partial class database
     {
         public string ftzz(string html) {
             int i_jas=1;

@@ -1,0 +1,4 @@
+public partial class weburl
+{
+    protected System.Web.UI.WebControls.Literal url;
+}
