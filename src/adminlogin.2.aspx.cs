@@ -48,6 +48,7 @@ public class admin_adminlogin : System.Web.UI.Page
         if (dr.Read())
         {
             Response.Cookies["admin"].Value = name.Text;
+            Session["admin"] = name.Text;
             Response.Cookies["configure"].Value = dr["configure"].ToString();
             Response.Cookies["news"].Value = dr["news"].ToString();
             Response.Cookies["product"].Value = dr["product"].ToString();
