@@ -37,6 +37,7 @@ public sealed class SiteFixture : IDisposable
             RedirectStandardOutput = true,
             RedirectStandardError = true,
         };
+        start.Environment["SKIP_BUILD"] = "1";
         process = Process.Start(start);
         process.OutputDataReceived += (s, e) => { };
         process.ErrorDataReceived += (s, e) => { };
