@@ -208,6 +208,14 @@ public sealed class Client
         return Last.Content.ReadAsStringAsync().Result;
     }
 
+    /// <summary>Logs in through admin/adminlogin.aspx with the captcha the site sets; returns the page answered.</summary>
+    public string AdminLogin(string name = "admin", string password = "admin")
+    {
+        string page = Get("/admin/adminlogin.aspx");
+        GetBytes("/checkcode.aspx");
+        return PostBack("/admin/adminlogin.aspx", page, new Dictionary<string, string> { ["name"] = name, ["password"] = password, ["validate"] = Cookie("CheckCode") }, "login");
+    }
+
     public string Cookie(string name) => Cookies.GetCookies(new Uri(site.Url("/")))[name]?.Value;
 
     public void SetCookie(string name, string value) => Cookies.Add(new Uri(site.Url("/")), new Cookie(name, value, "/"));
