@@ -87,6 +87,24 @@ public sealed class SiteFixture : IDisposable
         return output.Trim();
     }
 
+    /// <summary>Serves the home page from a template holding the given body; the active template row is restored after.</summary>
+    public string Render(string body, string language = "cn")
+    {
+        string file = "/templet/test-" + Guid.NewGuid().ToString("N") + ".html";
+        File.WriteAllText(WebRoot + file, "<html><body>" + body + "</body></html>");
+        string column = language == "en" ? "enindex" : "[index]";
+        string old = Sql($"select {column} from templet where state='√'");
+        Sql($"update templet set {column}='{file}' where state='√'");
+        try
+        {
+            return NewClient().Get("/default.aspx?action=" + language);
+        }
+        finally
+        {
+            Sql($"update templet set {column}='{old}' where state='√'");
+        }
+    }
+
     public void Dispose()
     {
         try

@@ -20,7 +20,7 @@ namespace ralbelia
 
         public string readurl(string url)
         {
-            string YM = @"select girlname, ym2004_open,ym2004_bool,ym2004_suspensions from userinfor where girlname like '%" + Quote(url) + @"%' limit 0,1";
+            string YM = @"select girlname, ym2004_open,ym2004_bool,ym2004_suspensions,ym2004_username from userinfor where girlname like '%" + Quote(url) + @"%' limit 0,1";
             OleDbDataReader dr = v.readsql(YM);
             if (!dr.Read())
             {

@@ -241,7 +241,7 @@ namespace valtaria
             {
                 // The text between the first "(" and the last ")}" is split on commas into exactly
                 // fourteen fields. For example,
-                // {$article(3,0,True,False,10,2,20,dot,True,False,1,False,1,class='list')} gives
+                // {$article(3,0,True,False,10,2,20,dot,True,False,False,1,1,class='list')} gives
                 // sort 3, order 0, hot only, top 10, 2 columns, 20-character titles and icon dot.
                 // The pattern stops at the first "}" and accepts no spaces, so no field can hold a
                 // space, a comma or a brace.
@@ -256,8 +256,8 @@ namespace valtaria
                 string icon = parameters.Split(new char[] { ',' })[7];
                 string showSort = parameters.Split(new char[] { ',' })[8];
                 string showAdmin = parameters.Split(new char[] { ',' })[9];
-                string dateFormat = parameters.Split(new char[] { ',' })[10];
-                string showLookNumber = parameters.Split(new char[] { ',' })[11];
+                string dateFormat = parameters.Split(new char[] { ',' })[11];
+                string showLookNumber = parameters.Split(new char[] { ',' })[10];
                 string target = parameters.Split(new char[] { ',' })[12];
                 string tableAttributes = parameters.Split(new char[] { ',' })[13];
                 string flagCondition = "";

@@ -53,7 +53,7 @@ namespace valtaria
                     }
                     if (commend == "True")//取得是否属于推荐
                     {
-                        jobcondition = jobcondition + " and commend='True' and ";
+                        jobcondition = jobcondition + " commend='True' and ";
                     }
                     if (sortname != "0")//查询栏目
                     {

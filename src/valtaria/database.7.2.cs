@@ -51,17 +51,17 @@ namespace valtaria
                     string mypaixun = mystr.Split(',')[1];
                     string myhot = mystr.Split(',')[2];
                     string mycommend = mystr.Split(',')[3];
-                    string mycolumn = mystr.Split(',')[4];
-                    string myjxnumber = mystr.Split(',')[5];
+                    string mycolumn = mystr.Split(',')[5];
+                    string myjxnumber = mystr.Split(',')[4];
                     string mylookpic = mystr.Split(',')[6];
                     string mywidth = mystr.Split(',')[7];
                     string myheight = mystr.Split(',')[8];
                     string mytarget = mystr.Split(',')[9];
                     string mystyle = mystr.Split(',')[10];
                     string mymoveoff = mystr.Split(',')[11];
-                    string mymovespeed = mystr.Split(',')[12];
-                    string mymovebox = mystr.Split(',')[13];
-                    string mymovetype = mystr.Split(',')[14];
+                    string mymovespeed = mystr.Split(',')[14];
+                    string mymovebox = mystr.Split(',')[12];
+                    string mymovetype = mystr.Split(',')[13];
                     // Field 16 is the box width and field 15 its height, in that order.
                     string mymovewidth = mystr.Split(',')[16];
                     string mymoveheight = mystr.Split(',')[15];

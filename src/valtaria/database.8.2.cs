@@ -134,11 +134,11 @@ namespace valtaria
 						{
 							if(System.Web.HttpContext.Current.Request["html"]=="yes")
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"/"+endirectory+"/product/product-"+rs["id"].ToString()+""+kzm+"\");";
+								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"/"+endirectory+"/product/product-"+rs["id"].ToString()+""+kzm+"\");";
 							}
 							else
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"product-"+rs["id"].ToString()+".aspx\");";
+								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"product-"+rs["id"].ToString()+".aspx\");";
 							}
 						}
 							
@@ -369,8 +369,7 @@ namespace valtaria
 					if(sortvalue!="0")
 					{
 						sortid=int.Parse(sortvalue.ToString());
-						// The sort tree for jobs is read from newssort.
-						table="newssort";
+						table="jobsort";
 						sortcondition="and sortid="+sortid+"";
 						readchildsort(); 
 						condition = "where spic<>'' "+flashconetnt+" "+sortcondition+"";
