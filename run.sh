@@ -12,7 +12,7 @@ if [ "$ROOT" != "$(realpath site)" ]; then
     mkdir -p "$ROOT/bin"
     cp -r site/bin/. "$ROOT/bin/"
 fi
-mkdir -p "$ROOT/App_Data"
+mkdir -p "$ROOT/App_Data" "$ROOT/upload"
 if [ ! -f "$ROOT/App_Data/site.db" ]; then
     cat db/schema.sql db/seed.sql | sqlite3 "$ROOT/App_Data/site.db"
 fi

@@ -125,7 +125,7 @@ public class system_data : System.Web.UI.Page
     }
     protected void tg()
     {
-        string sql = "update s_" + safetype() + " set check=" + safenum("check") + " where id=" + safenum("id");
+        string sql = "update s_" + safetype() + " set [check]=" + safenum("check") + " where id=" + safenum("id");
         d.executesql(sql);
         Response.Write("<script>");
         Response.Write("alert('操作成功！');");
@@ -134,7 +134,7 @@ public class system_data : System.Web.UI.Page
     }
     protected void readnew()
     {
-        string sql = "select id,bt,lmlx,check,czqx,type,lr from s_" + Request["type"].ToString() + " where types=0 and lmlx=" + safenum("lmlx") + " order by id desc";
+        string sql = "select id,bt,lmlx,[check],czqx,type,lr from s_" + Request["type"].ToString() + " where types=0 and lmlx=" + safenum("lmlx") + " order by id desc";
         GridView1.DataSource = d.adaptersql(sql);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)
@@ -176,7 +176,7 @@ public class system_data : System.Web.UI.Page
     }
     protected void readjob()
     {
-        string sql = "select id,lmlx,concac,check,lr from s_" + Request["type"].ToString() + " where types=0 and lmlx=" + safenum("lmlx") + " order by id desc";
+        string sql = "select id,lmlx,concac,[check],lr from s_" + Request["type"].ToString() + " where types=0 and lmlx=" + safenum("lmlx") + " order by id desc";
         GridView4.DataSource = d.adaptersql(sql);
         GridView4.DataBind();
         if (GridView4.Rows.Count == 0)

@@ -80,14 +80,14 @@ public class web_file : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
             er = Directory.GetDirectories(Server.MapPath("/upload/" + lj + "/"));
             foreach (string dir in er)
             {
-                table.Text += "<tr><td colspan='2' align='left' bgcolor='#FFFFFF' ><div style=\"padding-left:10px;\"><img border='0' src='image/folder.gif'/> <a href='?minpath=" + lj + "/" + dir.Substring(dir.LastIndexOf("\\") + 1).ToString() + "'>" + dir.Substring(dir.LastIndexOf("\\") + 1).ToString() + "</a></div></td></tr>";
+                table.Text += "<tr><td colspan='2' align='left' bgcolor='#FFFFFF' ><div style=\"padding-left:10px;\"><img border='0' src='image/folder.gif'/> <a href='?minpath=" + lj + "/" + Path.GetFileName(dir) + "'>" + Path.GetFileName(dir) + "</a></div></td></tr>";
             }
             string[] allfile = Directory.GetFiles(Server.MapPath("/upload/" + lj + "/"));//文件
 
             foreach (string ss in allfile)
             {
 
-                table.Text += "<tr><td align='left' bgcolor='#FFFFFF' ><div style=\"padding-left:10px;\"><img border=0 src='image/page_white.gif' alt='" + ss.Substring(ss.LastIndexOf("\\") + 1) + "'/> " + ss.Substring(ss.LastIndexOf("\\") + 1).ToString() + "</div></td><td width='150' align='center' bgcolor='#FFFFFF' ><a target='_blank'  href='" + ConfigurationManager.AppSettings["Ins_WebUrl"].ToString() + "/UploadFiles/" + lj + "/" + ss.Substring(ss.LastIndexOf("\\") + 1).ToString() + "'>预览</a> | <a href='?seplx=dele1&filename=" + lj + "/" + ss.Substring(ss.LastIndexOf("\\") + 1).ToString() + "'>删除</a></td></tr>";
+                table.Text += "<tr><td align='left' bgcolor='#FFFFFF' ><div style=\"padding-left:10px;\"><img border=0 src='image/page_white.gif' alt='" + Path.GetFileName(ss) + "'/> " + Path.GetFileName(ss) + "</div></td><td width='150' align='center' bgcolor='#FFFFFF' ><a target='_blank'  href='" + ConfigurationManager.AppSettings["Ins_WebUrl"].ToString() + "/UploadFiles/" + lj + "/" + Path.GetFileName(ss) + "'>预览</a> | <a href='?seplx=dele1&filename=" + lj + "/" + Path.GetFileName(ss) + "'>删除</a></td></tr>";
             }
             table.Text += "</table>";
         }
@@ -234,7 +234,7 @@ public class web_file : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
         {
             if (Request["MinPathValue"] != null)
             {
-                string newdir = Server.MapPath("/Upload/" + Request["MinPathValue"].ToString() + "/" + mc.Text.Trim());
+                string newdir = Server.MapPath("/upload/" + Request["MinPathValue"].ToString() + "/" + mc.Text.Trim());
                 if (!InUploadFolder(newdir))
                 {
                     Response.Write("<script>alert('非法请求！');location.href='?';</script>");
@@ -244,7 +244,7 @@ public class web_file : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
             }
             else
             {
-                Directory.CreateDirectory(Server.MapPath("/Upload/" + mc.Text.Trim()));
+                Directory.CreateDirectory(Server.MapPath("/upload/" + mc.Text.Trim()));
             }
             if (Session["filecs"] != null)
             {

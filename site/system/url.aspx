@@ -1,0 +1,7 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="system_url" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title></title></head>
+<body>
+</body>
+</html>
