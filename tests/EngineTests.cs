@@ -53,4 +53,21 @@ public class EngineTests
         Assert.Contains("SlideProduct", page);
         Assert.DoesNotContain("幻灯产品", page);
     }
+
+    [Fact]
+    public void LicenceLookupOfAMatchedHostReadsTheAccountItSelects()
+    {
+        site.Sql("insert into userinfor (girlname, ym2004_username) values ('http://www.license.example/wn.asp?host=127.0.0.1', 'lookupuser')");
+        site.Sql("insert into kc_ts (ym2004_username, kc_SS, kc_bdate) values ('lookupuser', 'OK', '2000-1-1 0:00:00')");
+        try
+        {
+            var client = site.NewClient();
+            client.GetBytes("/web/ps.aspx");
+            Assert.Equal("/ad/default.aspx", client.Last.Headers.Location?.OriginalString);
+        }
+        finally
+        {
+            site.Sql("delete from userinfor where ym2004_username='lookupuser'; delete from kc_ts where ym2004_username='lookupuser'");
+        }
+    }
 }
