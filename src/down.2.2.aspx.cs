@@ -958,7 +958,7 @@ public partial class down : System.Web.UI.Page
         OleDbDataReader rssortid = db.readsql(selectsortid);
         while (rssortid.Read())
         {
-            listcondition = listcondition + "or sortid=" + rssortid["id"].ToString() + "";
+            listcondition = listcondition + " or sortid=" + rssortid["id"].ToString() + "";
             sortid = int.Parse(rssortid["id"].ToString());
             chilsort();
         }
@@ -1199,11 +1199,11 @@ public partial class down : System.Web.UI.Page
                 string wzm = "";
                 if (Session["name"] == null)
                 {
-                    wzm = "匿名";
+                    wzm = Request["name"].ToString();
                 }
                 else
                 {
-                    wzm = Request["name"].ToString();
+                    wzm = Session["name"].ToString();
                 }
                 string xrpl = "insert into pinglun([bh],[content],[user],[sf],[sj])values('" + Request["id"].ToString().Replace("'", "''") + "','" + Request["content"].ToString().Replace("'", "''") + "','" + wzm.Replace("'", "''") + "','down','" + System.DateTime.Now.ToString() + "')";
                 db.executesql(xrpl);
@@ -1257,6 +1257,7 @@ public partial class down : System.Web.UI.Page
         {
             Response.Write("<script>alert('对不起，你没有浏览该页面的权限！')</script>");
             Response.Write("<script>location.href='http://" + HttpContext.Current.Request.Url.Host.ToString() + "'</script>");
+            Response.End();
         }
     }
 }

@@ -981,7 +981,7 @@ public partial class job : System.Web.UI.Page
         System.Data.OleDb.OleDbDataReader sqlcsread = db.readsql(sqlcs);
         while (sqlcsread.Read())
         {
-            listcondition = listcondition + "or sortid=" + sqlcsread["id"].ToString() + "";
+            listcondition = listcondition + " or sortid=" + sqlcsread["id"].ToString() + "";
             sortid = int.Parse(sqlcsread["id"].ToString());
             chilsort();
         }
@@ -1201,11 +1201,11 @@ public partial class job : System.Web.UI.Page
             string name = "";
             if (Session["name"] == null)
             {
-                name = "匿名";
+                name = Request["name"].ToString();
             }
             else
             {
-                name = Request["name"].ToString();
+                name = Session["name"].ToString();
             }
             string pinlunxr = "insert into pinglun([bh],[content],[user],[sf],[sj])values('" + Request["id"].ToString().Replace("'", "''") + "','" + Request["content"].ToString().Replace("'", "''") + "','" + name.Replace("'", "''") + "','job','" + System.DateTime.Now.ToString() + "')";
             db.executesql(pinlunxr);
@@ -1257,6 +1257,7 @@ public partial class job : System.Web.UI.Page
 
             Response.Write("<script>alert('对不起，你没有浏览该页面的权限！')</script>");
             Response.Write("<script>location.href='http://" + System.Web.HttpContext.Current.Request.Url.Host.ToString() + "'</script>");
+            Response.End();
         }
     } 
 }

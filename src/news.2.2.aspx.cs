@@ -645,7 +645,7 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
                     }
 
                 }
-                if (System.Web.HttpContext.Current.Session["language"] == "en" && dtnews.Rows[i]["ensortname"].ToString().Trim() != "" && dtnews.Rows[i]["enname"].ToString().Trim() != "")
+                if (System.Web.HttpContext.Current.Session["language"] == "en" && dtnews.Rows[i]["ensortname"].ToString().Trim() != "" && dtnews.Rows[i]["entitlel"].ToString().Trim() != "")
                 {
                     if (System.Web.HttpContext.Current.Request["html"] == "yes")//判断是否生成静态页面
                     {
@@ -790,7 +790,7 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
 
                     }
                 }
-                if (System.Web.HttpContext.Current.Session["language"] == "en" && dtnews.Rows[i]["ensortname"].ToString().Trim() != "" && dtnews.Rows[i]["enname"].ToString().Trim() != "")
+                if (System.Web.HttpContext.Current.Session["language"] == "en" && dtnews.Rows[i]["ensortname"].ToString().Trim() != "" && dtnews.Rows[i]["entitlel"].ToString().Trim() != "")
                 {
                     if (System.Web.HttpContext.Current.Request["html"] == "yes")//判断是否生成静态页面
                     {
@@ -926,7 +926,7 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
         System.Data.OleDb.OleDbDataReader dr = db.readsql(sqlstr);
         while (dr.Read())
         {
-            this.listcondition = this.listcondition + "or sortid=" + dr["id"].ToString() + "";
+            this.listcondition = this.listcondition + " or sortid=" + dr["id"].ToString() + "";
             this.sortid = int.Parse(dr["id"].ToString());
             chilsort();
         }
@@ -1145,11 +1145,11 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
         string user = "";
         if(Session["name"] == null)
         {
-            user = "匿名";
+            user = Request["name"].ToString();
         }
         else
         {
-            user = Request["name"].ToString();
+            user = Session["name"].ToString();
         }
                //发表
         string sqlstr = "insert into pinglun([bh],[content],[user],[sf],[sj])" + "values('" + Request["id"].ToString().Replace("'", "''") + "','" + Request["content"].ToString().Replace("'", "''") + "','" + user.Replace("'", "''") + "','news','" + System.DateTime.Now.ToString() + "')";

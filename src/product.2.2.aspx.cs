@@ -857,7 +857,7 @@ public partial class product : System.Web.UI.Page
   System.Data.OleDb.OleDbDataReader myrsortchild = db.readsql(sqlsortchild);
   while (myrsortchild.Read())
   {
-   listcondition = listcondition + "or sortid=" + myrsortchild["id"].ToString() + "";
+   listcondition = listcondition + " or sortid=" + myrsortchild["id"].ToString() + "";
    sortid = int.Parse(myrsortchild["id"].ToString());
    chilsort();
   }
@@ -1082,11 +1082,11 @@ public partial class product : System.Web.UI.Page
     string user = "";
     if (Session["name"] == null)
     {
-     user = "匿名";
+     user = Request["name"].ToString();
     }
     else
     {
-     user = Request["name"].ToString();
+     user = Session["name"].ToString();
     }
     string strmsgSQL = "insert into pinglun([bh],[content],[user],[sf],[sj])values('" + Request["id"].ToString().Replace("'", "''") + "','" + Request["content"].ToString().Replace("'", "''") + "','" + user.Replace("'", "''") + "','product','" + System.DateTime.Now.ToString() + "')";
     db.executesql(strmsgSQL);
@@ -1127,6 +1127,7 @@ public partial class product : System.Web.UI.Page
   {
    Response.Write("<script>alert('对不起，你没有浏览该页面的权限！')</script>");
    Response.Write("<script>location.href='http://" + System.Web.HttpContext.Current.Request.Url.Host.ToString() + "'</script>");
+   Response.End();
   }
  }
 }

@@ -28,12 +28,14 @@ public partial class search : System.Web.UI.Page
         }
         if (HttpContext.Current.Request["action"] == "ft")
         {
-            HttpContext.Current.Session["language"] = "ft";
+            HttpContext.Current.Session["ft"] = "ft";
+            HttpContext.Current.Session["language"] = "cn";
             
         }
         if (Context.Request["action"] == "cn")
         {
             HttpContext.Current.Session["language"] = "cn";
+            HttpContext.Current.Session["ft"] = "cn";
             
         }
         #endregion
@@ -74,7 +76,7 @@ public partial class search : System.Web.UI.Page
         {
             Session["zt"] = "product";
             Session["productsort"] = Request["productsort"].Trim();
-            Session["name"] = Request["name"].Trim();
+            Session["productname"] = Request["name"].Trim();
             Session["producttext"] = Request["producttext"].Trim();
             searchproduct();
             Response.Write(searchhtml);
@@ -178,7 +180,7 @@ public partial class search : System.Web.UI.Page
         string sl = "<select name='sldd' style='width:58' onchange='location.href=this.options[this.selectedIndex].value;'>";
         for (int i = 0; i < pagenum + 1; i++)
         {
-            sl = sl + "<option value='searchpage_" + i + ".aspx'>" + i + "</option>";
+            sl = sl + "<option value='searchpage-" + i + ".aspx'>" + i + "</option>";
         }
         sl = sl + "</select>";
         string html = "<table class='searchlist' cellpadding='2' width='100%' cellspacing='1' border='0'>";
@@ -247,7 +249,7 @@ public partial class search : System.Web.UI.Page
             Response.Write("<script>location.href='default.aspx'</script>");
             return;
         }
-        string field = safefield(Session["name"].ToString());
+        string field = safefield(Session["productname"].ToString());
         string text = Session["producttext"].ToString().Replace("'", "''");
         if (Session["productsort"].ToString() == "all")
         {
@@ -301,7 +303,7 @@ public partial class search : System.Web.UI.Page
         string sl = "<select name='sldd' style='width:58' onchange='location.href=this.options[this.selectedIndex].value;'>";
         for (int i = 0; i < pagenum + 1; i++)
         {
-            sl = sl + "<option value='searchpage_" + i + ".aspx'>" + i + "</option>";
+            sl = sl + "<option value='searchpage-" + i + ".aspx'>" + i + "</option>";
         }
         sl = sl + "</select>";
         string html = "<table class='table' cellpadding='2' width='100%' cellspacing='1' border='0'>";
