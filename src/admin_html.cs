@@ -37,7 +37,7 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
             }
         }
         int picId;
-        if (Request["id"] != null && int.TryParse(Request["id"], out picId)) {
+        if (Request["action"] == null && Request["id"] != null && int.TryParse(Request["id"], out picId)) {
             Response.Write("<script>document.write('<table align=\"center\" cellpadding=\"3\" cellspacing=\"1\" border=\"0\" style=\"Font-size:12px;Font-weight:bold;color:#FF0000;\"><tr><td>正在生成，请勿刷新本页面.....</td></tr></table>')</script>\n");
             Response.Flush();
             string url= "http://" + System.Web.HttpContext.Current.Request.Url.Host.ToString() + "/pic.aspx?id=" + picId + "&";
@@ -63,10 +63,10 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
         Response.Write("<script>document.write('<table align=\"center\" cellpadding=\"3\" cellspacing=\"1\" border=\"0\" style=\"Font-size:12px;Font-weight:bold;color:#FF0000;\"><tr><td>正在生成，请勿刷新本页面.....</td></tr></table>')</script>\n");
         Response.Flush();
         this.IndexPanel.Visible = false;
-        string url= "http://" + System.Web.HttpContext.Current.Request.Url.Host.ToString() + "/default.aspx?";
+        string url= "http://" + System.Web.HttpContext.Current.Request.Url.Authority + "/default.aspx?";
         string mc= "index";
         GenerateStaticPage(url, mc);
-        Response.Write("<script>document.write('<table align=\"left;\" class=\"sc\" cellpadding=\"3\" cellspacing=\"1\" border=\"0\" style=\"Font-size:12px;color:#FF0000;\"><tr style=\"align=\"center\"><td>首页生成成功：</td><td><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host.ToString() + "/index" + FileExtension + "\" target=\"_blank\">http://" + System.Web.HttpContext.Current.Request.Url.Host.ToString() + "/index" + FileExtension + "</a></td></tr></table>')</script>\n");
+        Response.Write("<script>document.write('<table align=\"left;\" class=\"sc\" cellpadding=\"3\" cellspacing=\"1\" border=\"0\" style=\"Font-size:12px;color:#FF0000;\"><tr style=\"align=\"center\"><td>首页生成成功：</td><td><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Authority + "/index" + FileExtension + "\" target=\"_blank\">http://" + System.Web.HttpContext.Current.Request.Url.Authority + "/index" + FileExtension + "</a></td></tr></table>')</script>\n");
         Response.Write("<script>document.write('<table align=\"center;\" class=\"sc\" cellpadding=\"3\" cellspacing=\"1\" border=\"0\" style=\"Font-size:12px;color:#FF0000;Font-weight:bold;\"><tr ><td><a href=\"html.aspx?action=sy\">返回上一页</a></td></tr></table>')</script>\n");
         Response.Flush();
     }
@@ -74,7 +74,7 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
         if (System.IO.Directory.Exists(Server.MapPath("../pichtml/")) == false) {
             System.IO.Directory.CreateDirectory(Server.MapPath("../pichtml/"));
         }
-        System.Net.WebRequest wRequest = System.Net.WebRequest.Create(url + "action=html&ml=" + CategoryDir + "&kzm=" + FileExtension + "");
+        System.Net.WebRequest wRequest = System.Net.WebRequest.Create(url + "html=yes&ml=" + CategoryDir + "&kzm=" + FileExtension + "");
         System.IO.Stream str = wRequest.GetResponse().GetResponseStream();
          System.IO.StreamReader sr= new System.IO.StreamReader(str, System.Text.Encoding.GetEncoding("utf-8"));
          System.IO.StreamWriter sw;
@@ -96,8 +96,9 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
          System.Data.OleDb.OleDbDataReader dr= db.readsql(sql);
         dr.Read();
         char[] delimiter= {','};
-        CategoryDir = dr["values"].ToString().Split(delimiter)[0].ToString();
+        CategoryDir = dr["values"].ToString().Split(delimiter)[2].ToString();
         FileExtension = dr["values"].ToString().Split(delimiter)[1].ToString();
+        HtmlValues = dr["values"].ToString().Split(delimiter);
         dr.Close();
     }
     protected void GenerateSortsButton_Click(object sender, System.EventArgs e) {
@@ -198,7 +199,8 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
         Response.Flush();
     }
     protected void SaveConfigButton_Click(object sender, System.EventArgs e) {
-         string ys= CategoryDirBox.Text.Trim() + "," + FileExtensionBox.Text.Trim();
+         HtmlValues[1] = FileExtensionBox.Text.Trim(); HtmlValues[2] = CategoryDirBox.Text.Trim();
+         string ys= string.Join(",", HtmlValues);
          string sql= "update data set [values]='" + ys.Replace("'", "''") + "' where name='html'";
         db.executesql(sql);
         Response.Write("<script>alert('保存成功！')</script>");
@@ -213,4 +215,5 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
     private valtaria.database db= new valtaria.database();
     public string CategoryDir= "";
     public string FileExtension= "";
+    public string[] HtmlValues;
 }

@@ -350,7 +350,7 @@ public partial class admin_pic : System.Web.UI.Page
 
 
 
-            int pagecount = newscount / newspage;
+            int pagecount = (newscount - 1) / newspage;
             if (Request["page"] != null)
             {
                 page3 = int.Parse(Request["page"].ToString()) + 1;
@@ -419,7 +419,7 @@ public partial class admin_pic : System.Web.UI.Page
         hot.Checked = bool.Parse(dr["hot"].ToString());
         commend.Checked = bool.Parse(dr["commend"].ToString());
         Session["spic"] = dr["spic"].ToString();
-        sx.SelectedItem.Text = dr["sx"].ToString();
+        sx.SelectedIndex = sx.Items.IndexOf(sx.Items.FindByText(dr["sx"].ToString()));
         dr.Close();
     }
 

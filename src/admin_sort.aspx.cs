@@ -54,7 +54,7 @@ public class admin_sort : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        if ( Request.Cookies["admin"] == null || Request.Cookies["news"].Value.ToString() == "False")
+        if ( Request.Cookies["admin"] == null || Request.Cookies["news"].Value.ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("news"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -114,7 +114,7 @@ public class admin_sort : System.Web.UI.Page
             }
         }
         //分类管理
-        if ( Request.Cookies["admin"] == null || Request.Cookies["product"].Value.ToString() == "False")
+        if ( Request.Cookies["admin"] == null || Request.Cookies["product"].Value.ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("product"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -172,7 +172,7 @@ public class admin_sort : System.Web.UI.Page
                 Response.Write("<script>window.location.href='sort.aspx?action=" + indexsortname + "'</script>");
             }
         }
-        if ( Request.Cookies["admin"] == null || Request.Cookies["down"].Value.ToString() == "False")
+        if ( Request.Cookies["admin"] == null || Request.Cookies["down"].Value.ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("down"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -229,7 +229,7 @@ public class admin_sort : System.Web.UI.Page
                 Response.Write("<script>window.location.href='sort.aspx?action=" + indexsortname + "'</script>");
             }
         }
-        if (Request.Cookies["admin"] == null || Request.Cookies["job"].Value.ToString() == "False")
+        if (Request.Cookies["admin"] == null || Request.Cookies["job"].Value.ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("job"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -449,6 +449,7 @@ public class admin_sort : System.Web.UI.Page
         sortmb.SelectedValue = reader["sortmb"].ToString();
         kzmb.SelectedValue = reader["kzmb"].ToString();
         qx.SelectedValue = reader["qx"].ToString();
+        attribute.SelectedValue = reader["attributeid"].ToString();
         
         reader.Close();
     }

@@ -179,7 +179,7 @@ public partial class admin_down : System.Web.UI.Page
         {
             canshu = "";
         }
-        if (Request["action"] == "readpage")
+        if (Request["action"] == "readpage" && Request["sortid"] != null)
         {
             condition = "where sortid=" + sqlnum(Request["sortid"].ToString()) + "";
         }

@@ -134,14 +134,14 @@ public class admin_from : System.Web.UI.Page
         string sqlstr = "update buy set [state]='" + state + "' where id=" + Convert.ToInt32(Request["id"]) + "";
         db.executesql(sqlstr);
         Response.Write("<script>alert('修改成功！')</script>");
-        Response.Write("<script>window.location.href='buy.aspx?action=all'</script>");
+        Response.Write("<script>window.location.href='from.aspx?action=all'</script>");
     }
     protected void delid()
     {
         string sqlstr = "delete from buy where id=" + Convert.ToInt32(Request["id"]) + "";
         db.executesql(sqlstr);
         Response.Write("<script>alert('删除成功！')</script>");
-        Response.Write("<script>window.location.href='buy.aspx?action=all'</script>");
+        Response.Write("<script>window.location.href='from.aspx?action=all'</script>");
     }
     protected void GridView1_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {

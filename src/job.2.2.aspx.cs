@@ -91,7 +91,7 @@ public partial class user_job : System.Web.UI.Page
         }
         //添加信息
         String adds;
-        adds = "insert into userjob([sort],[name],[sex],[age],[date],[nationality],[height],[matrimony],[hukou],[xueli],[school],[zhuanye],[computer],[phone],[mail],[qq],[content],[sj],[username])values(\'" + sqltext(sort.SelectedValue.ToString()) + "\',\'" + sqltext(name.Text.Trim()) + "\',\'" + sqltext(sex.SelectedValue.ToString()) + "\',\'" + sqltext(age.Text.Trim()) + "\',\'" + sqltext(Date.Text.Trim()) + "\',\'" + sqltext(nationality.Text.Trim()) + "\',\'" + sqltext(height.Text.Trim()) + "\',\'" + sqltext(matrimony.SelectedValue.ToString()) + "\',\'" + sqltext(hukou.Text.Trim()) + "\',\'" + sqltext(xueli.Text.Trim()) + "\',\'" + sqltext(school.Text.Trim()) + "\',\'" + sqltext(zhuanye.Text.Trim()) + "\',\'" + sqltext(computer.Text.Trim()) + "\',\'" + sqltext(phone.Text.Trim()) + "\',\'" + sqltext(mail.Text.Trim()) + "\',\'" + sqltext(qq.Text.Trim()) + "\',\'" + sqltext(content.Value.ToString()) + "\',\'" + DateTime.Now.ToString() + "\',\'" + sqltext(Request.Cookies["name"].Value.ToString()) + "\')";
+        adds = "insert into userjob([sort],[name],[sex],[age],[date],[nationality],[height],[matrimony],[hukou],[xueli],[school],[zhuanye],[computer],[phone],[mail],[qq],[content],[sj],[username])values(\'" + sqltext(sort.SelectedValue.ToString()) + "\',\'" + sqltext(name.Text.Trim()) + "\',\'" + sqltext(sex.SelectedValue.ToString()) + "\',\'" + sqltext(age.Text.Trim()) + "\',\'" + sqltext(Date.Text.Trim()) + "\',\'" + sqltext(nationality.Text.Trim()) + "\',\'" + sqltext(height.Text.Trim()) + "\',\'" + sqltext(matrimony.SelectedValue.ToString()) + "\',\'" + sqltext(hukou.Text.Trim()) + "\',\'" + sqltext(xueli.Text.Trim()) + "\',\'" + sqltext(school.Text.Trim()) + "\',\'" + sqltext(zhuanye.Text.Trim()) + "\',\'" + sqltext(computer.Text.Trim()) + "\',\'" + sqltext(phone.Text.Trim()) + "\',\'" + sqltext(mail.Text.Trim()) + "\',\'" + sqltext(qq.Text.Trim()) + "\',\'" + sqltext(content.Value.ToString()) + "\',\'" + DateTime.Now.ToString() + "\',\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\')";
         db.executesql(adds);
         Response.Write("<table width=\'90\' height=\'150\' border=\'0\' align=\'center\' cellpadding=\'0\' cellspacing=\'0\'><tr><td>&nbsp;</td></tr></table><table width=\'350\' border=\'0\' align=\'center\' cellpadding=\'1\' cellspacing=\'1\' bgcolor=\'#00FFFF\' class=\'ts\'style=\'font-size:12px;color:#ff0000;\'><tr><td height=\'27\' bgcolor=\'#0099FF\' style=\'font-weight:bold; color:#FFFFFF; text-align:center;\'>操作提示</td></tr><tr><td bgcolor=\'#FFFFFF\'><table width=\'100%\' border=\'0\' cellpadding=\'0\' cellspacing=\'0\'><tr><td><div align=\'center\'><img border=\'0\' src=\'/image/ok.gif\'/></div></td><td style=\'font-size:12px; color:#FF0000;\'>恭喜，添加成功！</td></tr></table></td></tr><tr style=\'text-align:center;\'><td bgcolor=\'#FFFFFF\'><a href=\'job.aspx?action=add\'>&nbsp;继续添加</a>&nbsp;&nbsp;&nbsp;&nbsp;<a href=\'job.aspx?action=all\'>返回列表&nbsp;</a></td></tr></table>");
         actionbt.Text = "<script>ae.style.display=\"none\";</script>";
@@ -113,7 +113,7 @@ public partial class user_job : System.Web.UI.Page
         }
         //修改记录
         String edits; ;
-        edits = "update userjob set [sort]=\'" + sqltext(sort.SelectedValue.ToString()) + "\',[name]=\'" + sqltext(name.Text.Trim()) + "\',[sex]=\'" + sqltext(sex.SelectedValue.ToString()) + "\',[age]=\'" + sqltext(age.Text.Trim()) + "\',[date]=\'" + sqltext(Date.Text.Trim()) + "\',[nationality]=\'" + sqltext(nationality.Text.Trim()) + "\',[height]=\'" + sqltext(height.Text.Trim()) + "\',[matrimony]=\'" + sqltext(matrimony.SelectedValue.Trim()) + "\',[hukou]=\'" + sqltext(hukou.Text.Trim()) + "\',[xueli]=\'" + sqltext(xueli.Text.Trim()) + "\',[school]=\'" + sqltext(school.Text.Trim()) + "\',[zhuanye]=\'" + sqltext(zhuanye.Text.Trim()) + "\',[computer]=\'" + sqltext(computer.Text.Trim()) + "\',[phone]=\'" + sqltext(phone.Text.Trim()) + "\',[mail]=\'" + sqltext(mail.Text.Trim()) + "\',[qq]=\'" + sqltext(qq.Text.Trim()) + "\',[content]=\'" + sqltext(content.Value.ToString()) + "\' where id=" + sqlid(Request["id"]) + " and username=\'" + sqltext(Request.Cookies["name"].Value.ToString()) + "\'";
+        edits = "update userjob set [sort]=\'" + sqltext(sort.SelectedValue.ToString()) + "\',[name]=\'" + sqltext(name.Text.Trim()) + "\',[sex]=\'" + sqltext(sex.SelectedValue.ToString()) + "\',[age]=\'" + sqltext(age.Text.Trim()) + "\',[date]=\'" + sqltext(Date.Text.Trim()) + "\',[nationality]=\'" + sqltext(nationality.Text.Trim()) + "\',[height]=\'" + sqltext(height.Text.Trim()) + "\',[matrimony]=\'" + sqltext(matrimony.SelectedValue.Trim()) + "\',[hukou]=\'" + sqltext(hukou.Text.Trim()) + "\',[xueli]=\'" + sqltext(xueli.Text.Trim()) + "\',[school]=\'" + sqltext(school.Text.Trim()) + "\',[zhuanye]=\'" + sqltext(zhuanye.Text.Trim()) + "\',[computer]=\'" + sqltext(computer.Text.Trim()) + "\',[phone]=\'" + sqltext(phone.Text.Trim()) + "\',[mail]=\'" + sqltext(mail.Text.Trim()) + "\',[qq]=\'" + sqltext(qq.Text.Trim()) + "\',[content]=\'" + sqltext(content.Value.ToString()) + "\' where id=" + sqlid(Request["id"]) + " and username=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\'";
         db.executesql(edits);
         Response.Write("<table width=\'90\' height=\'150\' border=\'0\' align=\'center\' cellpadding=\'0\' cellspacing=\'0\'><tr><td>&nbsp;</td></tr></table><table width=\'350\' border=\'0\' align=\'center\' cellpadding=\'1\' cellspacing=\'1\' bgcolor=\'#00FFFF\' class=\'ts\'style=\'font-size:12px;color:#ff0000;\'><tr><td height=\'27\' bgcolor=\'#0099FF\' style=\'font-weight:bold; color:#FFFFFF; text-align:center;\'>操作提示</td></tr><tr><td bgcolor=\'#FFFFFF\'><table width=\'100%\' border=\'0\' cellpadding=\'0\' cellspacing=\'0\'><tr><td><div align=\'center\'><img border=\'0\' src=\'/image/ok.gif\'/></div></td><td style=\'font-size:12px; color:#FF0000;\'>恭喜，修改成功！</td></tr></table></td></tr><tr style=\'text-align:center;\'><td bgcolor=\'#FFFFFF\'><a href=\'" + HttpContext.Current.Request.Url.ToString() + "\'>&nbsp;返回上一页</a>&nbsp;&nbsp;&nbsp;&nbsp;<a href=\'job.aspx?action=all\'>返回列表&nbsp;</a></td></tr></table>");
         actionbt.Text = "<script>ae.style.display=\"none\";</script>";
@@ -164,7 +164,7 @@ public partial class user_job : System.Web.UI.Page
     protected void readjob()
     {
         String reads;
-        reads = "select * from userjob order by id desc";
+        reads = "select * from userjob where username=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\' order by id desc";
         GridView1.DataSource = db.adaptersql(reads);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)
@@ -173,7 +173,7 @@ public partial class user_job : System.Web.UI.Page
         }
         else
         {
-            tj.Text = "您共有" + GridView1.Rows.Count.ToString() + "条留言未得到回复，每页显示" + GridView1.PageSize.ToString() + "条";
+            tj.Text = "您共有" + GridView1.Rows.Count.ToString() + "条应聘信息，每页显示" + GridView1.PageSize.ToString() + "条";
         }
     }
 
@@ -196,7 +196,7 @@ public partial class user_job : System.Web.UI.Page
     protected void readid()
     {
         String reads;
-        reads = "select * from userjob where id=" + sqlid(Request["id"]) + " and username=\'" + sqltext(Request.Cookies["name"].Value.ToString()) + "\'";
+        reads = "select * from userjob where id=" + sqlid(Request["id"]) + " and username=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\'";
         OleDbDataReader read;
         read = db.readsql(reads);
         read.Read();

@@ -216,7 +216,7 @@ public partial class admin_job : System.Web.UI.Page
         {
             chl = "";
         }
-        if (Request["action"] == "readpage")
+        if (Request["action"] == "readpage" && Request["sortid"] != null)
         {
             condition = "where sortid=" + sqlid(Request["sortid"]) + "";
         }

@@ -14,9 +14,9 @@ public partial class admin_kztemplet : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        if (Request.Cookies["adminName"] == null ||
-                Request.Cookies["adminName"].Value.ToString() == "") { Response.Write("<script>alert('检查您的登录状态');"); Response.Write("location.href='default.aspx';</script>"); }
-        else if (Request.Cookies["kznamejurisdiction"].Value.ToString() == "SMALL") { Response.Write("<script>alert('检查您的登录状态');location.href='default.aspx';</script>"); return; }
+        if (Request.Cookies["admin"] == null ||
+                Request.Cookies["admin"].Value.ToString() == "") { Response.Write("<script>alert('检查您的登录状态');"); Response.Write("location.href='default.aspx';</script>"); }
+        else if (Request.Cookies["templet"].Value.ToString() == "False") { Response.Write("<script>alert('检查您的登录状态');location.href='default.aspx';</script>"); return; }
         else
         {
           
@@ -63,7 +63,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
         else if (url.Text.Trim() == "") { Response.Write("<script>alert('请填入手机url');history.back();</script>"); }
         else
         {
-            string strSql = "insert into exin_kztemplet([name],[url],[types],[jurisdiction],[filename]) values('" + name.Text.Trim().Replace("'", "''") + "','" + url.Text.Trim().Replace("'", "''") + "','肥皂泡ASP.NET -会员手机扩展','" + Request.Cookies["kznamejurisdiction"].Value.ToString().Replace("'", "''") + "','')";
+            string strSql = "insert into kztemplet([name],[url],[types],[jurisdiction],[filename]) values('" + name.Text.Trim().Replace("'", "''") + "','" + url.Text.Trim().Replace("'", "''") + "','肥皂泡ASP.NET -会员手机扩展','" + Request.Cookies["templet"].Value.ToString().Replace("'", "''") + "','')";
             execute.executesql(strSql);
             Response.Write("<script>alert('添加完毕');");
             Response.Write("location.href='kztemplet.aspx?bt=Edit';</script>");
@@ -75,7 +75,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
         else if (url.Text.Trim() == "") { Response.Write("<script>alert('请填手机url');history.back();</script>"); }
         else
         {
-            string strSql = "update exin_kztemplet set [name]='" + name.Text.Trim().Replace("'", "''") + "',[url]='" + url.Text.Trim().Replace("'", "''") + "',[jurisdiction]='" + Request.Cookies["kznamejurisdiction"].Value.ToString().Replace("'", "''") + "',[filename]='" + "" + "' where id=" + int.Parse(Request["id"].ToString());
+            string strSql = "update kztemplet set [name]='" + name.Text.Trim().Replace("'", "''") + "',[url]='" + url.Text.Trim().Replace("'", "''") + "',[jurisdiction]='" + Request.Cookies["templet"].Value.ToString().Replace("'", "''") + "',[filename]='" + "" + "' where id=" + int.Parse(Request["id"].ToString());
             execute.executesql(strSql);
             Response.Write("<script>alert('修改完毕');");
             Response.Write("location.href='kztemplet.aspx?bt=Edit';</script>");
@@ -90,7 +90,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
     }
     protected void readkz()
     {
-        string strSql = "select id ,[name],[url],[jurisdiction] as [权限] from [exin_kztemplet] ";
+        string strSql = "select id ,[name],[url],[jurisdiction] as [权限] from [kztemplet] ";
         GridView1.DataSource = execute.adaptersql(strSql);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0) { Response.Write("当前没有任何手机扩展"); }
@@ -98,7 +98,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
     }
     protected void readid()
     {
-        string sql = "select * from [exin_kztemplet] where id=" + int.Parse(Request["id"].ToString()) + "";
+        string sql = "select * from [kztemplet] where id=" + int.Parse(Request["id"].ToString()) + "";
         OleDbDataReader reader = execute.readsql(sql);
         reader.Read();
         name.Text = reader["name"].ToString();
@@ -109,7 +109,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
     protected void delid()
     {
 
-        string sql = "delete from exin_kztemplet where text=0 and id=" + int.Parse(Request["id"].ToString()) + "";
+        string sql = "delete from kztemplet where text=0 and id=" + int.Parse(Request["id"].ToString()) + "";
         execute.executesql(sql);
         Response.Write("<script>alert('操作成功');</script>");
         Response.Write("<script>location.href='kztemplet.aspx?bt=Edit';</script>");

@@ -93,7 +93,7 @@ if (Session["language"] == "en")
 zht += " </tr>";
 zht+="</table>";
 zht+="</form>";
-        if (Session["language"] == "ft")
+        if (Session["ft"] == "ft")
         {
             zht = db.ftzz(zht);
         }

@@ -65,14 +65,14 @@ public partial class user_message : System.Web.UI.Page
             Response.Write("<script>location.href='message.aspx?action=add'</script>");
             return;
         }
-        string sql = "insert into message([titlel],[content],[sj],[send],[income],[sendzt],[incomezt])values('" + sqltext(titlel.Text.Trim()) + "','" + sqltext(content.Value.Trim()) + "','" + DateTime.Now.ToString() + "','" + sqltext(Request.Cookies["name"].Value.ToString()) + "','" + sqltext(sjr.SelectedValue.Trim()) + "','发送','接收')";
+        string sql = "insert into message([titlel],[content],[sj],[send],[income],[sendzt],[incomezt])values('" + sqltext(titlel.Text.Trim()) + "','" + sqltext(content.Value.Trim()) + "','" + DateTime.Now.ToString() + "','" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "','" + sqltext(sjr.SelectedValue.Trim()) + "','发送','接收')";
         db.executesql(sql);
         Response.Write("<script>alert('发送成功！');</script>");
         Response.Write("<script>location.href='message.aspx?action=fj'</script>");
     }
     protected void readuser()
     {
-        string sql = "select * from [user] where name<>'" + sqltext(Request.Cookies["name"].Value.ToString()) + "' order by id desc";
+        string sql = "select * from [user] where name<>'" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "' order by id desc";
         OleDbDataReader dr = db.readsql(sql);
         sjr.Items.Add(new ListItem("系统管理员", "admin"));
         while (dr.Read())
@@ -87,8 +87,9 @@ public partial class user_message : System.Web.UI.Page
         string sql = "select * from message where id=" + sqlid(Request["id"]) + "";
         OleDbDataReader dr = db.readsql(sql);
         dr.Read();
-        sjr.SelectedValue = dr["income"].ToString();
-        sjr.SelectedItem.Text = dr["income"].ToString();
+        string sjrlie = Request.Cookies["zt"] != null && Request.Cookies["zt"].Value.ToString() == "sj" ? "send" : "income";
+        sjr.SelectedValue = dr[sjrlie].ToString();
+        sjr.SelectedItem.Text = dr[sjrlie].ToString();
         titlel.Text = dr["titlel"].ToString();
         content.Value = dr["content"].ToString();
         dr.Close();
@@ -113,14 +114,14 @@ public partial class user_message : System.Web.UI.Page
             Response.Write("<script>location.href='message.aspx?action=add'</script>");
             return;
         }
-        string sql = "update message set [titlel]='" + sqltext(titlel.Text.Trim()) + "',[content]='" + sqltext(content.Value.Trim()) + "',[sj]='" + DateTime.Now.ToString() + "',[income]='" + sqltext(sjr.SelectedValue.Trim()) + "' where id=" + sqlid(Request["id"]) + " and send='" + sqltext(Request.Cookies["name"].Value.ToString()) + "'";
+        string sql = "update message set [titlel]='" + sqltext(titlel.Text.Trim()) + "',[content]='" + sqltext(content.Value.Trim()) + "',[sj]='" + DateTime.Now.ToString() + "',[income]='" + sqltext(sjr.SelectedValue.Trim()) + "' where id=" + sqlid(Request["id"]) + " and send='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
         db.executesql(sql);
         Response.Write("<script>alert('修改成功！');</script>");
         Response.Write("<script>location.href='message.aspx?action=fj'</script>");
     }
     protected void readfj()
     {
-        string sql = "select * from message where send='" + sqltext(Request.Cookies["name"].Value.ToString()) + "' and sendzt<>'删除' order by id desc";
+        string sql = "select * from message where send='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "' and sendzt<>'删除' order by id desc";
         GridView1.DataSource = db.adaptersql(sql);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)
@@ -139,14 +140,14 @@ public partial class user_message : System.Web.UI.Page
     {
         if (Request.Cookies["zt"] != null && Request.Cookies["zt"].Value.ToString() == "fj")
         {
-            string sql = "update message set [sendzt]='删除' where id=" + sqlid(Request["id"]) + " and send='" + sqltext(Request.Cookies["name"].Value.ToString()) + "'";
+            string sql = "update message set [sendzt]='删除' where id=" + sqlid(Request["id"]) + " and send='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
             db.executesql(sql);
             Response.Write("<script>alert('删除成功！');</script>");
             Response.Write("<script>location.href='message.aspx?action=fj'</script>");
         }
         else
         {
-            string sql = "update message set [incomezt]='删除' where id=" + sqlid(Request["id"]) + " and income='" + sqltext(Request.Cookies["name"].Value.ToString()) + "'";
+            string sql = "update message set [incomezt]='删除' where id=" + sqlid(Request["id"]) + " and income='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
             db.executesql(sql);
             Response.Write("<script>alert('删除成功！');</script>");
             Response.Write("<script>location.href='message.aspx?action=fj'</script>");
@@ -154,7 +155,7 @@ public partial class user_message : System.Web.UI.Page
     }
     protected void readsj()
     {
-        string sql = "select * from message where income='" + sqltext(Request.Cookies["name"].Value.ToString()) + "' and incomezt<>'删除' order by id desc";
+        string sql = "select * from message where income='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "' and incomezt<>'删除' order by id desc";
         GridView1.DataSource = db.adaptersql(sql);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)

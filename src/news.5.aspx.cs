@@ -349,7 +349,7 @@ public partial class admin_news : System.Web.UI.Page
                 return;
             }
             DateTime current = DateTime.Now;
-            string fileName = current.ToString("yyyymmddhhmmss");
+            string fileName = current.ToString("yyyyMMddHHmmss");
             filepic.PostedFile.SaveAs(Server.MapPath("../UpFile/" + fileName) + "." + FileEextension + "");
             filepic.Dispose();
             spic = "/UpFile/" + fileName + "." + FileEextension + "";
@@ -431,7 +431,7 @@ public partial class admin_news : System.Web.UI.Page
                 return;
             }
             DateTime current = DateTime.Now;
-            string fileName = current.ToString("yyyymmddhhmmss");
+            string fileName = current.ToString("yyyyMMddHHmmss");
             filepic.PostedFile.SaveAs(Server.MapPath("../UpFile/" + fileName) + "." + FileEextension + "");
             filepic.Dispose();
             Session["spic"] = "/UpFile/" + fileName + "." + FileEextension + "";

@@ -230,7 +230,7 @@ public class admin_product : System.Web.UI.Page
         {
             sortid = "";
         }
-        if (Request["action"] == "readpage")
+        if (Request["action"] == "readpage" && Request["sortid"] != null)
         {
             condition = "where sortid=" + int.Parse(Request["sortid"].ToString()) + "";
         }

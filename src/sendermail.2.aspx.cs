@@ -64,7 +64,7 @@ public partial class admin_sendermail : System.Web.UI.Page                      
     }
     protected void sender_Click(object sender, EventArgs e)
     {
-        if (clientlist.SelectedItem.Text.Trim() == "")
+        if (clientlist.SelectedItem == null || clientlist.SelectedItem.Text.Trim() == "")
         {
             Response.Write("<script language='javascript'>alert('请选择客户！')</script>");
             return;

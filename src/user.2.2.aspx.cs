@@ -184,6 +184,7 @@ public partial class user_user : System.Web.UI.Page
             return;
         }
         //验证密码
+        string xinmima = Request.Cookies["password"].Value.ToString();
         if (password.Text.Trim() != "" || passwordtwo.Text.Trim() != "")
         {
             if (password.Text.Trim() != passwordtwo.Text.Trim())
@@ -191,14 +192,14 @@ public partial class user_user : System.Web.UI.Page
                 Response.Write("<script>alert('两次输入密码不相同！')</script>");
                 return;
             }
-            Response.Cookies["password"].Value = FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), "MD5");
+            xinmima = FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), "MD5");
         }
         //修改操作
-        string gai = "update [user] set [name]='" + safesql(name.Text.Trim()) + "',[password]='" + safesql(Request.Cookies["password"].Value.ToString()) + "',[question]='" + safesql(question.Text.Trim()) + "',[result]='" + safesql(result.Text.Trim()) + "',[reallyname]='" + safesql(reallyname.Text.Trim()) + "',[mail]='" + safesql(mail.Text.Trim()) + "',[sex]='" + safesql(sex.SelectedItem.Text.Trim()) + "',[qq]='" + safesql(qq.Text.Trim()) + "',[msn]='" + safesql(msn.Text.Trim()) + "',[corporation]='" + safesql(corporation.Text.Trim()) + "',[phone]='" + safesql(phone.Text.Trim()) + "',[address]='" + safesql(address.Text.Trim()) + "' where name='" + safesql(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
+        string gai = "update [user] set [name]='" + safesql(name.Text.Trim()) + "',[password]='" + safesql(xinmima) + "',[question]='" + safesql(question.Text.Trim()) + "',[result]='" + safesql(result.Text.Trim()) + "',[reallyname]='" + safesql(reallyname.Text.Trim()) + "',[mail]='" + safesql(mail.Text.Trim()) + "',[sex]='" + safesql(sex.SelectedItem.Text.Trim()) + "',[qq]='" + safesql(qq.Text.Trim()) + "',[msn]='" + safesql(msn.Text.Trim()) + "',[corporation]='" + safesql(corporation.Text.Trim()) + "',[phone]='" + safesql(phone.Text.Trim()) + "',[address]='" + safesql(address.Text.Trim()) + "' where name='" + safesql(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
         db.executesql(gai);
 
         Response.Write("<script>alert('修改成功！')</script>");
-        Response.Write("<script>window.loaction.href='user.aspx?action=edituser'</script>");
+        Response.Write("<script>window.location.href='user.aspx?action=edit'</script>");
     }
     protected void readuser()//读取会员资料
     {

@@ -276,6 +276,7 @@ public partial class admin_user : System.Web.UI.Page
             Response.Write("<script>alert('用户名称不能为空！')</script>");
             return;
         }
+        string editpwd = Request.Cookies["editpwd"].Value.ToString();
         if (password.Text.Trim() != "")
         {
             if (password.Text.Trim() != passwordtwo.Text.Trim())
@@ -284,10 +285,10 @@ public partial class admin_user : System.Web.UI.Page
                 return;
             }
             //加密
-            Response.Cookies["editpwd"].Value = FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), "MD5");
+            editpwd = FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), "MD5");
         }
         //修改
-        string edituser = "update [user] set [sortname]='" + sqltext(selectsort.SelectedItem.Text.Trim()) + "',[sortid]='" + sqltext(selectsort.SelectedValue.Trim()) + "',[name]='" + sqltext(name.Text.Trim()) + "',[password]='" + sqltext(Request.Cookies["editpwd"].Value.ToString()) + "',[question]='" + sqltext(question.Text.Trim()) + "',[result]='" + sqltext(result.Text.Trim()) + "',[reallyname]='" + sqltext(reallyname.Text.Trim()) + "',[mail]='" + sqltext(mail.Text.Trim()) + "',[sex]='" + sqltext(sex.SelectedItem.Text.Trim()) + "',[qq]='" + sqltext(qq.Text.Trim()) + "',[msn]='" + sqltext(msn.Text.Trim()) + "',[corporation]='" + sqltext(corporation.Text.Trim()) + "',[phone]='" + sqltext(phone.Text.Trim()) + "',[address]='" + sqltext(address.Text.Trim()) + "',[sj]='" + DateTime.Now.ToString("yyyy-MM-dd") + "',[admin]='" + sqltext(Request.Cookies["admin"].Value.ToString()) + "',qx='" + sqltext(qx.SelectedValue.Trim()) + "' where id=" + sqlid() + "";
+        string edituser = "update [user] set [sortname]='" + sqltext(selectsort.SelectedItem.Text.Trim()) + "',[sortid]='" + sqltext(selectsort.SelectedValue.Trim()) + "',[name]='" + sqltext(name.Text.Trim()) + "',[password]='" + sqltext(editpwd) + "',[question]='" + sqltext(question.Text.Trim()) + "',[result]='" + sqltext(result.Text.Trim()) + "',[reallyname]='" + sqltext(reallyname.Text.Trim()) + "',[mail]='" + sqltext(mail.Text.Trim()) + "',[sex]='" + sqltext(sex.SelectedItem.Text.Trim()) + "',[qq]='" + sqltext(qq.Text.Trim()) + "',[msn]='" + sqltext(msn.Text.Trim()) + "',[corporation]='" + sqltext(corporation.Text.Trim()) + "',[phone]='" + sqltext(phone.Text.Trim()) + "',[address]='" + sqltext(address.Text.Trim()) + "',[sj]='" + DateTime.Now.ToString("yyyy-MM-dd") + "',[admin]='" + sqltext(Request.Cookies["admin"].Value.ToString()) + "',qx='" + sqltext(qx.SelectedValue.Trim()) + "' where id=" + sqlid() + "";
         db.executesql(edituser);
         Response.Write("<script>alert('修改成功！')</script>");
         Response.Write("<script>window.location.href='user.aspx?action=user'</script>");

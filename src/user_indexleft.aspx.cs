@@ -36,7 +36,6 @@ public class user_indexleft : System.Web.UI.Page
         {
             name.Text = HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.UTF8);
            sf.Text = Request.Cookies["sf"].Value.ToString();
-           sf.Text = "新用户";
         }
         menu.Text = "<table class=\"cdbt\" border=\"0\" cellpadding=\"0\" cellspacing=\"1\" onclick=\"yc(lygl)\" style=\"cursor:hand;\">";
         menu.Text += "<tr>";

@@ -67,7 +67,7 @@ public class admin_userjob : System.Web.UI.Page
     protected void GridView1_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         GridView1.PageIndex = e.NewPageIndex;
-        this.GridView1.DataBind();
+        readjob();
     }
     protected void readjob()
     {

@@ -145,7 +145,8 @@ public sealed class Client
     public Client(SiteFixture site)
     {
         this.site = site;
-        http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = false }) { Timeout = TimeSpan.FromSeconds(60) };
+        // Latin-1 both ways sends cookie bytes back as they came (the member cookies sf may hold raw UTF-8 Chinese), as a browser does.
+        http = new HttpClient(new SocketsHttpHandler { CookieContainer = Cookies, AllowAutoRedirect = false, RequestHeaderEncodingSelector = (_, _) => Encoding.Latin1 }) { Timeout = TimeSpan.FromSeconds(60) };
     }
 
     public HttpResponseMessage Last { get; private set; }
