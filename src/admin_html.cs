@@ -79,7 +79,7 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
          System.IO.StreamReader sr= new System.IO.StreamReader(str, System.Text.Encoding.GetEncoding("utf-8"));
          System.IO.StreamWriter sw;
         if (mc == "index") {
-            sw = new System.IO.StreamWriter(Server.MapPath("../index" + FileExtension + ""), false, System.Text.Encoding.GetEncoding("gb2312"));
+            sw = new System.IO.StreamWriter(Server.MapPath("../index" + FileExtension + ""), false, System.Text.Encoding.GetEncoding("utf-8"));
         } else {
             sw = new System.IO.StreamWriter(Server.MapPath(mc), false, System.Text.Encoding.GetEncoding("gb2312"));
         }

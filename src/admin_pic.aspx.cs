@@ -129,6 +129,7 @@ public partial class admin_pic : System.Web.UI.Page
     /// </summary>
     protected void readsort()
     {
+        if (IsPostBack) return;
         string readnewssortsql = "select * from picsort where attributeid=0";
         System.Data.OleDb.OleDbDataReader dr = db.readsql(readnewssortsql);
         while (dr.Read())

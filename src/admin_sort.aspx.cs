@@ -337,6 +337,7 @@ public class admin_sort : System.Web.UI.Page
     //添加分类
     protected void readsort()
     {
+        if (IsPostBack) return;
         string sql1 = "select * from " + sorttablename + " where attributeid=0";//只读第一级数据
         OleDbDataReader reader1 = db.readsql(sql1);
         attribute.Items.Add(new ListItem("无(做为一级分类)", "0"));
@@ -507,6 +508,7 @@ public class admin_sort : System.Web.UI.Page
     }
     protected void readkzmb()//读控制模板
     {
+        if (IsPostBack) return;
         string sql1 = "select * from kztemplet order by id";
         OleDbDataReader reader = db.readsql(sql1);
         kzmb.Items.Add(new ListItem("系统默认", ""));

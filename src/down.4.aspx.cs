@@ -97,6 +97,7 @@ public partial class admin_down : System.Web.UI.Page
     //添加栏目下拉菜单
     protected void readsort()
     {
+        if (IsPostBack) return;
         string sql = "select * from downsort where attributeid=0";
         OleDbDataReader dr = db.readsql(sql);
         while (dr.Read())
@@ -467,6 +468,7 @@ public partial class admin_down : System.Web.UI.Page
     //添加、编辑内容时的模板
     protected void readkzmb()
     {
+        if (IsPostBack) return;
         string sql = "select * from kztemplet order by id";
         OleDbDataReader dr = db.readsql(sql);
         kzmb.Items.Add(new ListItem("系统默认", ""));

@@ -112,6 +112,7 @@ public partial class admin_job : System.Web.UI.Page
 
     protected void readsort()
     {
+        if (IsPostBack) return;
         string sqlp = "select * from jobsort where attributeid=0";
         OleDbDataReader dp = db.readsql(sqlp);
         while (dp.Read())
@@ -501,6 +502,7 @@ public partial class admin_job : System.Web.UI.Page
 
     protected void readkzmb()
     {
+        if (IsPostBack) return;
         string sqlf = "select * from kztemplet order by id";
         OleDbDataReader df = db.readsql(sqlf);
         kzmb.Items.Add(new ListItem("系统默认", ""));

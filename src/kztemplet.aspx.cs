@@ -163,7 +163,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
     {
         string basePath = Path.GetFullPath(Server.MapPath("../"));
         if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString())) { basePath += Path.DirectorySeparatorChar; }
-        string fullPath = Path.GetFullPath(Server.MapPath("../" + Request["filename"] + ".a4s4d"));
+        string fullPath = Path.GetFullPath(Server.MapPath("../" + Request["filename"]));
         if (!fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase)) { return null; }
         return fullPath;
     }

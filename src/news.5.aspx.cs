@@ -123,6 +123,7 @@ public partial class admin_news : System.Web.UI.Page
     }
     protected void readsort()
     {
+        if (IsPostBack) return;
         string sqlstr = "select * from newssort where attributeid=0";
         OleDbDataReader dr = db.readsql(sqlstr);
         while (dr.Read())
@@ -520,6 +521,7 @@ public partial class admin_news : System.Web.UI.Page
     }
     protected void readkzmb()
     {
+        if (IsPostBack) return;
         string sqlstr = "select * from kztemplet order by id";
         OleDbDataReader dr = db.readsql(sqlstr);
         kzmb.Items.Add(new ListItem("系统默认",""));

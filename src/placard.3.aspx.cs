@@ -123,6 +123,7 @@ public partial class admin_placard : System.Web.UI.Page
     }
     protected void readkzmb()
     {
+        if (IsPostBack) return;
         string sql = "select * from kztemplet order by id";
         OleDbDataReader dr = db.readsql(sql);
         kzmb.Items.Add(new ListItem("系统默认", ""));

@@ -134,6 +134,7 @@ public class admin_product : System.Web.UI.Page
     /// </summary>
     protected void readsort()
     {
+        if (IsPostBack) return;
         string sql = "select * from productsort where attributeid=0";
         OleDbDataReader dr = db.readsql(sql);
         while (dr.Read())
@@ -561,6 +562,7 @@ public class admin_product : System.Web.UI.Page
     }
     protected void readkzmb()
     {
+        if (IsPostBack) return;
         string sql = "select * from kztemplet order by id";
         OleDbDataReader dr = db.readsql(sql);
         kzmb.Items.Add(new ListItem("系统默认", "")); 
