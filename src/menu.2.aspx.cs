@@ -35,7 +35,7 @@ public partial class admin_menu : System.Web.UI.Page
         }
       if (Request["action"]=="add")
       {
-          readsort();
+          if (!IsPostBack) readsort();
         
           addedit.Visible = true;
           edit.Visible = false;
@@ -43,7 +43,7 @@ public partial class admin_menu : System.Web.UI.Page
       }
       if (Request["action"] == "addchild")
       {
-          readsort();
+          if (!IsPostBack) readsort();
           sort.SelectedValue = Request["id"].ToString();
           addedit.Visible = true;
           edit.Visible = false;
@@ -51,7 +51,7 @@ public partial class admin_menu : System.Web.UI.Page
       }
       if (Request["action"] == "edit")
       {
-          readsort();
+          if (!IsPostBack) readsort();
           addedit.Visible = true;
           edit.Visible = true;
           add.Visible = false;

@@ -29,7 +29,7 @@ public partial class admin_user : System.Web.UI.Page
             addedituser.Visible = true;
             edituser.Visible = false;
             actionbt.Text = "添加用户";
-            readusersort();
+            if (!IsPostBack) readusersort();
         }
         //用户管理
         if (Request["action"] == "user")
@@ -44,7 +44,7 @@ public partial class admin_user : System.Web.UI.Page
             adduser.Visible = false;
             actionbt.Text = "修改用户";
             editpassword.Visible = true;
-            readusersort();
+            if (!IsPostBack) readusersort();
             if (name.Text.Trim() == "")
             {
                 readuserid();
