@@ -96,9 +96,9 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
          System.Data.OleDb.OleDbDataReader dr= db.readsql(sql);
         dr.Read();
         char[] delimiter= {','};
-        CategoryDir = dr["values"].ToString().Split(delimiter)[2].ToString();
-        FileExtension = dr["values"].ToString().Split(delimiter)[1].ToString();
         HtmlValues = dr["values"].ToString().Split(delimiter);
+        CategoryDir = HtmlValues[2];
+        FileExtension = HtmlValues[1];
         dr.Close();
     }
     protected void GenerateSortsButton_Click(object sender, System.EventArgs e) {
