@@ -45,17 +45,8 @@ namespace System.Data.OleDb
             Inner = new SqliteConnection("Data Source=" + file + ";Version=3;");
         }
 
-        public ConnectionState State
-        {
-            get { return Inner.State; }
-        }
-
         public void Open()
         {
-            if (Inner.State == ConnectionState.Open)
-            {
-                return;
-            }
             Inner.Open();
             using (SqliteCommand pragma = new SqliteCommand("PRAGMA busy_timeout=10000;", Inner))
             {
@@ -111,30 +102,18 @@ namespace System.Data.OleDb
 
     public sealed class OleDbCommand : IDisposable
     {
+        private readonly string commandText;
         private readonly OleDbConnection connection;
-        private readonly OleDbParameterCollection parameters = new OleDbParameterCollection();
 
         public OleDbCommand(string commandText, OleDbConnection connection)
         {
-            CommandText = commandText;
+            this.commandText = commandText;
             this.connection = connection;
-        }
-
-        public string CommandText { get; set; }
-
-        public OleDbParameterCollection Parameters
-        {
-            get { return parameters; }
         }
 
         internal SqliteCommand Build()
         {
-            SqliteCommand command = new SqliteCommand(OleDbConnection.Translate(CommandText), connection.Inner);
-            foreach (KeyValuePair<string, object> p in parameters.Items)
-            {
-                command.Parameters.Add(new SqliteParameter(p.Key, p.Value ?? DBNull.Value));
-            }
-            return command;
+            return new SqliteCommand(OleDbConnection.Translate(commandText), connection.Inner);
         }
 
         public int ExecuteNonQuery()
@@ -143,19 +122,6 @@ namespace System.Data.OleDb
             {
                 return command.ExecuteNonQuery();
             }
-        }
-
-        public object ExecuteScalar()
-        {
-            using (SqliteCommand command = Build())
-            {
-                return command.ExecuteScalar();
-            }
-        }
-
-        public OleDbDataReader ExecuteReader()
-        {
-            return ExecuteReader(CommandBehavior.Default);
         }
 
         // The rows are read at once and the SQLite statement is released, so a table can be
@@ -180,17 +146,6 @@ namespace System.Data.OleDb
         }
     }
 
-    public sealed class OleDbParameterCollection
-    {
-        internal readonly List<KeyValuePair<string, object>> Items = new List<KeyValuePair<string, object>>();
-
-        // A name of "?" binds by position, as OLE DB does.
-        public void AddWithValue(string parameterName, object value)
-        {
-            Items.Add(new KeyValuePair<string, object>(parameterName == "?" ? null : parameterName, value));
-        }
-    }
-
     public sealed class OleDbDataAdapter : IDisposable
     {
         private readonly OleDbCommand command;
@@ -204,8 +159,11 @@ namespace System.Data.OleDb
 
         public int Fill(DataSet dataSet)
         {
-            bool opened = connection.State != ConnectionState.Open;
-            connection.Open();
+            bool opened = connection.Inner.State != ConnectionState.Open;
+            if (opened)
+            {
+                connection.Open();
+            }
             try
             {
                 using (SqliteCommand select = command.Build())
