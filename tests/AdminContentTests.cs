@@ -1,8 +1,9 @@
 using System.Globalization;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
+
+using static Site.Tests.Forms;
 
 namespace Site.Tests;
 
@@ -22,16 +23,6 @@ public class AdminContentTests
         var client = site.NewClient();
         Assert.Contains("admin.aspx", client.AdminLogin(name, password));
         return client;
-    }
-
-    private static Dictionary<string, string> F(params string[] pairs)
-    {
-        var d = new Dictionary<string, string>();
-        for (int i = 0; i < pairs.Length; i += 2)
-        {
-            d[pairs[i]] = pairs[i + 1];
-        }
-        return d;
     }
 
     /// <summary>What a browser posts from the page's form (text boxes, text areas, selected options, ticked boxes), changed by fields (null = leave out).</summary>
@@ -79,8 +70,6 @@ public class AdminContentTests
     }
 
     private string One(string sql) => site.Sql(sql).Split('\n')[0];
-
-    private static string Md5(string text) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text)));
 
     private string AddAdmin(string name, string rights)
     {

@@ -4,6 +4,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
+using static Site.Tests.Forms;
+
 namespace Site.Tests;
 
 /// <summary>The admin pages for orders, tags, mail, slides, ads, content pages, guestbook, list settings, menu, messages, comments, survey, members, applications and spiders.</summary>
@@ -20,16 +22,6 @@ public class AdminSiteTests
 
     /// <summary>A file the site wrote in GB2312 under its web root.</summary>
     private string Gb(params string[] path) => File.ReadAllText(Path.Combine(site.WebRoot, Path.Combine(path)), Encoding.GetEncoding("gb2312"));
-
-    private static Dictionary<string, string> F(params string[] kv)
-    {
-        var d = new Dictionary<string, string>();
-        for (int i = 0; i < kv.Length; i += 2)
-        {
-            d[kv[i]] = kv[i + 1];
-        }
-        return d;
-    }
 
     private Client Admin()
     {

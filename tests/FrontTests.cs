@@ -1,4 +1,3 @@
-using System.Security.Cryptography;
 using System.Text;
 using Xunit;
 
@@ -21,7 +20,7 @@ public class FrontTests
                  $"values ({sortid}, 's', 'S', '{title}', '{title}EN', '{title}内容', 'content', '2026-3-5 20:04:09', 'admin', '{kzmb}', '', 0); select last_insert_rowid()");
 
     private void AddMember(string name, int qx) =>
-        site.Sql($"insert into [user] (name, password, qx, sortname, sj) values ('{name}', '{Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("pass123")))}', {qx}, '', '2026-1-1 0:00:00')");
+        site.Sql($"insert into [user] (name, password, qx, sortname, sj) values ('{name}', '{Forms.Md5("pass123")}', {qx}, '', '2026-1-1 0:00:00')");
 
     /// <summary>A client logged in through the template's member login (default.aspx?action=dl).</summary>
     private Client Member(string name)

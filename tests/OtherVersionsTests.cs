@@ -1,5 +1,4 @@
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 using Xunit;
 
@@ -109,7 +108,7 @@ public class OtherVersionsTests
     [Fact]
     public void SystemDataListsAMembersPendingRowsAndPassesThem()
     {
-        string password = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("member7")));
+        string password = Forms.Md5("member7");
         site.Sql($"insert into [user] (name, password, sortname) values ('sysdata7', '{password}', '')");
         site.Sql("insert into s_new (lmlx, bt, nr) values (7707, '待审新闻七', '正文七')");
         site.Sql("insert into s_job (lmlx, concac, kz) values (7707, '待审职位七', '')");

@@ -7,6 +7,23 @@ using Xunit;
 
 namespace Site.Tests;
 
+/// <summary>Small helpers the tests share: form fields from name/value pairs, and the site's password hash.</summary>
+public static class Forms
+{
+    public static Dictionary<string, string> F(params string[] pairs)
+    {
+        var d = new Dictionary<string, string>();
+        for (int i = 0; i < pairs.Length; i += 2)
+        {
+            d[pairs[i]] = pairs[i + 1];
+        }
+        return d;
+    }
+
+    /// <summary>Uppercase hex MD5, as the site stores passwords.</summary>
+    public static string Md5(string text) => Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(text)));
+}
+
 [CollectionDefinition("site")]
 public class SiteCollection : ICollectionFixture<SiteFixture> { }
 

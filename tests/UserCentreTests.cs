@@ -1,6 +1,8 @@
 using System.Net;
 using Xunit;
 
+using static Site.Tests.Forms;
+
 namespace Site.Tests;
 
 /// <summary>The user centre under /user/: registration, login and frames, orders, job applications, guestbook entries, messages.</summary>
@@ -10,16 +12,6 @@ public class UserCentreTests
     private readonly SiteFixture site;
 
     public UserCentreTests(SiteFixture site) => this.site = site;
-
-    private static Dictionary<string, string> F(params string[] kv)
-    {
-        var d = new Dictionary<string, string>();
-        for (int i = 0; i < kv.Length; i += 2)
-        {
-            d[kv[i]] = kv[i + 1];
-        }
-        return d;
-    }
 
     /// <summary>Registers through the template page's form (action=regg); the client is then logged in.</summary>
     private Client Member(string name, string password = "pw", string question = "q", string answer = "a")
