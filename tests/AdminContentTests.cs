@@ -1,3 +1,4 @@
+using System.Net;
 using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -94,6 +95,25 @@ public class AdminContentTests
         Assert.Contains(">" + site.Port + "<", main);
         Assert.Contains("templet.aspx?action=default&id=", main);
         Assert.Contains("默认模板", main);
+    }
+
+    [Fact]
+    public void EveryLinkOfTheMenuFrameOpensItsPage()
+    {
+        var client = Admin();
+        string frames = client.Get("/admin/admin.aspx");
+        string menu = client.Get("/admin/" + Regex.Match(frames, "name=\"left\" src=\"([^\"]+)\"").Groups[1].Value);
+        Assert.Equal(HttpStatusCode.OK, client.Last.StatusCode);
+        var links = Regex.Matches(menu, "<a href=\"([^\"]+)\" target=\"main\">").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
+        Assert.True(links.Count > 80);
+        foreach (string link in links)
+        {
+            string page = client.Get("/admin/" + link);
+            Assert.True(client.Last.StatusCode == HttpStatusCode.OK, link + " answered " + client.Last.StatusCode);
+            Assert.DoesNotContain("Server Error", page);
+            Assert.DoesNotContain("没有此项操作权限", page);
+            Assert.DoesNotContain("adminlogin.aspx", client.Last.RequestMessage.RequestUri.AbsolutePath);
+        }
     }
 
     [Fact]

@@ -2,11 +2,8 @@
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title><asp:Literal ID="titlel" runat="server" /></title></head>
-<frameset rows="80,*" border="0">
-<frame name="top" src="admintop.aspx" scrolling="no" />
-<frameset cols="180,*">
-<frame name="left" src="../image/adminleft.aspx" />
+<frameset cols="180,*" border="0">
+<frame name="left" src="left.html" />
 <frame name="main" src="adminmain.aspx" />
-</frameset>
 </frameset>
 </html>
