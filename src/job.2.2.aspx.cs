@@ -27,7 +27,7 @@ public partial class user_job : System.Web.UI.Page
             addedit.Visible = true;
             actionbt.Text = "在线应聘";
             edit.Visible = false;
-            readsort();
+            if (!IsPostBack) readsort();
 
         }
         if (Request["action"] == "yp")
@@ -35,7 +35,7 @@ public partial class user_job : System.Web.UI.Page
             addedit.Visible = true;
             actionbt.Text = "在线应聘";
             edit.Visible = false;
-            readsort();
+            if (!IsPostBack) readsort();
 
         }
         //列出应聘信息

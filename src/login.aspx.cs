@@ -18,20 +18,6 @@ public partial class user_login : System.Web.UI.Page
     }
     protected void Page_Load(object sender, EventArgs e)
     {        
-        //验证是否登陆操作
-        if (Request.Cookies["name"] == null)
-        {
-            nameno();
-        }
-        else
-        {
-            nameyes();
-        }
-        //点击登陆操作
-        if (Request["action"] == "dl")
-        {
-            userdl();
-        }
         //判断用户语言选项
         if (HttpContext.Current.Session["language"] == null)
         {
@@ -51,6 +37,20 @@ public partial class user_login : System.Web.UI.Page
         {
             HttpContext.Current.Session["language"] = "cn";
             HttpContext.Current.Session["ft"] = "cn";
+        }
+        //验证是否登陆操作
+        if (Request.Cookies["name"] == null)
+        {
+            nameno();
+        }
+        else
+        {
+            nameyes();
+        }
+        //点击登陆操作
+        if (Request["action"] == "dl")
+        {
+            userdl();
         }
     }
     protected void nameno()
@@ -126,8 +126,10 @@ zht+="</form>";
             djs = int.Parse(sq["number"].ToString()) + 1;
             Response.Cookies["name"].Value = HttpUtility.UrlEncode(sq["name"].ToString(), System.Text.Encoding.GetEncoding("UTF-8"));
             Response.Cookies["sf"].Value = sq["sortname"].ToString();
-            Response.Cookies["djs"].Value = sq["number"].ToString();
+            Response.Cookies["djs"].Value = djs.ToString();
             Response.Cookies["qx"].Value = sq["qx"].ToString();
+            Session["name"] = sq["name"].ToString();
+            Session["sf"] = sq["sortname"].ToString();
             Response.Write("<script>parent.location.href='/default.aspx';</script>");
             addnumb();
         }

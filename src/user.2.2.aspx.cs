@@ -66,7 +66,7 @@ public partial class user_user : System.Web.UI.Page
         }
         if (Request["action"] == "regg")
         {
-            adduser();
+            jerque();
         }
         //忘记密码发生操作
         if (Request["action"] == "zh")
@@ -115,10 +115,11 @@ public partial class user_user : System.Web.UI.Page
     }
     protected void jerque()//判断用户名是否重复
     {
-        string zhi = "select * from [user] where name='" + safesql(name.Text.Trim()) + "'";
+        string zhi = "select * from [user] where name='" + safesql(Request["name"].Trim()) + "'";
         OleDbDataReader sq = db.readsql(zhi);
         if (sq.Read())
         {
+            sq.Close();
             Response.Write("<script>alert('此用户名已存在！')</script>");
             return;
         }
@@ -173,6 +174,7 @@ public partial class user_user : System.Web.UI.Page
         Response.Cookies["djs"].Value = "1";
         Response.Cookies["sf"].Value = "新客户";
         Response.Cookies["qx"].Value = "2";
+        Session["name"] = Request["name"].ToString();
         Response.Write("<script>location.href='/default.aspx'</script>");
     }
     protected void edituser_Click(object sender, EventArgs e)//编辑
@@ -197,7 +199,7 @@ public partial class user_user : System.Web.UI.Page
         //修改操作
         string gai = "update [user] set [name]='" + safesql(name.Text.Trim()) + "',[password]='" + safesql(xinmima) + "',[question]='" + safesql(question.Text.Trim()) + "',[result]='" + safesql(result.Text.Trim()) + "',[reallyname]='" + safesql(reallyname.Text.Trim()) + "',[mail]='" + safesql(mail.Text.Trim()) + "',[sex]='" + safesql(sex.SelectedItem.Text.Trim()) + "',[qq]='" + safesql(qq.Text.Trim()) + "',[msn]='" + safesql(msn.Text.Trim()) + "',[corporation]='" + safesql(corporation.Text.Trim()) + "',[phone]='" + safesql(phone.Text.Trim()) + "',[address]='" + safesql(address.Text.Trim()) + "' where name='" + safesql(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
         db.executesql(gai);
-
+        Response.Cookies["name"].Value = HttpUtility.UrlEncode(name.Text.Trim(), System.Text.Encoding.GetEncoding("UTF-8"));
         Response.Write("<script>alert('修改成功！')</script>");
         Response.Write("<script>window.location.href='user.aspx?action=edit'</script>");
     }

@@ -22,6 +22,8 @@ public class user_indexleft : System.Web.UI.Page
                 string cookiename = Request.Cookies[i].Name;
                 Response.Cookies[cookiename].Expires = System.DateTime.Now.AddDays(-1);
             }
+            Session.Remove("name");
+            Session.Remove("sf");
             Response.Write("<script>parent.location.href='/default.aspx'</script>");
         }
         if (Request.Cookies["name"] == null)

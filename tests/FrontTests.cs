@@ -237,6 +237,8 @@ public class FrontTests
         using var http = new HttpClient(new HttpClientHandler { CookieContainer = client.Cookies, AllowAutoRedirect = false });
         var answer = await http.PostAsync(site.Url("/default.aspx?action=dl"), new FormUrlEncodedContent(new Dictionary<string, string> { ["name"] = "前台登录会员", ["password"] = "PASS123" }));
         Assert.EndsWith("/user/index.aspx", answer.Headers.Location.ToString());
+        Assert.Contains("前台登录会员", client.Get("/user/indexleft.aspx"));
+        Assert.Contains("已经登陆：0次", client.Get("/user/login.aspx"));
         Assert.Contains("用户名：前台登录会员", client.Get("/news.aspx?action=pl&wzid=1"));
         Assert.Contains("用户名或密码错误", site.NewClient().Post("/default.aspx?action=dl", new Dictionary<string, string> { ["name"] = "前台登录会员", ["password"] = "wrong" }));
     }

@@ -1,4 +1,5 @@
 using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 using static Site.Tests.Forms;
@@ -37,6 +38,7 @@ public class UserCentreTests
         Assert.Equal("注册测试甲", WebUtility.UrlDecode(member.Cookie("name")));
         string form = visitor.Get("/user/user.aspx");
         Assert.Contains("此用户名已存在", visitor.PostBack("/user/user.aspx", form, F("name", "注册测试甲", "password", "x", "passwordtwo", "x"), "reguser"));
+        Assert.Contains("此用户名已存在", visitor.Post("/user/user.aspx?action=regg", F("name", "注册测试甲", "password", "x", "passwordtwo", "x")));
         Assert.Equal("1", site.Sql("select count(*) from [user] where name='注册测试甲'"));
     }
 
@@ -61,11 +63,13 @@ public class UserCentreTests
         const string url = "/user/user.aspx?action=edit";
         string page = member.Get(url);
         Assert.Contains("value=\"资料测试丙\"", page);
-        string done = member.PostBack(url, page, F("name", "资料测试丙", "password", "new", "passwordtwo", "new", "question", "q", "result", "a", "mail", "bing@example.com", "sex", "女"), "edituser");
+        string done = member.PostBack(url, page, F("name", "资料测试丙改", "password", "new", "passwordtwo", "new", "question", "q", "result", "a", "mail", "bing@example.com", "sex", "女"), "edituser");
         Assert.Contains("window.location.href='user.aspx?action=edit'", done);
-        Assert.Equal("bing@example.com|女", site.Sql("select mail, sex from [user] where name='资料测试丙'"));
-        Assert.Contains("用户名或密码错误", Login(site.NewClient(), "资料测试丙", "old"));
-        Assert.Contains("parent.location.href='/default.aspx'", Login(site.NewClient(), "资料测试丙", "new"));
+        Assert.Equal("bing@example.com|女", site.Sql("select mail, sex from [user] where name='资料测试丙改'"));
+        Assert.Contains("value=\"资料测试丙改\"", member.Get(url));
+        Assert.Contains("bing@example.com", member.Get("/user/indexmain.aspx"));
+        Assert.Contains("用户名或密码错误", Login(site.NewClient(), "资料测试丙改", "old"));
+        Assert.Contains("parent.location.href='/default.aspx'", Login(site.NewClient(), "资料测试丙改", "new"));
     }
 
     [Fact]
@@ -80,7 +84,7 @@ public class UserCentreTests
         Assert.Equal("2", site.Sql("select number from [user] where name='登录测试丁'"));
         string box = client.Get("/user/login.aspx");
         Assert.Contains("欢迎您：登录测试丁", box);
-        Assert.Contains("已经登陆：1次", box);
+        Assert.Contains("已经登陆：2次", box);
         Assert.Contains("<a href='/user/index.aspx'", box);
         Assert.Contains("<title>示例企业网站用户管理系统</title>", client.Get("/user/index.aspx"));
         string left = client.Get("/user/indexleft.aspx");
@@ -93,6 +97,32 @@ public class UserCentreTests
         string main = client.Get("/user/indexmain.aspx");
         Assert.Equal(HttpStatusCode.OK, client.Last.StatusCode);
         Assert.StartsWith("<script>location.href='/default.aspx'</script>", main);
+    }
+
+    [Fact]
+    public void BoxLoginAndRegistrationAreKnownToTheGuestbookAndCommentsUntilExit()
+    {
+        Assert.Contains("<td  style=\"font-weight:bold;\">留言识别甲</td>", Member("留言识别甲").Get("/leaveword.aspx"));
+        var client = site.NewClient();
+        Assert.Contains("value=\"登陆\"", client.Get("/user/login.aspx"));
+        Login(client, "留言识别甲", "pw");
+        Assert.Contains("<td  style=\"font-weight:bold;\">留言识别甲</td>", client.Get("/leaveword.aspx"));
+        Assert.Contains("留言成功", client.Post("/leaveword.aspx?action=nm&name&titlel&content", F("name", "", "titlel", "会员主题", "content", "盒登录会员留言")));
+        Assert.Equal("留言识别甲|yes", site.Sql("select user, state from leaveword where content='盒登录会员留言'"));
+        string news = site.Sql("select [values] from data where name='news'");
+        site.Sql("update data set [values]=replace([values], ',yes,yes', ',yes,no') where name='news'");
+        try
+        {
+            client.Get("/news.aspx?action=pl&wzid=1");
+            Assert.Contains("评论成功", client.Post("/news.aspx?action=xrpl&name&content&id=1", F("name", "", "content", "盒登录会员评论")));
+        }
+        finally
+        {
+            site.Sql($"update data set [values]='{news.Replace("'", "''")}' where name='news'");
+        }
+        Assert.Equal("留言识别甲", site.Sql("select user from pinglun where content='盒登录会员评论'"));
+        client.Get("/user/indexleft.aspx?action=exit");
+        Assert.Contains("<input name=\"name\" type=\"text\" id=\"name\"", client.Get("/leaveword.aspx"));
     }
 
     private static Dictionary<string, string> Order(string name, string number = "2")
@@ -147,7 +177,11 @@ public class UserCentreTests
         const string yp = "/user/job.aspx?action=yp";
         string page = member.Get(yp);
         Assert.Contains($"<option value=\"{sort}\">应聘测试职位</option>", page);
-        var form = F("sort", sort, "name", "应聘人甲", "phone", "555", "sex", "男", "matrimony", "未婚", "content", "简历");
+        var form = F("sort", sort, "name", "", "phone", "555", "sex", "男", "matrimony", "未婚", "content", "简历");
+        page = member.PostBack(yp, page, form, "add");
+        Assert.Contains("姓名不能为空", page);
+        Assert.Single(Regex.Matches(page, ">应聘测试职位</option>"));
+        form["name"] = "应聘人甲";
         Assert.Contains("恭喜，添加成功", member.PostBack(yp, page, form, "add"));
         string id = site.Sql("select id from userjob where username='应聘测试庚'");
         Assert.DoesNotContain("应聘人甲", Member("应聘测试辛").Get("/user/job.aspx?action=all"));
