@@ -12,7 +12,8 @@ if [ "$ROOT" != "$(realpath site)" ]; then
     mkdir -p "$ROOT/bin"
     cp -r site/bin/. "$ROOT/bin/"
 fi
-mkdir -p "$ROOT/App_Data" "$ROOT/upload"
+mkdir -p "$ROOT/App_Data" "$ROOT/upload" "$ROOT/js"
+cp stubs/menujs.js "$ROOT/js/"
 if [ ! -f "$ROOT/App_Data/site.db" ]; then
     cat db/schema.sql db/seed.sql | sqlite3 "$ROOT/App_Data/site.db"
 fi

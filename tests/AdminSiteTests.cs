@@ -476,4 +476,29 @@ public class AdminSiteTests
         Assert.Contains("Googlebot", client.Get("/admin/zz.aspx?action=google"));
         Assert.Contains("Googlebot", client.Get("/admin/zz.aspx?action=all"));
     }
+
+    [Fact]
+    public void WrittenAdAndMenuScriptsAreServedAsGb2312()
+    {
+        var admin = Admin();
+        Submit(admin, "/admin/gg.aspx?action=add", F("ggmc", "编码广告", "ggbq", "{$adgb}", "ggdm", "新品推荐"), "add");
+        Submit(admin, "/admin/menu.aspx?action=add", F("name", "编码菜单", "enname", "Code", "url", "/code"), "add");
+        Submit(admin, $"/admin/menu.aspx?action=addchild&id={site.Sql("select id from menu where name='编码菜单'")}", F("name", "编码子菜单", "enname", "Child", "url", "/child"), "add");
+        foreach (var (url, text) in new[] { ($"/gg/{site.Sql("select ggdz from gg where ggmc='编码广告'")}.js", "新品推荐"), ("/js/menu.js", "编码子菜单") })
+        {
+            byte[] bytes = admin.GetBytes(url);
+            Assert.Equal("gb2312", admin.Last.Content.Headers.ContentType.CharSet);
+            Assert.Contains(text, Encoding.GetEncoding("gb2312").GetString(bytes));
+        }
+    }
+
+    [Fact]
+    public void TheMenuDropDownScriptIsServedWithTheMembersTheMenuScriptsCall()
+    {
+        string script = site.NewClient().Get("/js/menujs.js");
+        foreach (string member in new[] { "isSupported", "direction", "down:", "reference", "bottomLeft", "function mtDropDownSet(", ".addMenu =", ".addItem =", "renderAll" })
+        {
+            Assert.Contains(member, script);
+        }
+    }
 }

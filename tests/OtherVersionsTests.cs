@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Site.Tests;
@@ -82,6 +83,20 @@ public class OtherVersionsTests
         Assert.Contains("<a href='?seplx=dele1&filename=/note7.txt'>删除</a>", client.Get("/web/file.aspx"));
         Assert.Contains("删除成功", client.Get("/web/file.aspx?seplx=dele1&filename=/note7.txt"));
         Assert.False(File.Exists(Path.Combine(upload, "note7.txt")));
+    }
+
+    [Fact]
+    public void PicturesThePagesLinkAndTheFileManagersPreviewLinksAreServed()
+    {
+        var client = site.NewClient();
+        Assert.StartsWith("GIF", Encoding.ASCII.GetString(client.GetBytes("/image/dg.gif")));
+        Assert.Equal(HttpStatusCode.OK, client.Last.StatusCode);
+        client.AdminLogin();
+        string page = client.PostBack("/web/file.aspx", client.Get("/web/file.aspx"), new Dictionary<string, string>(), "up");
+        client.PostBack("/web/file.aspx", page, new Dictionary<string, string>(), "upfile", new Dictionary<string, (string, byte[])> { ["fileup"] = ("preview8.txt", Encoding.ASCII.GetBytes("seen")) });
+        string link = Regex.Match(client.Get("/web/file.aspx"), "href='([^']*preview8.txt)'>预览</a>").Groups[1].Value;
+        Assert.Equal("seen", client.Get(new Uri(link).PathAndQuery));
+        Assert.Equal(HttpStatusCode.OK, client.Last.StatusCode);
     }
 
     [Fact]
