@@ -31,24 +31,13 @@ public class FrontTests
         return client;
     }
 
-    /// <summary>Runs action with field <paramref name="field"/> of data row <paramref name="name"/> set to value, then restores the row.</summary>
-    private void WithData(string name, int field, string value, Action action)
-    {
-        string old = site.Sql($"select [values] from data where name='{name}'");
-        var parts = old.Split(',');
-        parts[field] = value;
-        site.Sql($"update data set [values]='{string.Join(",", parts).Replace("'", "''")}' where name='{name}'");
-        try { action(); }
-        finally { site.Sql($"update data set [values]='{old.Replace("'", "''")}' where name='{name}'"); }
-    }
-
     [Fact]
     public void NewsListsPagesACategoryWithItsChildrenAndShowsTheDetailCountingTheHit()
     {
         string top = Sort("news", "前台新闻父类"), child = Sort("news", "前台新闻子类", top);
         string a = Item("news", top, "前台父类新闻"), b = Item("news", child, "前台子类新闻");
         var client = site.NewClient();
-        WithData("news", 4, "1", () =>
+        site.WithData("news", 4, "1", () =>
         {
             string first = client.Get($"/newssort-{top}.aspx");
             Assert.Contains("<title>前台新闻父类</title>", first);
@@ -133,7 +122,7 @@ public class FrontTests
             Assert.Equal("前台评论会员", site.Sql($"select user from pinglun where sf='{kind}' and bh='{id}' and content='会员说{kind}'"));
             Assert.Contains("会员说" + kind, guest.Get($"/{kind}-{id}.aspx"));
         }
-        WithData("news", 16, "no", () =>
+        site.WithData("news", 16, "no", () =>
         {
             var guest = site.NewClient();
             guest.Get("/news.aspx?action=pl&wzid=1");
@@ -149,7 +138,7 @@ public class FrontTests
         Item("news", sort, "前台图片新闻");
         foreach (string mode in new[] { "2", "3" })
         {
-            WithData("news", 1, mode, () => Assert.Contains("前台图片新闻EN", site.NewClient().Get($"/news.aspx?sortid={sort}&action=en")));
+            site.WithData("news", 1, mode, () => Assert.Contains("前台图片新闻EN", site.NewClient().Get($"/news.aspx?sortid={sort}&action=en")));
         }
     }
 
@@ -209,12 +198,12 @@ public class FrontTests
         Assert.DoesNotContain("前台访客留言", list);
         Assert.Contains("在线留言", list);
         site.Sql("insert into leaveword (titlel, content, sj, user, state) values ('t', '前台较早留言', '2026-3-5 20:04:09', 'u', 'yes'), ('t', '前台较晚留言', '2026-3-5 20:04:09', 'u', 'yes')");
-        WithData("leaveword", 1, "1", () =>
+        site.WithData("leaveword", 1, "1", () =>
         {
             Assert.Contains("前台较晚留言", guest.Get("/leavewordpage-1.aspx"));
             Assert.Contains("前台较早留言", guest.Get("/leavewordpage-2.aspx"));
         });
-        WithData("leaveword", 0, "no", () => Assert.DoesNotContain("在线留言", guest.Get("/leaveword.aspx")));
+        site.WithData("leaveword", 0, "no", () => Assert.DoesNotContain("在线留言", guest.Get("/leaveword.aspx")));
     }
 
     [Fact]

@@ -104,6 +104,17 @@ public sealed class SiteFixture : IDisposable
         return output.Trim();
     }
 
+    /// <summary>Runs action with field <paramref name="field"/> of data row <paramref name="name"/> set to value, then restores the row.</summary>
+    public void WithData(string name, int field, string value, Action action)
+    {
+        string old = Sql($"select [values] from data where name='{name}'");
+        var parts = old.Split(',');
+        parts[field] = value;
+        Sql($"update data set [values]='{string.Join(",", parts).Replace("'", "''")}' where name='{name}'");
+        try { action(); }
+        finally { Sql($"update data set [values]='{old.Replace("'", "''")}' where name='{name}'"); }
+    }
+
     /// <summary>Serves the home page from a template holding the given body; the active template row is restored after.</summary>
     public string Render(string body, string language = "cn")
     {

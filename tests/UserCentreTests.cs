@@ -109,17 +109,11 @@ public class UserCentreTests
         Assert.Contains("<td  style=\"font-weight:bold;\">留言识别甲</td>", client.Get("/leaveword.aspx"));
         Assert.Contains("留言成功", client.Post("/leaveword.aspx?action=nm&name&titlel&content", F("name", "", "titlel", "会员主题", "content", "盒登录会员留言")));
         Assert.Equal("留言识别甲|yes", site.Sql("select user, state from leaveword where content='盒登录会员留言'"));
-        string news = site.Sql("select [values] from data where name='news'");
-        site.Sql("update data set [values]=replace([values], ',yes,yes', ',yes,no') where name='news'");
-        try
+        site.WithData("news", 16, "no", () =>
         {
             client.Get("/news.aspx?action=pl&wzid=1");
             Assert.Contains("评论成功", client.Post("/news.aspx?action=xrpl&name&content&id=1", F("name", "", "content", "盒登录会员评论")));
-        }
-        finally
-        {
-            site.Sql($"update data set [values]='{news.Replace("'", "''")}' where name='news'");
-        }
+        });
         Assert.Equal("留言识别甲", site.Sql("select user from pinglun where content='盒登录会员评论'"));
         client.Get("/user/indexleft.aspx?action=exit");
         Assert.Contains("<input name=\"name\" type=\"text\" id=\"name\"", client.Get("/leaveword.aspx"));
