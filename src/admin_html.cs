@@ -71,8 +71,8 @@ public class admin_html : System.Web.UI.Page, System.Web.SessionState.IRequiresS
         Response.Flush();
     }
     protected void GenerateStaticPage(string url, string mc) {
-        if (System.IO.Directory.Exists(Server.MapPath("../pichtml/")) == false) {
-            System.IO.Directory.CreateDirectory(Server.MapPath("../pichtml/"));
+        if (System.IO.Directory.Exists(Server.MapPath("../" + CategoryDir + "/")) == false) {
+            System.IO.Directory.CreateDirectory(Server.MapPath("../" + CategoryDir + "/"));
         }
         System.Net.WebRequest wRequest = System.Net.WebRequest.Create(url + "html=yes&ml=" + CategoryDir + "&kzm=" + FileExtension + "");
         System.IO.Stream str = wRequest.GetResponse().GetResponseStream();
