@@ -27,6 +27,7 @@ public partial class admin_pic : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -313,7 +314,7 @@ public partial class admin_pic : System.Web.UI.Page
 
         DataTable readnewstable = new DataTable();
         readnewstable = db.adaptersql(readnewsid).Tables[0];
-        if (db.adaptersql(readnewsid).Tables[0].Rows.Count != 0)
+        if (page >= 1 && readnewstable.Rows.Count > page * newspage - newspage)
         {
             newid = readnewstable.Rows[page * int.Parse(newspage.ToString()) - int.Parse(newspage.ToString())]["id"].ToString();
             if (Request["sortid"] == null)
@@ -330,7 +331,7 @@ public partial class admin_pic : System.Web.UI.Page
             pictable.Text = "<table class=\"adminhtmltable\" cellpadding=\"5\" cellspacing=\"1\" border=\"0\" style=\"background-color: #ffffff;\">";
             while (dr.Read())
             {
-                pictable.Text = pictable.Text + "<tr bgcolor=\"#ffffff\" onMouseOver=\"this.className='over'\" onMouseOut=\"this.className='out'\"><td><a href=\"pic.aspx?action=edit&id=" + dr["id"].ToString() + "\" title='" + dr["titlel"].ToString() + "'>【" + dr["sortname"].ToString() + "】<span style=\"color:" + dr["color"].ToString() + ";font-weight:" + dr["font"].ToString() + ";font-style:" + dr["font"].ToString() + ";\">" + dr["titlel"].ToString().PadRight(100).Remove(30) + "</span></a></td><td><a href=\"pic.aspx?action=edit&id=" + dr["id"].ToString() + "\">编辑</a></td><td><a href=\"pic.aspx?action=del&id=" + dr["id"].ToString() + "\" onclick=\"return confirm('删除将不可恢复，您真的要删除吗？')\">删除</a></td></tr>";
+                pictable.Text = pictable.Text + "<tr bgcolor=\"#ffffff\" onMouseOver=\"this.className='over'\" onMouseOut=\"this.className='out'\"><td><a href=\"pic.aspx?action=edit&id=" + dr["id"].ToString() + "\" title=\"" + HttpUtility.HtmlEncode(dr["titlel"].ToString()) + "\">【" + HttpUtility.HtmlEncode(dr["sortname"].ToString()) + "】<span style=\"color:" + dr["color"].ToString() + ";font-weight:" + dr["font"].ToString() + ";font-style:" + dr["font"].ToString() + ";\">" + HttpUtility.HtmlEncode(dr["titlel"].ToString().PadRight(100).Remove(30)) + "</span></a></td><td><a href=\"pic.aspx?action=edit&id=" + dr["id"].ToString() + "\">编辑</a></td><td><a href=\"pic.aspx?action=del&id=" + dr["id"].ToString() + "\" onclick=\"return confirm('删除将不可恢复，您真的要删除吗？')\">删除</a></td></tr>";
             }
 
             string sqlstr = "";
@@ -658,7 +659,7 @@ public partial class admin_pic : System.Web.UI.Page
 
         if (scjt.Checked.ToString() == "True")
         {
-            Response.Write("<script>location.href='html.aspx?id=" + Request["id"].ToString() + "'</script>");
+            Response.Write("<script>location.href='html.aspx?id=" + id.ToString() + "'</script>");
         }
     }
     #endregion
