@@ -397,7 +397,7 @@ public class admin_sort : System.Web.UI.Page
         sorttablehtml = sorttablehtml + "<tr><td width=\"100%\" height=\"35px\" class=\"bt\" colspan=\"4\" style=\"text-align: center\" >" + sorttablebt + "</td></tr>";
         while (reader1.Read())
         {
-            sorttablehtml = sorttablehtml + "<tr bgcolor=\"#ACECFF\"><td width=\"60%\" style=\"color: #000000\"><strong>[+]　<a href=\"sort.aspx?action=" + editsortname + "&id=" + reader1["id"].ToString() + "\">" + reader1["name"].ToString() + "&nbsp;&nbsp;" + reader1["enname"].ToString() + "</a></strong></td><td><a href='sort.aspx?action=addchild&id=" + reader1["id"].ToString() + "&attribute=" + sorttablename + "'>添加子分类</a></td><td><a href=\"sort.aspx?action=" + editsortname + "&id=" + reader1["id"].ToString() + "\">编辑</a></td><td><a href=\"sort.aspx?action=" + delsortname + "&id=" + reader1["id"].ToString() + "\" onclick=\"return confirm('删除将不可恢复，您真的要删除吗？')\">删除</a></td></tr>";
+            sorttablehtml = sorttablehtml + "<tr bgcolor=\"#ACECFF\"><td width=\"60%\" style=\"color: #000000\"><strong>[+]　<a href=\"sort.aspx?action=" + editsortname + "&id=" + reader1["id"].ToString() + "\">" + HttpUtility.HtmlEncode(reader1["name"].ToString()) + "&nbsp;&nbsp;" + HttpUtility.HtmlEncode(reader1["enname"].ToString()) + "</a></strong></td><td><a href='sort.aspx?action=addchild&id=" + reader1["id"].ToString() + "&attribute=" + sorttablename + "'>添加子分类</a></td><td><a href=\"sort.aspx?action=" + editsortname + "&id=" + reader1["id"].ToString() + "\">编辑</a></td><td><a href=\"sort.aspx?action=" + delsortname + "&id=" + reader1["id"].ToString() + "\" onclick=\"return confirm('删除将不可恢复，您真的要删除吗？')\">删除</a></td></tr>";
             sortid = int.Parse(reader1["id"].ToString());
 
             i = "";
@@ -425,7 +425,7 @@ public class admin_sort : System.Web.UI.Page
             {
                 i = lastindent;
             }
-            sorttablehtml = sorttablehtml + "<tr bgcolor=\"#ffffff\" onMouseOver=\"this.className='over'\" onMouseOut=\"this.className='out'\"><td width=\"60%\" >" + i + "|—<a href=\"sort.aspx?action=" + editsortname + "&id=" + reader["id"].ToString() + "\">" + reader["name"].ToString() + "&nbsp;&nbsp;" + reader["enname"].ToString() + "</a></td><td><a href='sort.aspx?action=addchild&id=" + reader["id"].ToString() + "&attribute=" + sorttablename + "'>添加子分类</a></td><td><a href=\"sort.aspx?action=" + editsortname + "&id=" + reader["id"].ToString() + "\">编辑</a></td><td><a href=\"sort.aspx?action=" + delsortname + "&id=" + reader["id"].ToString() + "\" onclick=\"return confirm('删除将不可恢复，您真的要删除吗？')\">删除</a></td></tr>";
+            sorttablehtml = sorttablehtml + "<tr bgcolor=\"#ffffff\" onMouseOver=\"this.className='over'\" onMouseOut=\"this.className='out'\"><td width=\"60%\" >" + i + "|—<a href=\"sort.aspx?action=" + editsortname + "&id=" + reader["id"].ToString() + "\">" + HttpUtility.HtmlEncode(reader["name"].ToString()) + "&nbsp;&nbsp;" + HttpUtility.HtmlEncode(reader["enname"].ToString()) + "</a></td><td><a href='sort.aspx?action=addchild&id=" + reader["id"].ToString() + "&attribute=" + sorttablename + "'>添加子分类</a></td><td><a href=\"sort.aspx?action=" + editsortname + "&id=" + reader["id"].ToString() + "\">编辑</a></td><td><a href=\"sort.aspx?action=" + delsortname + "&id=" + reader["id"].ToString() + "\" onclick=\"return confirm('删除将不可恢复，您真的要删除吗？')\">删除</a></td></tr>";
             sortid = int.Parse(reader["id"].ToString());
             lastattributeid = int.Parse(reader["attributeid"].ToString());
             lastindent = i;
