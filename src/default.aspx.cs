@@ -148,8 +148,8 @@ public partial class _Default : System.Web.UI.Page
           // or indexing [1] throws.
           if (sdr["values"].ToString().Split(',')[0] == "yes")
           {
-              // The English and traditional checks are independent ifs. A session that is "en"
-              // with "ft" still set writes both the English and the traditional output.
+              // The English check comes first. A session that is "en" with "ft" still set writes
+              // only the English output.
               if (Session["language"] == "en")
               {
                   // The file is checked on disk first. A missing static page gets an error box
@@ -171,7 +171,7 @@ public partial class _Default : System.Web.UI.Page
               }
               // The simplified Chinese page is used only when "ft" is not set, because traditional
               // sessions also carry language "cn".
-              if (HttpContext.Current.Session["ft"] == "ft")
+              else if (HttpContext.Current.Session["ft"] == "ft")
               {
                   if (bool.Parse(File.Exists(Server.MapPath("ftindex" + sdr["values"].ToString().Split(',')[1] + "")).ToString()))
                   {
