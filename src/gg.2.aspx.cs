@@ -80,7 +80,7 @@ public partial class admin_gg : System.Web.UI.Page
         DateTime now = System.DateTime.Now;
         lj = now.ToString("yyyyMMddHHmmss");
         StreamWriter sw = new StreamWriter(Server.MapPath("../gg/" + lj + ".js"), false, gb2312);
-        sw.Write("document.writeln('" + ggdm.Text.Replace("\r\n", "") + "')");
+        sw.Write("document.writeln('" + ggdm.Text.Replace("\r\n", "").Replace("\\", "\\\\").Replace("'", "\\'") + "')");
         sw.Close();
         sw.Dispose();
         string sql;
@@ -108,7 +108,7 @@ public partial class admin_gg : System.Web.UI.Page
         sql = "update gg set ggmc='" + sqltext(ggmc.Text) + "',ggbq='" + sqltext(ggbq.Text) + "',ggdm='" + sqltext(ggdm.Text.Replace("\r\n", "")) + "' where id=" + Convert.ToInt32(Request["id"]) + "";
         Encoding gb2312 = Encoding.GetEncoding("gb2312");
         StreamWriter sw = new StreamWriter(Server.MapPath("../gg/" + Session["file"].ToString() + ".js"), false, gb2312);
-        sw.Write("document.writeln('" + ggdm.Text.Replace("\r\n", "") + "')");
+        sw.Write("document.writeln('" + ggdm.Text.Replace("\r\n", "").Replace("\\", "\\\\").Replace("'", "\\'") + "')");
         sw.Close();
         sw.Dispose();
         Response.Write("<script>alert('修改成功！')</script>");
