@@ -94,6 +94,7 @@ public partial class placard : System.Web.UI.Page
             {
                 placardhtml = db.templet(dr["enshare"].ToString(), dr["encss"].ToString());
             }
+            placardid.Close();
         }
         dr.Close();
     }
