@@ -82,7 +82,7 @@ public partial class search : System.Web.UI.Page
             Response.Write(searchhtml);
         }
         #endregion
-        if (Request["page"] != null)
+        if (Request["page"] != null && Session["zt"] != null)
         {
             #region 分页
             if (Session["zt"].ToString() == "news")
