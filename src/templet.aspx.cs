@@ -237,6 +237,16 @@ public class admin_stylel : System.Web.UI.Page
     {
         return s.Replace("'", "''");
     }
+    private bool templetfile(string n)
+    {
+        if (string.IsNullOrEmpty(n)) return false;
+        string[] cols = { "index", "enindex", "news", "ennews", "ncontent", "enncontent", "product", "enproduct", "pcontent", "enpcontent", "down", "endown", "dcontent", "endcontent", "job", "enjob", "jcontent", "enjcontent", "lylist", "enlylist", "share", "enshare", "css", "encss" };
+        System.Data.DataTable dt = db.adaptersql("select * from templet where id=" + sqlid() + "").Tables[0];
+        foreach (System.Data.DataRow r in dt.Rows)
+            foreach (string c in cols)
+                if (string.Equals(r[c].ToString().Trim(), n.Trim(), StringComparison.OrdinalIgnoreCase)) return true;
+        return false;
+    }
     protected void masterr()
     {
         string sql = "select * from templet order by id desc";
@@ -343,7 +353,7 @@ public class admin_stylel : System.Web.UI.Page
         { Response.Write("<script>alert('css样式风格不能为空！')</script>"); return; }
         string sql = "update templet set name='" + sqlstr(name.Text.Trim()) + "', [index]='" + sqlstr(index.Text.Trim()) + "',[enindex]='"+sqlstr(enindex.Text.Trim())+"',[news]='"+sqlstr(news.Text.Trim())+"',[ennews]='"+sqlstr(ennews.Text.Trim())+"',[ncontent]='"+sqlstr(ncontent.Text.Trim())+"',[enncontent]='"+sqlstr(enncontent.Text.Trim())+"',[product]='"+sqlstr(product.Text.Trim())+"',[enproduct]='"+sqlstr(enproduct.Text.Trim())+"',[pcontent]='"+sqlstr(pcontent.Text.Trim())+"',[enpcontent]='"+sqlstr(enpcontent.Text.Trim())+"',[down]='"+sqlstr(down.Text.Trim())+"',[endown]='"+sqlstr(endown.Text.Trim())+"',[dcontent]='"+sqlstr(dcontent.Text.Trim())+"',[endcontent]='"+sqlstr(endcontent.Text.Trim())+"',[job]='"+sqlstr(job.Text.Trim())+"',[enjob]='"+sqlstr(enjob.Text.Trim())+"',[jcontent]='"+sqlstr(jcontent.Text.Trim())+"',[enjcontent]='"+sqlstr(enjcontent.Text.Trim())+"',[lylist]='"+sqlstr(lylist.Text.Trim())+"',[enlylist]='"+sqlstr(enlylist.Text.Trim())+"',[share]='"+sqlstr(share.Text.Trim())+"',[enshare]='"+sqlstr(enshare.Text.Trim())+"',[css]='"+sqlstr(css.Text.Trim())+"',[encss]='"+sqlstr(encss.Text.Trim())+"',[pic]='"+sqlstr(mbyl.Text.Trim())+"' where id="+sqlid()+"";
         db.executesql(sql);
-        Response.Write("<table width='90' height='150' border='0' align='center' cellpadding='0' cellspacing='0'><tr><td>&nbsp;</td></tr></table><table width='350' border='0' align='center' cellpadding='1' cellspacing='1' bgcolor='#00FFFF' class='ts'style='font-size:12px;color:#ff0000;'><tr><td height='27' bgcolor='#" + "0099FF" + "' style='font-weight:bold; color:#FFFFFF; text-align:center;'>操作提示</td></tr><tr><td bgcolor='#FFFFFF'><table width='100%' border='0' cellpadding='0' cellspacing='0'><tr><td><div align='center'><img border='0' src='/image/ok.gif'/></div></td><td style='font-size:12px; color:#FF0000;'>" + "恭喜，修改成功！" + "</td></tr></table></td></tr><tr style='text-align:center;'><td bgcolor='#FFFFFF'><a href='"+HttpContext.Current.Request.Url.ToString()+"'>&nbsp;返回上一页</a>" + "&nbsp;&nbsp;&nbsp;&nbsp;" + "<a href='templet.aspx'>返回列表&nbsp;</a></td></tr></table>");
+        Response.Write("<table width='90' height='150' border='0' align='center' cellpadding='0' cellspacing='0'><tr><td>&nbsp;</td></tr></table><table width='350' border='0' align='center' cellpadding='1' cellspacing='1' bgcolor='#00FFFF' class='ts'style='font-size:12px;color:#ff0000;'><tr><td height='27' bgcolor='#" + "0099FF" + "' style='font-weight:bold; color:#FFFFFF; text-align:center;'>操作提示</td></tr><tr><td bgcolor='#FFFFFF'><table width='100%' border='0' cellpadding='0' cellspacing='0'><tr><td><div align='center'><img border='0' src='/image/ok.gif'/></div></td><td style='font-size:12px; color:#FF0000;'>" + "恭喜，修改成功！" + "</td></tr></table></td></tr><tr style='text-align:center;'><td bgcolor='#FFFFFF'><a href='"+HttpUtility.HtmlAttributeEncode(HttpContext.Current.Request.Url.ToString())+"'>&nbsp;返回上一页</a>" + "&nbsp;&nbsp;&nbsp;&nbsp;" + "<a href='templet.aspx'>返回列表&nbsp;</a></td></tr></table>");
         actionbt.Text = "<script>ae.style.display=\"none\";</script>";
     }
     protected void jerque()
@@ -374,6 +384,7 @@ public class admin_stylel : System.Web.UI.Page
         try
         {
         System.Text.Encoding utf = System.Text.Encoding.GetEncoding("utf-8");
+        if (!templetfile(Request["name"])) throw new FileNotFoundException();
         System.IO.StreamReader read = new System.IO.StreamReader(Server.MapPath("../" + Request["name"] + ""), utf);
         if (Request["sx"].ToString()=="css")
         {
@@ -395,12 +406,13 @@ public class admin_stylel : System.Web.UI.Page
         catch
         {
             Response.Write("<script>alert('找不到此模板！')</script>");
-            Response.Write("<script>window.location.href='templet.aspx?action=edit&id=" + Request["id"] + "'</script>");
+            Response.Write("<script>window.location.href='templet.aspx?action=edit&id=" + sqlid() + "'</script>");
         }
     }
     protected void save_Click(object sender, EventArgs e)
     {
         System.Text.Encoding utf = System.Text.Encoding.GetEncoding("utf-8");
+        if (!templetfile(Request["name"])) { Response.Write("<script>alert('找不到此模板！')</script>"); return; }
         System.IO.StreamWriter wr = new StreamWriter(Server.MapPath("../" + Request["name"] + ""), false, utf);
         
             if (Request["sx"]=="css")
@@ -417,7 +429,7 @@ public class admin_stylel : System.Web.UI.Page
         wr.Close();
         wr.Dispose();
         Response.Write("<script>alert('保存成功！')</script>");
-        Response.Write("<script>window.location.href='templet.aspx?action=edit&id=" + Request["id"] + "'</script>");
+        Response.Write("<script>window.location.href='templet.aspx?action=edit&id=" + sqlid() + "'</script>");
     }
     protected void editnews_Click(object sender, EventArgs e)
     {
@@ -445,7 +457,7 @@ public class admin_stylel : System.Web.UI.Page
     }
     protected void black_Click(object sender, EventArgs e)
     {
-        Response.Write("<script>window.location.href='templet.aspx?action=edit&id=" + Request["id"] + "'</script>");
+        Response.Write("<script>window.location.href='templet.aspx?action=edit&id=" + sqlid() + "'</script>");
     }
     protected void editlylist_Click(object sender, EventArgs e)
     {
