@@ -85,9 +85,9 @@ namespace valtaria
                 }
                 else
                 {
-                    // With no category, every "and" is stripped from the flag text. With only hot
-                    // set, " hot='True' and " becomes "where  hot='True'  ".
-                    condition = "where " + hotstr.Replace("and", "").ToString();
+                    // With no category, the trailing "and" is stripped from the flag text. With only hot
+                    // set, " hot='True' and " becomes "where  hot='True' ".
+                    condition = "where " + Regex.Replace(hotstr, @"and\s*$", "");
                     // With neither flag set, only "where " is left, so the clause is dropped and
                     // the query reads the whole table.
                     if (condition.ToString().Trim() == "where")
@@ -361,9 +361,9 @@ namespace valtaria
                 }
                 else
                 {
-                    // Every "and" in the flag text is removed when no category is given, and a
+                    // The trailing "and" in the flag text is removed when no category is given, and a
                     // bare "where" is cleared on the next line.
-                    condition = "where " + hotstr.Replace("and", "").ToString();
+                    condition = "where " + Regex.Replace(hotstr, @"and\s*$", "");
                     if (condition.ToString().Trim() == "where")
                     {
                         condition = "";
