@@ -291,10 +291,10 @@ namespace valtaria
                 }
                 else
                 {
-                    // With one flag, " hot='True' and " becomes "where  hot='True'  " once every
-                    // "and" is removed. With no flag the bare "where" is cleared, so no empty
+                    // With one flag, " hot='True' and " becomes "where  hot='True' " once the
+                    // trailing "and" is removed. With no flag the bare "where" is cleared, so no empty
                     // where clause reaches the query.
-                    this.condition = "where " + flagCondition.Replace("and", "");
+                    this.condition = "where " + Regex.Replace(flagCondition, @"and\s*$", "");
                     if (this.condition.ToString().Trim() == "where")
                     {
                         this.condition = "";
