@@ -437,11 +437,11 @@ namespace valtaria
                             {
                                 // Captions come from the titlel column, cut or padded to
                                 // mystrlength characters in the same way as job captions.
-                                scode = scode + "\nimgUrl" + numberone + "=\"" + adapterrd["spic"].ToString() + "\";\nimgtext" + numberone + "=\"" + adapterrd["titlel"].ToString().PadRight(200).Remove(int.Parse(mystrlength)) + "\";\nimgLink" + numberone + "=escape(\"/" + cndirectory + "/news/news-" + adapterrd["id"].ToString() + "" + kzm + "\");";
+                                scode = scode + "\nimgUrl" + numberone + "=\"" + escapejsvalue(adapterrd["spic"].ToString()) + "\";\nimgtext" + numberone + "=\"" + escapejsvalue(adapterrd["titlel"].ToString().PadRight(200).Remove(int.Parse(mystrlength))) + "\";\nimgLink" + numberone + "=escape(\"/" + cndirectory + "/news/news-" + adapterrd["id"].ToString() + "" + kzm + "\");";
                             }
                             else
                             {
-                                scode = scode + "\nimgUrl" + numberone + "=\"" + adapterrd["spic"].ToString() + "\";\nimgtext" + numberone + "=\"" + adapterrd["titlel"].ToString().PadRight(200).Remove(int.Parse(mystrlength)) + "\";\nimgLink" + numberone + "=escape(\"news-" + adapterrd["id"].ToString() + ".aspx\");";
+                                scode = scode + "\nimgUrl" + numberone + "=\"" + escapejsvalue(adapterrd["spic"].ToString()) + "\";\nimgtext" + numberone + "=\"" + escapejsvalue(adapterrd["titlel"].ToString().PadRight(200).Remove(int.Parse(mystrlength))) + "\";\nimgLink" + numberone + "=escape(\"news-" + adapterrd["id"].ToString() + ".aspx\");";
 
                             }
                         }
@@ -449,11 +449,11 @@ namespace valtaria
                         {
                             if (System.Web.HttpContext.Current.Request["html"] == "yes")
                             {
-                                scode = scode + "\nimgUrl" + numberone + "=\"" + adapterrd["spic"].ToString() + "\";\nimgtext" + numberone + "=\"" + adapterrd["entitlel"].ToString().PadRight(200).Remove(int.Parse(mystrlength)) + "\";\nimgLink" + numberone + "=escape(\"/" + endirectory + "/news/news-" + adapterrd["id"].ToString() + "" + kzm + "\");";
+                                scode = scode + "\nimgUrl" + numberone + "=\"" + escapejsvalue(adapterrd["spic"].ToString()) + "\";\nimgtext" + numberone + "=\"" + escapejsvalue(adapterrd["entitlel"].ToString().PadRight(200).Remove(int.Parse(mystrlength))) + "\";\nimgLink" + numberone + "=escape(\"/" + endirectory + "/news/news-" + adapterrd["id"].ToString() + "" + kzm + "\");";
                             }
                             else
                             {
-                                scode = scode + "\nimgUrl" + numberone + "=\"" + adapterrd["spic"].ToString() + "\";\nimgtext" + numberone + "=\"" + adapterrd["entitlel"].ToString().PadRight(200).Remove(int.Parse(mystrlength)) + "\";\nimgLink" + numberone + "=escape(\"news-" + adapterrd["id"].ToString() + ".aspx\");";
+                                scode = scode + "\nimgUrl" + numberone + "=\"" + escapejsvalue(adapterrd["spic"].ToString()) + "\";\nimgtext" + numberone + "=\"" + escapejsvalue(adapterrd["entitlel"].ToString().PadRight(200).Remove(int.Parse(mystrlength))) + "\";\nimgLink" + numberone + "=escape(\"news-" + adapterrd["id"].ToString() + ".aspx\");";
 
                             }
 
@@ -494,7 +494,7 @@ namespace valtaria
                     // The joined lists and the sizes are passed to the movie as FlashVars, in both
                     // the object and the embed form.
                     scode = scode + " \ndocument.write('<param name=\"FlashVars\" value=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\">');";
-                    scode = scode + " \ndocument.write('<embed src=\"pixviewer.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ focus_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
+                    scode = scode + " \ndocument.write('<embed src=\"/focus.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ swf_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
                     scode = scode + " \ndocument.write('</object>');</script></span></a>";
                     // The whole script replaces every copy of this tag text, as in jobpic.
                     templethtml = templethtml.Replace(matche.ToString(), scode);
@@ -502,6 +502,11 @@ namespace valtaria
                 }
                 catch { }
             }
+        }
+
+        private static string escapejsvalue(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
         #endregion
     }
