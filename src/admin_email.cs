@@ -16,6 +16,7 @@ public class admin_email : System.Web.UI.Page, IRequiresSessionState {
         if (Request.Cookies["admin"] == null || Request.Cookies["mail"].Value.ToString() == "False") {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
             return;
         }
         if (Request.Cookies["key"].Value.ToString() == "no") {

@@ -58,6 +58,7 @@ public class admin_sort : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -118,6 +119,7 @@ public class admin_sort : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -176,6 +178,7 @@ public class admin_sort : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -233,6 +236,7 @@ public class admin_sort : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -291,6 +295,7 @@ public class admin_sort : System.Web.UI.Page
         if (Request.Cookies["admin"] == null )
         {
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
         }
         else
         {

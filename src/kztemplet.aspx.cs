@@ -15,8 +15,8 @@ public partial class admin_kztemplet : System.Web.UI.Page
     {
 
         if (Request.Cookies["admin"] == null ||
-                Request.Cookies["admin"].Value.ToString() == "") { Response.Write("<script>alert('检查您的登录状态');"); Response.Write("location.href='default.aspx';</script>"); }
-        else if (Request.Cookies["templet"].Value.ToString() == "False") { Response.Write("<script>alert('检查您的登录状态');location.href='default.aspx';</script>"); return; }
+                Request.Cookies["admin"].Value.ToString() == "") { Response.Write("<script>alert('检查您的登录状态');"); Response.Write("location.href='default.aspx';</script>"); Response.End(); }
+        else if (Request.Cookies["templet"].Value.ToString() == "False") { Response.Write("<script>alert('检查您的登录状态');location.href='default.aspx';</script>"); Response.End(); return; }
         else
         {
           

@@ -11,6 +11,7 @@ public partial class admin_list : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -38,6 +39,7 @@ public partial class admin_list : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -67,6 +69,7 @@ public partial class admin_list : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -96,6 +99,7 @@ public partial class admin_list : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
             return;
         }
         //设置文件状态2010-05-22  VIP

@@ -10,6 +10,7 @@ public partial class admin_pinglun : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
             return;
         }
 

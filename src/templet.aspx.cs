@@ -82,6 +82,7 @@ public class admin_stylel : System.Web.UI.Page
     {
         if (Request.Cookies["admin"] == null || Request.Cookies["templet"].Value.ToString() == "False") {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>"); Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
             return;
         }
         if (Request.Cookies["key"].Value.ToString() == "no")

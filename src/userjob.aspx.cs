@@ -40,6 +40,7 @@ public class admin_userjob : System.Web.UI.Page
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
+            Response.End();
             return;
         }
         if (Request.Cookies["key"].Value.ToString() == "no")
