@@ -73,7 +73,7 @@ namespace valtaria
                     }
                     else
                     {
-                        condition = "where " + jobcondition.Replace("and", "").ToString();
+                        condition = "where " + Regex.Replace(jobcondition, @"and\s*$", "");
                         if (condition.ToString().Trim() == "where")
                         {
                             condition = "";
