@@ -123,22 +123,22 @@ namespace valtaria
 								// characters. "Red chair" with n=5 gives "Red c", and with n=12
 								// gives "Red chair" plus three spaces. An n above 200 makes Remove
 								// throw.
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"/"+cndirectory+"/product/product-"+rs["id"].ToString()+""+kzm+"\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"/"+cndirectory+"/product/product-"+rs["id"].ToString()+""+kzm+"\");";
 							}
 							else
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"product-"+rs["id"].ToString()+".aspx\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"product-"+rs["id"].ToString()+".aspx\");";
 							}
 						}
  						if(System.Web.HttpContext.Current.Session["language"]=="en")
 						{
 							if(System.Web.HttpContext.Current.Request["html"]=="yes")
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"/"+endirectory+"/product/product-"+rs["id"].ToString()+""+kzm+"\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"/"+endirectory+"/product/product-"+rs["id"].ToString()+""+kzm+"\");";
 							}
 							else
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"product-"+rs["id"].ToString()+".aspx\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"product-"+rs["id"].ToString()+".aspx\");";
 							}
 						}
 							
@@ -177,7 +177,7 @@ namespace valtaria
 					flash=flash+" \ndocument.write('<param name=\"allowScriptAccess\" value=\"sameDomain\"><param name=\"movie\" value=\"/focus.swf\"><param name=\"quality\" value=\"high\"><param name=\"bgcolor\" value=\"#F0F0F0\">');";
 					flash=flash+" \ndocument.write('<param name=\"menu\" value=\"false\"><param name=wmode value=\"opaque\">');";
 					flash=flash+" \ndocument.write('<param name=\"FlashVars\" value=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\">');";
-					flash=flash+" \ndocument.write('<embed src=\"pixviewer.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ focus_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
+					flash=flash+" \ndocument.write('<embed src=\"/focus.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ swf_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
 					flash=flash+" \ndocument.write('</object>');</script></span></a>";
 
 					// Replace swaps every identical copy of this placeholder at once. A later
@@ -272,11 +272,11 @@ namespace valtaria
 						{
 							if(System.Web.HttpContext.Current.Request["html"]=="yes")
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"/"+cndirectory+"/down/down-"+rs["id"].ToString()+""+kzm+"\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"/"+cndirectory+"/down/down-"+rs["id"].ToString()+""+kzm+"\");";
 							}
 							else
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"down-"+rs["id"].ToString()+".aspx\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"down-"+rs["id"].ToString()+".aspx\");";
 							}
 						}
  						if(System.Web.HttpContext.Current.Session["language"]=="en")
@@ -284,11 +284,11 @@ namespace valtaria
 							if(System.Web.HttpContext.Current.Request["html"]=="yes")
 							{
 								// The English pages take the caption from enname, not name.
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"/"+endirectory+"/down/down-"+rs["id"].ToString()+""+kzm+"\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"/"+endirectory+"/down/down-"+rs["id"].ToString()+""+kzm+"\");";
 							}
 							else
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"down-"+rs["id"].ToString()+".aspx\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"down-"+rs["id"].ToString()+".aspx\");";
 							}
 						}
 							
@@ -319,7 +319,7 @@ namespace valtaria
 					flash=flash+" \ndocument.write('<param name=\"allowScriptAccess\" value=\"sameDomain\"><param name=\"movie\" value=\"/focus.swf\"><param name=\"quality\" value=\"high\"><param name=\"bgcolor\" value=\"#F0F0F0\">');";
 					flash=flash+" \ndocument.write('<param name=\"menu\" value=\"false\"><param name=wmode value=\"opaque\">');";
 					flash=flash+" \ndocument.write('<param name=\"FlashVars\" value=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\">');";
-					flash=flash+" \ndocument.write('<embed src=\"pixviewer.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ focus_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
+					flash=flash+" \ndocument.write('<embed src=\"/focus.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ swf_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
 					flash=flash+" \ndocument.write('</object>');</script></span></a>";
 
 					templethtml=templethtml.Replace(matchitem.ToString(),flash);
@@ -408,11 +408,11 @@ namespace valtaria
 						{
 							if(System.Web.HttpContext.Current.Request["html"]=="yes")
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"/"+cndirectory+"/job/job-"+rs["id"].ToString()+""+kzm+"\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"/"+cndirectory+"/job/job-"+rs["id"].ToString()+""+kzm+"\");";
 							}
 							else
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"job-"+rs["id"].ToString()+".aspx\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["name"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"job-"+rs["id"].ToString()+".aspx\");";
 							}
 						}
  						if(System.Web.HttpContext.Current.Session["language"]=="en")
@@ -420,11 +420,11 @@ namespace valtaria
 							if(System.Web.HttpContext.Current.Request["html"]=="yes")
 							{
 								// The English pages take the caption from enname, not name.
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"/"+endirectory+"/job/job-"+rs["id"].ToString()+""+kzm+"\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"/"+endirectory+"/job/job-"+rs["id"].ToString()+""+kzm+"\");";
 							}
 							else
 							{
-								flash=flash+"\nimgUrl"+i+"=\""+rs["spic"].ToString()+"\";\nimgtext"+i+"=\""+rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen))+"\";\nimgLink"+i+"=escape(\"job-"+rs["id"].ToString()+".aspx\");";
+								flash=flash+"\nimgUrl"+i+"=\""+escapejsvalue(rs["spic"].ToString())+"\";\nimgtext"+i+"=\""+escapejsvalue(rs["enname"].ToString().PadRight(200).Remove(int.Parse(flashlen)))+"\";\nimgLink"+i+"=escape(\"job-"+rs["id"].ToString()+".aspx\");";
 							}
 						}
 							
@@ -453,7 +453,7 @@ namespace valtaria
 					flash=flash+" \ndocument.write('<param name=\"allowScriptAccess\" value=\"sameDomain\"><param name=\"movie\" value=\"/focus.swf\"><param name=\"quality\" value=\"high\"><param name=\"bgcolor\" value=\"#F0F0F0\">');";
 					flash=flash+" \ndocument.write('<param name=\"menu\" value=\"false\"><param name=wmode value=\"opaque\">');";
 					flash=flash+" \ndocument.write('<param name=\"FlashVars\" value=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\">');";
-					flash=flash+" \ndocument.write('<embed src=\"pixviewer.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ focus_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
+					flash=flash+" \ndocument.write('<embed src=\"/focus.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ swf_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
 					flash=flash+" \ndocument.write('</object>');</script></span></a>";
 
 					// Every identical copy of the placeholder is replaced at once.

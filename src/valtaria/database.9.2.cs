@@ -32,7 +32,7 @@ public partial class database
 				{					
 					if (strImg[j].ToString() != "")
 					{
-						strFlash += "\nimgUrl" + i + "=\"" + dr["img"].ToString().Split(',')[j] + "\";\nimgtext" + i + "=\"" + dr["text"].ToString().Split(',')[j] + "\";\nimgLink" + i + "=escape(\"" + dr["link"].ToString().Split(',')[j] + "\");";
+						strFlash += "\nimgUrl" + i + "=\"" + escapejsvalue(dr["img"].ToString().Split(',')[j]) + "\";\nimgtext" + i + "=\"" + escapejsvalue(dr["text"].ToString().Split(',')[j]) + "\";\nimgLink" + i + "=escape(\"" + escapejsvalue(dr["link"].ToString().Split(',')[j]) + "\");";
 						if (i > 1)
 						{
 							strimgUrl += "+\"|\"+imgUrl" + i + "";
@@ -59,7 +59,7 @@ public partial class database
 				strFlash += " \ndocument.write('<param name=\"allowScriptAccess\" value=\"sameDomain\"><param name=\"movie\" value=\"/focus.swf\"><param name=\"quality\" value=\"high\"><param name=\"bgcolor\" value=\"#F0F0F0\">');";
 				strFlash += " \ndocument.write('<param name=\"menu\" value=\"false\"><param name=wmode value=\"opaque\">');";
 				strFlash += " \ndocument.write('<param name=\"FlashVars\" value=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\">');";
-				strFlash += " \ndocument.write('<embed src=\"pixviewer.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ focus_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
+				strFlash += " \ndocument.write('<embed src=\"/focus.swf\" wmode=\"opaque\" FlashVars=\"pics='+pics+'&links='+links+'&texts='+texts+'&borderwidth='+focus_width+'&borderheight='+focus_height+'&textheight='+text_height+'\" menu=\"false\" bgcolor=\"#ffffff\" quality=\"high\" width=\"'+ focus_width +'\" height=\"'+ swf_height +'\" allowScriptAccess=\"sameDomain\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');";
 				strFlash += " \ndocument.write('</object>');</script></span></a>";
 				templethtml = templethtml.Replace("{$sflash(" + dr["id"].ToString() + ")}", strFlash);
 			}
