@@ -1208,7 +1208,7 @@ public partial class down : System.Web.UI.Page
                 string xrpl = "insert into pinglun([bh],[content],[user],[sf],[sj])values('" + Request["id"].ToString().Replace("'", "''") + "','" + Request["content"].ToString().Replace("'", "''") + "','" + wzm.Replace("'", "''") + "','down','" + System.DateTime.Now.ToString() + "')";
                 db.executesql(xrpl);
                 Response.Write("<script>alert('评论成功！')</script>");
-                Response.Write("<script>parent.location.href='down.aspx?id=" + Request["id"].ToString() + "'</script>");
+                Response.Write("<script>parent.location.href='down.aspx?id=" + int.Parse(Request["id"]) + "'</script>");
             }
 
 

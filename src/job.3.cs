@@ -1210,7 +1210,7 @@ public partial class job : System.Web.UI.Page
             string pinlunxr = "insert into pinglun([bh],[content],[user],[sf],[sj])values('" + Request["id"].ToString().Replace("'", "''") + "','" + Request["content"].ToString().Replace("'", "''") + "','" + name.Replace("'", "''") + "','job','" + System.DateTime.Now.ToString() + "')";
             db.executesql(pinlunxr);
             Response.Write("<script>alert('评论成功！')</script>");
-            Response.Write("<script>parent.location.href='job.aspx?id=" + Request["id"].ToString() + "'</script>");
+            Response.Write("<script>parent.location.href='job.aspx?id=" + int.Parse(Request["id"]) + "'</script>");
 
         }
     }

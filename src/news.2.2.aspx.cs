@@ -1155,7 +1155,7 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
         string sqlstr = "insert into pinglun([bh],[content],[user],[sf],[sj])" + "values('" + Request["id"].ToString().Replace("'", "''") + "','" + Request["content"].ToString().Replace("'", "''") + "','" + user.Replace("'", "''") + "','news','" + System.DateTime.Now.ToString() + "')";
         db.executesql(sqlstr);
         Response.Write("<script>alert('评论成功！')</script>");
-        Response.Write("<script>parent.location.href='news.aspx?id=" + Request["id"].ToString() + "'</script>");
+        Response.Write("<script>parent.location.href='news.aspx?id=" + int.Parse(Request["id"]) + "'</script>");
 
     }
     //读取评论

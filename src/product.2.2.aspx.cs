@@ -1091,7 +1091,7 @@ public partial class product : System.Web.UI.Page
     string strmsgSQL = "insert into pinglun([bh],[content],[user],[sf],[sj])values('" + Request["id"].ToString().Replace("'", "''") + "','" + Request["content"].ToString().Replace("'", "''") + "','" + user.Replace("'", "''") + "','product','" + System.DateTime.Now.ToString() + "')";
     db.executesql(strmsgSQL);
     Response.Write("<script>alert('评论成功！')</script>");
-    Response.Write("<script>parent.location.href='product.aspx?id=" + Request["id"].ToString() + "'</script>");
+    Response.Write("<script>parent.location.href='product.aspx?id=" + int.Parse(Request["id"]) + "'</script>");
    }
   }
  }
