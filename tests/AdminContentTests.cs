@@ -262,6 +262,12 @@ public class AdminContentTests
         site.Sql("insert into picsort (name, attributeid) values ('AC4图类', 0)");
         string sortid = One("select max(id) from picsort");
         var client = Admin();
+        string form = client.Get("/admin/pic.aspx?action=add");
+        int files = Directory.GetFiles(Path.Combine(site.WebRoot, "UpFile")).Length;
+        var ended = site.NewClient();
+        string refused = ended.PostBack("/admin/pic.aspx?action=add", form, Fill(form, F("sort", sortid, "titlel", "AC4过期", "content", "x")), "addpic", new Dictionary<string, (string, byte[])> { ["filepic"] = ("p.jpg", Png) });
+        Assert.Equal(files, Directory.GetFiles(Path.Combine(site.WebRoot, "UpFile")).Length);
+        Assert.Contains("没有此项操作权限", refused);
         Assert.Contains("添加成功", Submit(client, "/admin/pic.aspx?action=add", F("sort", sortid, "titlel", "AC4图片", "content", "AC4图文", "sx", "1280×1024"), "addpic", new() { ["filepic"] = ("p.jpg", Png) }));
         string id = One("select id from pic where titlel='AC4图片'");
         Assert.Equal("1280×1024|admin", One($"select sx, admin from pic where id={id}"));
@@ -275,6 +281,8 @@ public class AdminContentTests
         Assert.Contains("图片总数：60", first);
         Assert.Contains($"pic.aspx?action=pic&page=2&sortid={sortid}\">&nbsp&nbsp尾页", first);
         Assert.Contains("AC4图片改", client.Get($"/admin/pic.aspx?action=pic&page=2&sortid={sortid}"));
+        client.Get($"/admin/pic.aspx?action=pic&page=3&sortid={sortid}");
+        Assert.Equal(HttpStatusCode.OK, client.Last.StatusCode);
         Assert.Contains("删除成功", client.Get($"/admin/pic.aspx?action=del&id={id}"));
         Assert.Equal("0", One($"select count(*) from pic where id={id}"));
         site.Sql($"delete from pic where sortid={sortid}; delete from picsort where id={sortid}");

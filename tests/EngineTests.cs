@@ -36,6 +36,23 @@ public class EngineTests
     }
 
     [Fact]
+    public void ListTagsWithNoCategoryFilterByHotAndCommendTogether()
+    {
+        site.Sql("insert into news (sortid, titlel, hot, commend, sj, admin, looknumber, spic, yx) values (0, '热推新闻', 'True', 'True', '2026-3-5 20:04:09', 'admin', 0, '', 0), (0, '只热新闻', 'True', 'False', '2026-3-5 20:04:09', 'admin', 0, '', 0)");
+        foreach (string kind in new[] { "product", "down", "job" })
+        {
+            site.Sql($"insert into {kind} (sortid, name, hot, commend, sj, admin, looknumber, spic, yx) values (0, '热推{kind}', 'True', 'True', '2026-3-5 20:04:09', 'admin', 0, '', 0), (0, '只热{kind}', 'True', 'False', '2026-3-5 20:04:09', 'admin', 0, '', 0)");
+        }
+        string page = site.Render("{$article(0,0,True,True,10,1,30,1,False,False,True,2,0,class='x')}{$product(0,0,True,True,10,1,30,30,False,False,False,0,0,x)}"
+            + "{$down(0,0,True,True,10,1,30,30,False,False,False,0,0,x)}{$job(0,0,True,True,50,1,30,1,False,False,False,0,0,class='x')}");
+        foreach (string name in new[] { "新闻", "product", "down", "job" })
+        {
+            Assert.Contains("热推" + name, page);
+            Assert.DoesNotContain("只热" + name, page);
+        }
+    }
+
+    [Fact]
     public void PicJobTagMapsCountColumnsAndScrollBoxAsTheBuilder()
     {
         site.Sql("insert into job (sortid, name, hot, commend, sj, admin, looknumber, spic, yx) values (0, '图片职位一', 'False', 'False', '2026-3-5 20:04:09', 'admin', 0, '/UpFile/j1.jpg', 0)");
@@ -52,6 +69,8 @@ public class EngineTests
         string page = site.Render("{$pflash(0,0,False,False,1,300,200,12)}", "en");
         Assert.Contains("SlideProduct", page);
         Assert.DoesNotContain("幻灯产品", page);
+        site.Sql("insert into product (sortid, name, hot, commend, sj, admin, looknumber, spic, yx) values (0, '\"引号\"产品', 'False', 'False', '2026-3-5 20:04:09', 'admin', 0, '/UpFile/p2.jpg', 0)");
+        Assert.Contains("imgtext1=\"\\\"引号\\\"产品", site.Render("{$pflash(0,0,False,False,1,300,200,12)}"));
     }
 
     [Fact]

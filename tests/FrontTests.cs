@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text;
 using Xunit;
 
@@ -168,6 +169,9 @@ public class FrontTests
         found = client.Post("/search.aspx?action=product&productsort&name&producttext", new Dictionary<string, string> { ["productsort"] = sort, ["name"] = "content", ["producttext"] = "前台搜索产品内容" });
         Assert.Contains($"product-{product}.aspx", found);
         Assert.Contains($"product-{product}.aspx", client.Get("/searchpage-1.aspx"));
+        var fresh = site.NewClient();
+        fresh.Get("/searchpage-2.aspx");
+        Assert.Equal(HttpStatusCode.OK, fresh.Last.StatusCode);
         Assert.Contains("name=\"name\"", client.Get($"/news.aspx?action=pl&wzid={news}"));
     }
 

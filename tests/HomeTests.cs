@@ -40,6 +40,10 @@ public class HomeTests
             File.WriteAllText(Path.Combine(site.WebRoot, "index.html"), "static");
             Assert.Contains("window.location.href='index.html'", client.Get("/default.aspx"));
             Assert.Contains("<title>示例企业网站</title>", client.Get("/default.aspx?html=yes"));
+            client.Get("/default.aspx?action=ft");
+            string english = client.Get("/default.aspx?action=en");
+            Assert.Contains("【英文】", english);
+            Assert.DoesNotContain("【繁体】", english);
         }
         finally
         {
