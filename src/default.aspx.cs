@@ -155,7 +155,7 @@ public partial class _Default : System.Web.UI.Page
                   // The file is checked on disk first. A missing static page gets an error box
                   // telling the admin to generate it or turn static generation off, instead of a
                   // redirect to a page that does not exist.
-                  if (bool.Parse(File.Exists(Server.MapPath("enindex" + sdr["values"].ToString().Split(',')[1] + "")).ToString()))
+                  if (File.Exists(Server.MapPath("enindex" + sdr["values"].ToString().Split(',')[1] + "")))
                   {
                       Response.Write("<script>window.location.href='enindex" + sdr["values"].ToString().Split(',')[1] + "';</script>");
                   }
@@ -173,7 +173,7 @@ public partial class _Default : System.Web.UI.Page
               // sessions also carry language "cn".
               else if (HttpContext.Current.Session["ft"] == "ft")
               {
-                  if (bool.Parse(File.Exists(Server.MapPath("ftindex" + sdr["values"].ToString().Split(',')[1] + "")).ToString()))
+                  if (File.Exists(Server.MapPath("ftindex" + sdr["values"].ToString().Split(',')[1] + "")))
                   {
                       Response.Write("<script>window.location.href='ftindex" + sdr["values"].ToString().Split(',')[1] + "';</script>");
                   }

@@ -1178,7 +1178,7 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
         {
             System.Data.OleDb.OleDbDataReader dr = db.readsql("select * from [user] where name='" + System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8")).Replace("'", "''") + "'");
             dr.Read();
-            userqx = int.Parse(dr["qx"].ToString().ToString());//权限
+            userqx = int.Parse(dr["qx"].ToString());//权限
             Response.Cookies["qx"].Value = dr["qx"].ToString();
             dr.Close();
         }

@@ -189,7 +189,7 @@ namespace valtaria
                                     // when the session holds the same string instance as the
                                     // literal. A language other than cn or en emits no cell for a
                                     // captioned picture.
-                                    if (System.Web.HttpContext.Current.Session["language"] == (object)"cn")
+                                    if (System.Web.HttpContext.Current.Session["language"] == "cn")
                                     {
                                         // When html=yes, the link points to the static page under
                                         // the language directory with extension kzm. Otherwise it
@@ -211,7 +211,7 @@ namespace valtaria
                                     }
                                     // English pages use the enname column and the English
                                     // directory. Otherwise this matches the Chinese branch.
-                                    if (System.Web.HttpContext.Current.Session["language"] == (object)"en")
+                                    if (System.Web.HttpContext.Current.Session["language"] == "en")
                                     {
                                         if (System.Web.HttpContext.Current.Request["html"] == "yes")
                                         {
@@ -431,7 +431,7 @@ namespace valtaria
                     string imgLinks = "imgLink1";
                     while (adapterrd.Read())
                     {
-                        if (System.Web.HttpContext.Current.Session["language"] == (object)"cn")
+                        if (System.Web.HttpContext.Current.Session["language"] == "cn")
                         {
                             if (System.Web.HttpContext.Current.Request["html"] == "yes")
                             {
@@ -445,7 +445,7 @@ namespace valtaria
 
                             }
                         }
-                        if (System.Web.HttpContext.Current.Session["language"] == (object)"en")
+                        if (System.Web.HttpContext.Current.Session["language"] == "en")
                         {
                             if (System.Web.HttpContext.Current.Request["html"] == "yes")
                             {

@@ -226,7 +226,7 @@ namespace valtaria
                                     // as the literal, such as an interned "cn" stored from a
                                     // literal. When neither branch matches, the cell is not
                                     // emitted, but x still advances.
-                                    if (System.Web.HttpContext.Current.Session["language"] == (object)"cn")
+                                    if (System.Web.HttpContext.Current.Session["language"] == "cn")
                                     {
                                         //中文中文中文中文中文中文中文中文中文中文中文中文中文中文
 
@@ -250,7 +250,7 @@ namespace valtaria
 
                                     // This uses the same reference comparison as the "cn" branch.
                                     // The English title column entitlel is used here.
-                                    if (System.Web.HttpContext.Current.Session["language"] == (object)"en")
+                                    if (System.Web.HttpContext.Current.Session["language"] == "en")
                                     {
                                         //英文英文英文英文英文英文英文英文英文英文英文英文英文英文
 

@@ -207,7 +207,7 @@ namespace valtaria
                                     // Titled cells are written only for the "cn" and "en" session
                                     // languages. For any other value the cell is left out
                                     // entirely.
-                                    if (HttpContext.Current.Session["language"] == (object)"cn")
+                                    if (HttpContext.Current.Session["language"] == "cn")
                                     {
                                         // When the request carries html=yes, links point to the
                                         // static page under the language directory with the kzm
@@ -226,7 +226,7 @@ namespace valtaria
                                         }
                                         
                                     }
-                                    if (HttpContext.Current.Session["language"] == (object)"en")
+                                    if (HttpContext.Current.Session["language"] == "en")
                                     {
                                         if (HttpContext.Current.Request["html"] == "yes")
                                         {
