@@ -10,7 +10,6 @@ using System.Web.UI;
 using System.Resources;
 using System.Web.Configuration;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using FredCK.FCKeditorV2;
 namespace valtaria
 {
