@@ -305,18 +305,18 @@ public partial class admin_pic : System.Web.UI.Page
         string readnews = "";
         if (Request["sortid"] == null)
         {
-            readnewsid = "select top " + page * int.Parse(newspage.ToString()) + " id from pic order by id desc";
+            readnewsid = "select top " + page * newspage + " id from pic order by id desc";
         }
         else
         {
-            readnewsid = "select top " + page * int.Parse(newspage.ToString()) + " id from pic where " + condition.Replace("idz", "") + "";
+            readnewsid = "select top " + page * newspage + " id from pic where " + condition.Replace("idz", "") + "";
         }
 
         DataTable readnewstable = new DataTable();
         readnewstable = db.adaptersql(readnewsid).Tables[0];
         if (page >= 1 && readnewstable.Rows.Count > page * newspage - newspage)
         {
-            newid = readnewstable.Rows[page * int.Parse(newspage.ToString()) - int.Parse(newspage.ToString())]["id"].ToString();
+            newid = readnewstable.Rows[page * newspage - newspage]["id"].ToString();
             if (Request["sortid"] == null)
             {
                 readnews = "select top " + newspage.ToString() + " titlel,id,sortname,color,font from pic where id<=" + newid + " order by id desc";
