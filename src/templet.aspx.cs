@@ -238,14 +238,14 @@ public class admin_stylel : System.Web.UI.Page
     {
         return s.Replace("'", "''");
     }
-    private bool templetfile(string n)
+    //只允许编辑本模板记录中登记的模板文件
+    private bool templetfile(string name)
     {
-        if (string.IsNullOrEmpty(n)) return false;
-        string[] cols = { "index", "enindex", "news", "ennews", "ncontent", "enncontent", "product", "enproduct", "pcontent", "enpcontent", "down", "endown", "dcontent", "endcontent", "job", "enjob", "jcontent", "enjcontent", "lylist", "enlylist", "share", "enshare", "css", "encss" };
-        System.Data.DataTable dt = db.adaptersql("select * from templet where id=" + sqlid() + "").Tables[0];
-        foreach (System.Data.DataRow r in dt.Rows)
-            foreach (string c in cols)
-                if (string.Equals(r[c].ToString().Trim(), n.Trim(), StringComparison.OrdinalIgnoreCase)) return true;
+        if (string.IsNullOrEmpty(name)) return false;
+        string[] columns = { "index", "enindex", "news", "ennews", "ncontent", "enncontent", "product", "enproduct", "pcontent", "enpcontent", "down", "endown", "dcontent", "endcontent", "job", "enjob", "jcontent", "enjcontent", "lylist", "enlylist", "share", "enshare", "css", "encss" };
+        foreach (DataRow row in db.adaptersql("select * from templet where id=" + sqlid() + "").Tables[0].Rows)
+            foreach (string column in columns)
+                if (string.Equals(row[column].ToString().Trim(), name.Trim(), StringComparison.OrdinalIgnoreCase)) return true;
         return false;
     }
     protected void masterr()
