@@ -171,8 +171,8 @@ namespace valtaria
 					flash=flash+" \nvar pics="+imgurl+"";
 					flash=flash+" \nvar links="+imglink+"";
 					flash=flash+" \nvar texts="+imgtext+"";
-					// The object uses swf_height, while the embed below uses focus_height, which
-					// excludes the caption strip.
+					// The object and the embed below both use swf_height, which includes the
+					// caption strip.
 					flash=flash+" \ndocument.write('<object classid=\"clsid:d27cdb6e-ae6d-11cf-96b8-444553540000\" codebase=\"http://fpdownload.macromedia.com/pub/shockwave/cabs/flash/swflash.cab#version=6,0,0,0\" width=\"'+ focus_width +'\" height=\"'+ swf_height +'\">');";
 					flash=flash+" \ndocument.write('<param name=\"allowScriptAccess\" value=\"sameDomain\"><param name=\"movie\" value=\"/focus.swf\"><param name=\"quality\" value=\"high\"><param name=\"bgcolor\" value=\"#F0F0F0\">');";
 					flash=flash+" \ndocument.write('<param name=\"menu\" value=\"false\"><param name=wmode value=\"opaque\">');";
