@@ -220,8 +220,10 @@ public class AdminSiteTests
         string[] row = site.Sql("select id, ggdz from gg where ggmc='后台广告'").Split('|');
         Assert.Equal("document.writeln('<b>广告一</b>')", Gb("gg", row[1] + ".js"));
         Assert.Contains($"/gg/{row[1]}.js", admin.Get("/admin/gg.aspx?action=gl"));
-        Submit(admin, $"/admin/gg.aspx?action=edit&id={row[0]}", F("ggdm", "<a href='/'>广告二</a>"), "edit");
-        Assert.Equal(@"document.writeln('<a href=\'/\'>广告二</a>')", Gb("gg", row[1] + ".js"));
+        Submit(admin, $"/admin/gg.aspx?action=edit&id={row[0]}", F("ggdm", "广告二"), "edit");
+        Assert.Equal("document.writeln('广告二')", Gb("gg", row[1] + ".js"));
+        Submit(admin, $"/admin/gg.aspx?action=edit&id={row[0]}", F("ggdm", "<a href='/'>广告三</a>"), "edit");
+        Assert.Equal(@"document.writeln('<a href=\'/\'>广告三</a>')", Gb("gg", row[1] + ".js"));
         admin.Get($"/admin/gg.aspx?action=del&id={row[0]}");
         Assert.False(File.Exists(Path.Combine(site.WebRoot, "gg", row[1] + ".js")));
         Assert.Equal("0", site.Sql("select count(*) from gg where id=" + row[0]));
