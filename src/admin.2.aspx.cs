@@ -13,7 +13,7 @@ public class admin_admin : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null)
+        if (Session["admin"] == null)
         {
             titlel.Text = "您还没有登陆系统";
             return;

@@ -13,7 +13,7 @@ public class admin_email : System.Web.UI.Page, IRequiresSessionState {
     private valtaria.database db = new valtaria.database();
 
     protected void Page_Load(object sender, System.EventArgs e) {
-        if (Request.Cookies["admin"] == null || Request.Cookies["mail"].Value.ToString() == "False") {
+        if (Session["admin"] == null || Session["admin_mail"].ToString() == "False") {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
             Response.End();

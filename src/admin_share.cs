@@ -25,7 +25,7 @@ public class admin_share : System.Web.UI.Page, IRequiresSessionState {
     }
 
     protected void Page_Load(object sender, System.EventArgs e) {
-        if (Request.Cookies["admin"] == null) {
+        if (Session["admin"] == null) {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
             Response.End();
@@ -82,7 +82,7 @@ public class admin_share : System.Web.UI.Page, IRequiresSessionState {
             + SqlText(content.Value.Trim()) + "','"
             + SqlText(encontent.Value.Trim()) + "','"
             + DateTime.Now.ToString() + "','"
-            + SqlText(Request.Cookies["admin"].Value.ToString()) + "','"
+            + SqlText(Session["admin"].ToString()) + "','"
             + SqlText(kzmb.SelectedValue.ToString()) + "')";
         db.executesql(sql);
         Response.Write("<table width='90' height='150' border='0' align='center' cellpadding='0' cellspacing='0'><tr><td>&nbsp;</td></tr></table><table width='350' border='0' align='center' cellpadding='1' cellspacing='1' bgcolor='#00FFFF' class='ts'style='font-size:12px;color:#ff0000;'><tr><td height='27' bgcolor='#0099FF' style='font-weight:bold; color:#FFFFFF; text-align:center;'>操作提示</td></tr><tr><td bgcolor='#FFFFFF'><table width='100%' border='0' cellpadding='0' cellspacing='0'><tr><td><div align='center'><img border='0' src='/image/ok.gif'/></div></td><td style='font-size:12px; color:#FF0000;'>恭喜，添加成功！</td></tr></table></td></tr><tr style='text-align:center;'><td bgcolor='#FFFFFF'><a href='share.aspx?action=add'>&nbsp;继续添加</a>&nbsp;&nbsp;&nbsp;&nbsp;<a href='share.aspx?action=all'>返回列表&nbsp;</a></td></tr></table>");

@@ -54,7 +54,7 @@ public class admin_sort : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        if ( Request.Cookies["admin"] == null || Request.Cookies["news"].Value.ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("news"))
+        if ( Session["admin"] == null || Session["admin_news"].ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("news"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -115,7 +115,7 @@ public class admin_sort : System.Web.UI.Page
             }
         }
         //分类管理
-        if ( Request.Cookies["admin"] == null || Request.Cookies["product"].Value.ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("product"))
+        if ( Session["admin"] == null || Session["admin_product"].ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("product"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -174,7 +174,7 @@ public class admin_sort : System.Web.UI.Page
                 Response.Write("<script>window.location.href='sort.aspx?action=" + indexsortname + "'</script>");
             }
         }
-        if ( Request.Cookies["admin"] == null || Request.Cookies["down"].Value.ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("down"))
+        if ( Session["admin"] == null || Session["admin_down"].ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("down"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -232,7 +232,7 @@ public class admin_sort : System.Web.UI.Page
                 Response.Write("<script>window.location.href='sort.aspx?action=" + indexsortname + "'</script>");
             }
         }
-        if (Request.Cookies["admin"] == null || Request.Cookies["job"].Value.ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("job"))
+        if (Session["admin"] == null || Session["admin_job"].ToString() == "False" && (Request["action"] + Request["attribute"]).Contains("job"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -292,7 +292,7 @@ public class admin_sort : System.Web.UI.Page
             }
         }
         /////////////有共同部分的独立出来
-        if (Request.Cookies["admin"] == null )
+        if (Session["admin"] == null )
         {
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
             Response.End();

@@ -49,6 +49,8 @@ public class admin_adminlogin : System.Web.UI.Page
         {
             Response.Cookies["admin"].Value = name.Text;
             Session["admin"] = name.Text;
+            foreach (string right in new string[] { "configure", "news", "product", "down", "job", "buy", "leaveword", "message", "user", "admingl", "mail", "templet", "data", "flash", "tag" })
+                Session["admin_" + right] = dr[right].ToString();
             Response.Cookies["configure"].Value = dr["configure"].ToString();
             Response.Cookies["news"].Value = dr["news"].ToString();
             Response.Cookies["product"].Value = dr["product"].ToString();

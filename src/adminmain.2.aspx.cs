@@ -12,7 +12,7 @@ public partial class adminmain : System.Web.UI.Page                             
     valtaria.database db = new valtaria.database();                             //建立数据库连接，调用database类
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null)
+        if (Session["admin"] == null)
         {
             Response.Redirect("adminlogin.aspx");
             return;

@@ -11,7 +11,7 @@ public partial class admin_alladmin : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null || Request.Cookies["admingl"].Value.ToString() == "False")
+        if (Session["admin"] == null || Session["admin_admingl"].ToString() == "False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -28,7 +28,7 @@ public partial class admin_alladmin : System.Web.UI.Page
             editpassword.Visible = true;
             if (editname.Text == "")
             {
-                editname.Text = Request.Cookies["admin"].Value.ToString();
+                editname.Text = Session["admin"].ToString();
                 editname.Enabled = false;
                 return;
             }
@@ -102,7 +102,7 @@ public partial class admin_alladmin : System.Web.UI.Page
     }
     protected void addadmin()
     {
-        string sql = "insert into admin([name],[password],[configure],[news],[product],[down],[job],[buy],[leaveword],[user],[admingl],[mail],[templet],[data],[flash],[tag],[sj],[admin],[message])values('" + sqltext(name.Text.Trim()) + "','" + FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), "MD5") + "','" + configure.Checked.ToString() + "','" + news.Checked.ToString() + "','" + product.Checked.ToString() + "','" + down.Checked.ToString() + "','" + job.Checked.ToString() + "','" + buy.Checked.ToString() + "','" + leaveword.Checked.ToString() + "','" + user.Checked.ToString() + "','" + admingl.Checked.ToString() + "','" + mail.Checked.ToString() + "','" + templet.Checked.ToString() + "','" + data.Checked.ToString() + "','" + flash.Checked.ToString() + "','" + tag.Checked.ToString() + "','" + DateTime.Now.ToString() + "','" + sqltext(Request.Cookies["admin"].Value.ToString()) + "','" + message.Checked.ToString() + "')";
+        string sql = "insert into admin([name],[password],[configure],[news],[product],[down],[job],[buy],[leaveword],[user],[admingl],[mail],[templet],[data],[flash],[tag],[sj],[admin],[message])values('" + sqltext(name.Text.Trim()) + "','" + FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), "MD5") + "','" + configure.Checked.ToString() + "','" + news.Checked.ToString() + "','" + product.Checked.ToString() + "','" + down.Checked.ToString() + "','" + job.Checked.ToString() + "','" + buy.Checked.ToString() + "','" + leaveword.Checked.ToString() + "','" + user.Checked.ToString() + "','" + admingl.Checked.ToString() + "','" + mail.Checked.ToString() + "','" + templet.Checked.ToString() + "','" + data.Checked.ToString() + "','" + flash.Checked.ToString() + "','" + tag.Checked.ToString() + "','" + DateTime.Now.ToString() + "','" + sqltext(Session["admin"].ToString()) + "','" + message.Checked.ToString() + "')";
         db.executesql(sql);
         Response.Write("<script>alert('添加成功！')</script>");
         Response.Write("<script>window.location.href='alladmin.aspx?action=alladmin'</script>");
@@ -167,7 +167,7 @@ public partial class admin_alladmin : System.Web.UI.Page
             Response.Write("<script>alert('两次输入的密码不相同！')</script>");
             return;
         }
-        string sql = "update admin set [password]='" + FormsAuthentication.HashPasswordForStoringInConfigFile(newpassword.Text.Trim().ToLower(), "MD5") + "' where name='" + sqltext(Request.Cookies["admin"].Value.ToString()) + "'";
+        string sql = "update admin set [password]='" + FormsAuthentication.HashPasswordForStoringInConfigFile(newpassword.Text.Trim().ToLower(), "MD5") + "' where name='" + sqltext(Session["admin"].ToString()) + "'";
         db.executesql(sql);
         Response.Write("<script>alert('修改成功！')</script>");
         Response.Write("<script>window.location.href='alladmin.aspx?action=alladmin'</script>");

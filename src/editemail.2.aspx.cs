@@ -14,7 +14,7 @@ public partial class admin_editemail : System.Web.UI.Page                       
     valtaria.database db = new valtaria.database();                           //创建数据库连接，调用database类
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null || Request.Cookies["mail"].Value.ToString() == "False")
+        if (Session["admin"] == null || Session["admin_mail"].ToString() == "False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -87,7 +87,7 @@ public partial class admin_editemail : System.Web.UI.Page                       
 
 
             Scred.Send(Mail);
-            string iceo1 = "update email set [titlel]='" + titlel.Text.Trim().Replace("'", "''") + "',[nr]='" + nr.Value.Trim().Replace("'", "''") + "',[sj]='" + DateTime.Now + "',[editpersonnel]='" + Request.Cookies["admin"].Value.ToString().Replace("'", "''") + "' where id=" + Convert.ToInt32(Request["id"]) + "";  //更新语句
+            string iceo1 = "update email set [titlel]='" + titlel.Text.Trim().Replace("'", "''") + "',[nr]='" + nr.Value.Trim().Replace("'", "''") + "',[sj]='" + DateTime.Now + "',[editpersonnel]='" + Session["admin"].ToString().Replace("'", "''") + "' where id=" + Convert.ToInt32(Request["id"]) + "";  //更新语句
             db.executesql(iceo1);
             Response.Write("<script language='javascript'>alert('重发成功！')</script>");
             Response.Write("<script language='javascript'>window.location.href='email.aspx'</script>");

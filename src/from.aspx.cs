@@ -26,7 +26,7 @@ public class admin_from : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null||Request.Cookies["buy"].Value.ToString()=="False")
+        if (Session["admin"] == null||Session["admin_buy"].ToString()=="False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");

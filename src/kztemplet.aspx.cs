@@ -14,9 +14,9 @@ public partial class admin_kztemplet : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        if (Request.Cookies["admin"] == null ||
-                Request.Cookies["admin"].Value.ToString() == "") { Response.Write("<script>alert('检查您的登录状态');"); Response.Write("location.href='default.aspx';</script>"); Response.End(); }
-        else if (Request.Cookies["templet"].Value.ToString() == "False") { Response.Write("<script>alert('检查您的登录状态');location.href='default.aspx';</script>"); Response.End(); return; }
+        if (Session["admin"] == null ||
+                Session["admin"].ToString() == "") { Response.Write("<script>alert('检查您的登录状态');"); Response.Write("location.href='default.aspx';</script>"); Response.End(); }
+        else if (Session["admin_templet"].ToString() == "False") { Response.Write("<script>alert('检查您的登录状态');location.href='default.aspx';</script>"); Response.End(); return; }
         else
         {
           
@@ -63,7 +63,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
         else if (url.Text.Trim() == "") { Response.Write("<script>alert('请填入手机url');history.back();</script>"); }
         else
         {
-            string strSql = "insert into kztemplet([name],[url],[types],[jurisdiction],[filename]) values('" + name.Text.Trim().Replace("'", "''") + "','" + url.Text.Trim().Replace("'", "''") + "','肥皂泡ASP.NET -会员手机扩展','" + Request.Cookies["templet"].Value.ToString().Replace("'", "''") + "','')";
+            string strSql = "insert into kztemplet([name],[url],[types],[jurisdiction],[filename]) values('" + name.Text.Trim().Replace("'", "''") + "','" + url.Text.Trim().Replace("'", "''") + "','肥皂泡ASP.NET -会员手机扩展','" + Session["admin_templet"].ToString().Replace("'", "''") + "','')";
             execute.executesql(strSql);
             Response.Write("<script>alert('添加完毕');");
             Response.Write("location.href='kztemplet.aspx?bt=Edit';</script>");
@@ -75,7 +75,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
         else if (url.Text.Trim() == "") { Response.Write("<script>alert('请填手机url');history.back();</script>"); }
         else
         {
-            string strSql = "update kztemplet set [name]='" + name.Text.Trim().Replace("'", "''") + "',[url]='" + url.Text.Trim().Replace("'", "''") + "',[jurisdiction]='" + Request.Cookies["templet"].Value.ToString().Replace("'", "''") + "',[filename]='" + "" + "' where id=" + int.Parse(Request["id"].ToString());
+            string strSql = "update kztemplet set [name]='" + name.Text.Trim().Replace("'", "''") + "',[url]='" + url.Text.Trim().Replace("'", "''") + "',[jurisdiction]='" + Session["admin_templet"].ToString().Replace("'", "''") + "',[filename]='" + "" + "' where id=" + int.Parse(Request["id"].ToString());
             execute.executesql(strSql);
             Response.Write("<script>alert('修改完毕');");
             Response.Write("location.href='kztemplet.aspx?bt=Edit';</script>");

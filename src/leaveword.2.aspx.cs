@@ -11,7 +11,7 @@ public partial class admin_leaveword : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null || Request.Cookies["leaveword"].Value.ToString() == "False")
+        if (Session["admin"] == null || Session["admin_leaveword"].ToString() == "False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -148,7 +148,7 @@ protected void addhf_Click(object sender, EventArgs e)
         Response.Write("<script>alert('回复内容不能为空！')</script>");
         return;
     }
-    string sql = "update leaveword set [hfcontent]='" + sqlstr(content.Value.Trim()) + "',[hfsj]='" + DateTime.Now.ToString() + "',[hfr]='" + sqlstr(Request.Cookies["admin"].Value.ToString()) + "' where id=" + sqlid() + "";
+    string sql = "update leaveword set [hfcontent]='" + sqlstr(content.Value.Trim()) + "',[hfsj]='" + DateTime.Now.ToString() + "',[hfr]='" + sqlstr(Session["admin"].ToString()) + "' where id=" + sqlid() + "";
     db.executesql(sql);
     Response.Write("<script>alert('回复成功！')</script>");
     Response.Write("<script>location.href='leaveword.aspx?action=all';</script>");

@@ -7,7 +7,7 @@ public partial class admin_list : System.Web.UI.Page
     public string tablee = "";
     protected void Page_Load(object sender, EventArgs e)
     {
-                    if (Request.Cookies["admin"] == null || (Request["action"] == "news" && Request.Cookies["news"].Value.ToString() == "False"))
+                    if (Session["admin"] == null || (Request["action"] == "news" && Session["admin_news"].ToString() == "False"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -35,7 +35,7 @@ public partial class admin_list : System.Web.UI.Page
         }
 
 
-        if (Request.Cookies["admin"] == null || (Request["action"] == "product" && Request.Cookies["product"].Value.ToString() == "False"))
+        if (Session["admin"] == null || (Request["action"] == "product" && Session["admin_product"].ToString() == "False"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -65,7 +65,7 @@ public partial class admin_list : System.Web.UI.Page
         }
 
         ////管理下载
-        if (Request.Cookies["admin"] == null || (Request["action"] == "down" && Request.Cookies["down"].Value.ToString() == "False"))
+        if (Session["admin"] == null || (Request["action"] == "down" && Session["admin_down"].ToString() == "False"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -95,7 +95,7 @@ public partial class admin_list : System.Web.UI.Page
 
         ////管理招聘
 
-        if (Request.Cookies["admin"] == null || (Request["action"] == "job" && Request.Cookies["job"].Value.ToString() == "False"))
+        if (Session["admin"] == null || (Request["action"] == "job" && Session["admin_job"].ToString() == "False"))
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");

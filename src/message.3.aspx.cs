@@ -13,7 +13,7 @@ public partial class admin_message : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null || Request.Cookies["message"].Value.ToString() == "False")
+        if (Session["admin"] == null || Session["admin_message"].ToString() == "False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -83,14 +83,14 @@ if(content.Value.Trim()==""){
 }
 else
 {
-    string sql = "insert into message([titlel],[content],[sj],[send],[income],[sendzt],[incomezt])values('" + sqlstr(titlel.Text.Trim()) + "','" + sqlstr(content.Value.Trim()) + "','" + DateTime.Now.ToString() + "','" + sqlstr(Request.Cookies["admin"].Value.ToString()) + "','" + sqlstr(sjr.SelectedValue.Trim()) + "','发送','接收')";
+    string sql = "insert into message([titlel],[content],[sj],[send],[income],[sendzt],[incomezt])values('" + sqlstr(titlel.Text.Trim()) + "','" + sqlstr(content.Value.Trim()) + "','" + DateTime.Now.ToString() + "','" + sqlstr(Session["admin"].ToString()) + "','" + sqlstr(sjr.SelectedValue.Trim()) + "','发送','接收')";
                 db.executesql(sql);
                 Response.Write("<script>alert('发送成功！');</script>");
                 Response.Write("<script>location.href='message.aspx?action=all'</script>");
 }}
 }
 protected void readuser(){
-string sql = "select * from [user] where name<>'" + sqlstr(Request.Cookies["admin"].Value.ToString()) + "' order by id desc";
+string sql = "select * from [user] where name<>'" + sqlstr(Session["admin"].ToString()) + "' order by id desc";
       OleDbDataReader tru = db.readsql(sql);
             while (tru.Read())
             {
@@ -116,7 +116,7 @@ db.executesql(sql);
 }
 protected void readmysend(){
 
-    string sql = "select * from message where send='" + sqlstr(Request.Cookies["admin"].Value.ToString()) + "' order by id desc";  //建立SQL语句，并且让表反序按照编号读取内容
+    string sql = "select * from message where send='" + sqlstr(Session["admin"].ToString()) + "' order by id desc";  //建立SQL语句，并且让表反序按照编号读取内容
         GridView1.DataSource = db.adaptersql(sql);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)
@@ -146,7 +146,7 @@ protected void readall(){
 
 }
 protected void readmincome(){
-string sql = "select * from message where income='" + sqlstr(Request.Cookies["admin"].Value.ToString()) + "' order by id desc";  //建立SQL语句，并且让表反序按照编号读取内容
+string sql = "select * from message where income='" + sqlstr(Session["admin"].ToString()) + "' order by id desc";  //建立SQL语句，并且让表反序按照编号读取内容
         GridView1.DataSource = db.adaptersql(sql);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)

@@ -13,7 +13,7 @@ public partial class admin_placard : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null || Request.Cookies["configure"].Value.ToString() == "False")
+        if (Session["admin"] == null || Session["admin_configure"].ToString() == "False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -64,7 +64,7 @@ public partial class admin_placard : System.Web.UI.Page
             Response.Write("<script>alert('内容不能为空！')</script>");
             return;
         }
-        string sql = "insert into placard([titlel],[entitlel],[content],[encontent],[sj],[admin],[kzmb])values('" + sqltext(titlel.Text.Trim()) + "','" + sqltext(entitlel.Text.Trim()) + "','" + sqltext(content.Value.Trim()) + "','" + sqltext(encontent.Value.Trim()) + "','" + DateTime.Now.ToString() + "','" + sqltext(Request.Cookies["admin"].Value.ToString()) + "','" + sqltext(kzmb.SelectedValue.ToString()) + "')";
+        string sql = "insert into placard([titlel],[entitlel],[content],[encontent],[sj],[admin],[kzmb])values('" + sqltext(titlel.Text.Trim()) + "','" + sqltext(entitlel.Text.Trim()) + "','" + sqltext(content.Value.Trim()) + "','" + sqltext(encontent.Value.Trim()) + "','" + DateTime.Now.ToString() + "','" + sqltext(Session["admin"].ToString()) + "','" + sqltext(kzmb.SelectedValue.ToString()) + "')";
         db.executesql(sql);
         Response.Write("<table width='90' height='150' border='0' align='center' cellpadding='0' cellspacing='0'><tr><td>&nbsp;</td></tr></table><table width='350' border='0' align='center' cellpadding='1' cellspacing='1' bgcolor='#00FFFF' class='ts'style='font-size:12px;color:#ff0000;'><tr><td height='27' bgcolor='#0099FF' style='font-weight:bold; color:#FFFFFF; text-align:center;'>操作提示</td></tr><tr><td bgcolor='#FFFFFF'><table width='100%' border='0' cellpadding='0' cellspacing='0'><tr><td><div align='center'><img border='0' src='/image/ok.gif'/></div></td><td style='font-size:12px; color:#FF0000;'>恭喜，添加成功！</td></tr></table></td></tr><tr style='text-align:center;'><td bgcolor='#FFFFFF'><a href='placard.aspx?action=add'>&nbsp;继续添加</a>&nbsp;&nbsp;&nbsp;&nbsp;<a href='placard.aspx?action=all'>返回列表&nbsp;</a></td></tr></table>");
         actionbt.Text = "<script>ae.style.display=\"none\";</script>";

@@ -14,7 +14,7 @@ public partial class admin_sendermail : System.Web.UI.Page                      
     valtaria.database db = new valtaria.database();                           //创建数据库连接，调用database类
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null || Request.Cookies["mail"].Value.ToString() == "False")
+        if (Session["admin"] == null || Session["admin_mail"].ToString() == "False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -103,7 +103,7 @@ public partial class admin_sendermail : System.Web.UI.Page                      
                 Scred.Port = 25;
                 Scred.Send(Mail);
 
-                string iceo = "insert into email([fromaddress],[toaddress],[titlel],[nr],[sj],[editpersonnel])values('" + fromaddress.Text.Trim().Replace("'", "''") + "','" + clientlist.Text.Trim().Replace("'", "''") + "','" + titlel.Text.Trim().Replace("'", "''") + "','" + nr.Value.Trim().Replace("'", "''") + "','" + DateTime.Now + "','" + Request.Cookies["admin"].Value.ToString().Replace("'", "''") + "')";
+                string iceo = "insert into email([fromaddress],[toaddress],[titlel],[nr],[sj],[editpersonnel])values('" + fromaddress.Text.Trim().Replace("'", "''") + "','" + clientlist.Text.Trim().Replace("'", "''") + "','" + titlel.Text.Trim().Replace("'", "''") + "','" + nr.Value.Trim().Replace("'", "''") + "','" + DateTime.Now + "','" + Session["admin"].ToString().Replace("'", "''") + "')";
                 db.executesql(iceo);
                 Response.Write("<script language='javascript'>alert('发送成功！')</script>");
                 Response.Write("<script language='javascript'>window.location.href='email.aspx'</script>");

@@ -13,7 +13,7 @@ public partial class admin_survey : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        if (Request.Cookies["admin"] == null || Request.Cookies["configure"].Value.ToString() == "False")
+        if (Session["admin"] == null || Session["admin_configure"].ToString() == "False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");

@@ -14,7 +14,7 @@ public partial class admin_user : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null || Request.Cookies["user"].Value.ToString() == "False")
+        if (Session["admin"] == null || Session["admin_user"].ToString() == "False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");
@@ -223,7 +223,7 @@ public partial class admin_user : System.Web.UI.Page
     protected void addnewuser()
     {
         string usepassword = FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), "MD5");
-        string insertdata = "insert into [user]([sortname],[sortid],[name],[password],[question],[result],[reallyname],[mail],[sex],[qq],[msn],[corporation],[phone],[address],[sj],[admin],[qx])values('" + sqltext(selectsort.SelectedItem.Text.Trim()) + "','" + sqltext(selectsort.SelectedValue.Trim()) + "','" + sqltext(name.Text.Trim()) + "','" + sqltext(usepassword) + "','" + sqltext(question.Text.Trim()) + "','" + sqltext(result.Text.Trim()) + "','" + sqltext(reallyname.Text.Trim()) + "','" + sqltext(mail.Text.Trim()) + "','" + sqltext(sex.SelectedItem.Text.Trim()) + "','" + sqltext(qq.Text.Trim()) + "','" + sqltext(msn.Text.Trim()) + "','" + sqltext(corporation.Text.Trim()) + "','" + sqltext(phone.Text.Trim()) + "','" + sqltext(address.Text.Trim()) + "','" + DateTime.Now.ToString("yyyy-MM-dd") + "','" + sqltext(Request.Cookies["admin"].Value.ToString()) + "','" + sqltext(qx.SelectedValue.Trim()) + "')";
+        string insertdata = "insert into [user]([sortname],[sortid],[name],[password],[question],[result],[reallyname],[mail],[sex],[qq],[msn],[corporation],[phone],[address],[sj],[admin],[qx])values('" + sqltext(selectsort.SelectedItem.Text.Trim()) + "','" + sqltext(selectsort.SelectedValue.Trim()) + "','" + sqltext(name.Text.Trim()) + "','" + sqltext(usepassword) + "','" + sqltext(question.Text.Trim()) + "','" + sqltext(result.Text.Trim()) + "','" + sqltext(reallyname.Text.Trim()) + "','" + sqltext(mail.Text.Trim()) + "','" + sqltext(sex.SelectedItem.Text.Trim()) + "','" + sqltext(qq.Text.Trim()) + "','" + sqltext(msn.Text.Trim()) + "','" + sqltext(corporation.Text.Trim()) + "','" + sqltext(phone.Text.Trim()) + "','" + sqltext(address.Text.Trim()) + "','" + DateTime.Now.ToString("yyyy-MM-dd") + "','" + sqltext(Session["admin"].ToString()) + "','" + sqltext(qx.SelectedValue.Trim()) + "')";
         db.executesql(insertdata);
         Response.Write("<script>alert('添加成功！')</script>");
         Response.Write("<script>window.location.href='user.aspx?action=user'</script>");
@@ -289,7 +289,7 @@ public partial class admin_user : System.Web.UI.Page
             editpwd = FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), "MD5");
         }
         //修改
-        string edituser = "update [user] set [sortname]='" + sqltext(selectsort.SelectedItem.Text.Trim()) + "',[sortid]='" + sqltext(selectsort.SelectedValue.Trim()) + "',[name]='" + sqltext(name.Text.Trim()) + "',[password]='" + sqltext(editpwd) + "',[question]='" + sqltext(question.Text.Trim()) + "',[result]='" + sqltext(result.Text.Trim()) + "',[reallyname]='" + sqltext(reallyname.Text.Trim()) + "',[mail]='" + sqltext(mail.Text.Trim()) + "',[sex]='" + sqltext(sex.SelectedItem.Text.Trim()) + "',[qq]='" + sqltext(qq.Text.Trim()) + "',[msn]='" + sqltext(msn.Text.Trim()) + "',[corporation]='" + sqltext(corporation.Text.Trim()) + "',[phone]='" + sqltext(phone.Text.Trim()) + "',[address]='" + sqltext(address.Text.Trim()) + "',[sj]='" + DateTime.Now.ToString("yyyy-MM-dd") + "',[admin]='" + sqltext(Request.Cookies["admin"].Value.ToString()) + "',qx='" + sqltext(qx.SelectedValue.Trim()) + "' where id=" + sqlid() + "";
+        string edituser = "update [user] set [sortname]='" + sqltext(selectsort.SelectedItem.Text.Trim()) + "',[sortid]='" + sqltext(selectsort.SelectedValue.Trim()) + "',[name]='" + sqltext(name.Text.Trim()) + "',[password]='" + sqltext(editpwd) + "',[question]='" + sqltext(question.Text.Trim()) + "',[result]='" + sqltext(result.Text.Trim()) + "',[reallyname]='" + sqltext(reallyname.Text.Trim()) + "',[mail]='" + sqltext(mail.Text.Trim()) + "',[sex]='" + sqltext(sex.SelectedItem.Text.Trim()) + "',[qq]='" + sqltext(qq.Text.Trim()) + "',[msn]='" + sqltext(msn.Text.Trim()) + "',[corporation]='" + sqltext(corporation.Text.Trim()) + "',[phone]='" + sqltext(phone.Text.Trim()) + "',[address]='" + sqltext(address.Text.Trim()) + "',[sj]='" + DateTime.Now.ToString("yyyy-MM-dd") + "',[admin]='" + sqltext(Session["admin"].ToString()) + "',qx='" + sqltext(qx.SelectedValue.Trim()) + "' where id=" + sqlid() + "";
         db.executesql(edituser);
         Response.Write("<script>alert('修改成功！')</script>");
         Response.Write("<script>window.location.href='user.aspx?action=user'</script>");

@@ -36,7 +36,7 @@ public class admin_userjob : System.Web.UI.Page
     protected HtmlForm form1;
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["admin"] == null || Request.Cookies["job"].Value.ToString() == "False")
+        if (Session["admin"] == null || Session["admin_job"].ToString() == "False")
         {
             Response.Write("<script>alert('没有此项操作权限，请联系网站管理员！')</script>");
             Response.Write("<script>window.location.href='adminmain.aspx'</script>");

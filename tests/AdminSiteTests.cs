@@ -328,12 +328,33 @@ public class AdminSiteTests
     [Fact]
     public void ListSettingsRefuseOnlyTheKindWhoseRightIsMissing()
     {
+        site.Sql($"insert into admin (name, password, configure, news, product, down, job, buy, leaveword, message, user, admingl, mail, templet, data, flash, tag, sj, admin) values ('AS无新闻', '{Md5("pw")}', 'True', 'False', {string.Join(",", Enumerable.Repeat("'True'", 13))}, '2026-1-1 0:00:00', 'admin')");
+        try
+        {
+            var admin = site.NewClient();
+            admin.AdminLogin("AS无新闻", "pw");
+            Assert.StartsWith("<script>alert('没有此项操作权限", admin.Get("/admin/list.aspx?action=news"));
+            string page = admin.Get("/admin/list.aspx?action=product");
+            Assert.DoesNotContain("没有此项操作权限", page);
+            Assert.Contains("产品参数设置", page);
+        }
+        finally
+        {
+            site.Sql("delete from admin where name='AS无新闻'");
+        }
+    }
+
+    [Fact]
+    public void AdminPagesRefuseABrowserWhoseSessionHasEndedThoughItKeepsTheAdminCookies()
+    {
         var admin = Admin();
-        admin.SetCookie("news", "False");
-        Assert.StartsWith("<script>alert('没有此项操作权限", admin.Get("/admin/list.aspx?action=news"));
-        string page = admin.Get("/admin/list.aspx?action=product");
-        Assert.DoesNotContain("没有此项操作权限", page);
-        Assert.Contains("产品参数设置", page);
+        var ended = admin.SessionEnded();
+        foreach (string page in new[] { "share.aspx?action=all", "sort.aspx?action=newssort", "by.aspx?action=all", "data.aspx?action=news", "down.aspx?action=all", "from.aspx", "job.aspx?action=all", "menu.aspx?action=all", "message.aspx?action=all", "news.aspx?action=all", "pinglun.aspx?action=news", "product.aspx?action=all", "sendermail.aspx", "survey.aspx", "user.aspx?action=all", "list.aspx?action=news", "leaveword.aspx?action=all", "placard.aspx?action=all", "templet.aspx", "userjob.aspx", "alladmin.aspx?action=alladmin", "email.aspx", "editemail.aspx" })
+        {
+            Assert.Contains("没有此项操作权限", ended.Get("/admin/" + page));
+            Assert.DoesNotContain("没有此项操作权限", admin.Get("/admin/" + page));
+        }
+        Assert.Contains("检查您的登录状态", ended.Get("/admin/kztemplet.aspx"));
     }
 
     [Fact]

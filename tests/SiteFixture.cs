@@ -167,7 +167,8 @@ public sealed class SiteFixture : IDisposable
 public sealed class Client
 {
     private readonly SiteFixture site;
-    public CookieContainer Cookies { get; } = new CookieContainer();
+    // A browser keeps at least 50 cookies a site (RFC 6265); the admin login alone sets 19.
+    public CookieContainer Cookies { get; } = new CookieContainer(3000, 50, 4096);
     private readonly HttpClient http;
 
     public Client(SiteFixture site)
@@ -265,5 +266,14 @@ public sealed class Client
 
     public string Cookie(string name) => Cookies.GetCookies(new Uri(site.Url("/")))[name]?.Value;
 
-    public void SetCookie(string name, string value) => Cookies.Add(new Uri(site.Url("/")), new Cookie(name, value, "/"));
+    /// <summary>The same browser after its session has ended on the server: its cookies, less the session's.</summary>
+    public Client SessionEnded()
+    {
+        var ended = site.NewClient();
+        foreach (Cookie cookie in Cookies.GetAllCookies().Where(c => c.Name != "ASP.NET_SessionId"))
+        {
+            ended.Cookies.Add(cookie);
+        }
+        return ended;
+    }
 }
