@@ -12,10 +12,11 @@ public partial class user_buy : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["name"] == null)
+        if (Session["name"] == null)
         {
             Response.Write("<script>alert(\'您还没有登陆！\')</script>");
             Response.Write("<script>location.href=\'/default.aspx\'</script>");
+            Response.End();
             return;
         }
         if (Request["action"] == "add")
@@ -101,7 +102,7 @@ public partial class user_buy : System.Web.UI.Page
             return;
         }
         String adds;
-        adds = "insert into buy([name],[number],[incomeaddress],[incomename],[incomephone],[explain],[sj],[user],[state])values(\'" + sqltext(name.Text.Trim()) + "\',\'" + sqltext(number.Text.Trim()) + "\',\'" + sqltext(incomeaddress.Text.Trim()) + "\',\'" + sqltext(incomename.Text.Trim()) + "\',\'" + sqltext(incomephone.Text.Trim()) + "\',\'" + sqltext(explain.Text.Trim()) + "\',\'" + DateTime.Now.ToString() + "\',\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\',\'等待发货！\')";
+        adds = "insert into buy([name],[number],[incomeaddress],[incomename],[incomephone],[explain],[sj],[user],[state])values(\'" + sqltext(name.Text.Trim()) + "\',\'" + sqltext(number.Text.Trim()) + "\',\'" + sqltext(incomeaddress.Text.Trim()) + "\',\'" + sqltext(incomename.Text.Trim()) + "\',\'" + sqltext(incomephone.Text.Trim()) + "\',\'" + sqltext(explain.Text.Trim()) + "\',\'" + DateTime.Now.ToString() + "\',\'" + sqltext(Session["name"].ToString()) + "\',\'等待发货！\')";
         db.executesql(adds);
         Response.Write("<script>alert(\'提交成功！\')</script>");
         Response.Write("<script>location.href=\'buy.aspx?action=all\';</script>");
@@ -136,7 +137,7 @@ public partial class user_buy : System.Web.UI.Page
             return;
         }
         String upds;
-        upds = "update buy set [name]=\'" + sqltext(name.Text.Trim()) + "\',[number]=\'" + sqltext(number.Text.Trim()) + "\',[incomeaddress]=\'" + sqltext(incomeaddress.Text.Trim()) + "\',[incomename]=\'" + sqltext(incomename.Text.Trim()) + "\',[incomephone]=\'" + sqltext(incomephone.Text.Trim()) + "\',[explain]=\'" + sqltext(explain.Text.Trim()) + "\' where id=" + sqlid(Request["id"]) + " and [user]=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\'";
+        upds = "update buy set [name]=\'" + sqltext(name.Text.Trim()) + "\',[number]=\'" + sqltext(number.Text.Trim()) + "\',[incomeaddress]=\'" + sqltext(incomeaddress.Text.Trim()) + "\',[incomename]=\'" + sqltext(incomename.Text.Trim()) + "\',[incomephone]=\'" + sqltext(incomephone.Text.Trim()) + "\',[explain]=\'" + sqltext(explain.Text.Trim()) + "\' where id=" + sqlid(Request["id"]) + " and [user]=\'" + sqltext(Session["name"].ToString()) + "\'";
         db.executesql(upds);
         Response.Write("<script>alert(\'修改成功！\')</script>");
         Response.Write("<script>location.href=\'buy.aspx?action=all\';</script>");
@@ -145,7 +146,7 @@ public partial class user_buy : System.Web.UI.Page
     protected void readid()
     {
         String reads;
-        reads = "select * from buy where id=" + sqlid(Request["id"]) + " and [user]=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\'";
+        reads = "select * from buy where id=" + sqlid(Request["id"]) + " and [user]=\'" + sqltext(Session["name"].ToString()) + "\'";
         OleDbDataReader read;
         read = db.readsql(reads);
         read.Read();
@@ -161,7 +162,7 @@ public partial class user_buy : System.Web.UI.Page
     protected void delid()
     {
         String dels;
-        dels = "delete from buy where id=" + sqlid(Request["id"]) + " and [user]=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\'";
+        dels = "delete from buy where id=" + sqlid(Request["id"]) + " and [user]=\'" + sqltext(Session["name"].ToString()) + "\'";
         db.executesql(dels);
         Response.Write("<script>alert(\'删除成功！\')</script>");
         Response.Write("<script>location.href=\'buy.aspx?action=all\';</script>");
@@ -171,7 +172,7 @@ public partial class user_buy : System.Web.UI.Page
     protected void readall()
     {
         String reads;
-        reads = "select * from buy where [user]=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\'";
+        reads = "select * from buy where [user]=\'" + sqltext(Session["name"].ToString()) + "\'";
         GridView1.DataSource = db.adaptersql(reads);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)
@@ -187,7 +188,7 @@ public partial class user_buy : System.Web.UI.Page
     protected void readno()
     {
         String reads;
-        reads = "select * from buy where [user]=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\' and state=\'等待发货！\'";
+        reads = "select * from buy where [user]=\'" + sqltext(Session["name"].ToString()) + "\' and state=\'等待发货！\'";
         GridView1.DataSource = db.adaptersql(reads);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)
@@ -203,7 +204,7 @@ public partial class user_buy : System.Web.UI.Page
     protected void readyes()
     {
         String reads;
-        reads = "select * from buy where [user]=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\' and state=\'完成\'";
+        reads = "select * from buy where [user]=\'" + sqltext(Session["name"].ToString()) + "\' and state=\'完成\'";
         GridView1.DataSource = db.adaptersql(reads);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)

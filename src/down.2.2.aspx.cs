@@ -1232,9 +1232,9 @@ public partial class down : System.Web.UI.Page
         int qxqj;
         int qxqj1 = 1;
 
-        if (Request.Cookies["name"] != null)
+        if (Session["name"] != null)
         {
-            OleDbDataReader rssel = db.readsql("select * from [user] where name='" + System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8")).Replace("'", "''") + "'");
+            OleDbDataReader rssel = db.readsql("select * from [user] where name='" + Session["name"].ToString().Replace("'", "''") + "'");
             rssel.Read();
             qxqj1 = int.Parse(rssel["qx"].ToString());
             Response.Cookies["qx"].Value = rssel["qx"].ToString();

@@ -18,12 +18,12 @@ public partial class user_indexmain : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         //会员信息
-        if (Request.Cookies["name"] == null)
+        if (Session["name"] == null)
         {
             Response.Write("<script>location.href='/default.aspx'</script>");
             return;
         }
-        string dllmg = "select * from [user] where name='" + safesql(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
+        string dllmg = "select * from [user] where name='" + safesql(Session["name"].ToString()) + "'";
         OleDbDataReader zzsq = db.readsql(dllmg);
         zzsq.Read();
         name.Text = zzsq["name"].ToString();

@@ -15,10 +15,11 @@ public partial class user_job : System.Web.UI.Page
     public string i;
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["name"] == null)
+        if (Session["name"] == null)
         {
             Response.Write("<script>alert(\'你还没有登陆系统！\')</script>");
             Response.Write("<script>location.href=\'/default.aspx\'</script>");
+            Response.End();
             return;
         }
         //添加应聘
@@ -91,7 +92,7 @@ public partial class user_job : System.Web.UI.Page
         }
         //添加信息
         String adds;
-        adds = "insert into userjob([sort],[name],[sex],[age],[date],[nationality],[height],[matrimony],[hukou],[xueli],[school],[zhuanye],[computer],[phone],[mail],[qq],[content],[sj],[username])values(\'" + sqltext(sort.SelectedValue.ToString()) + "\',\'" + sqltext(name.Text.Trim()) + "\',\'" + sqltext(sex.SelectedValue.ToString()) + "\',\'" + sqltext(age.Text.Trim()) + "\',\'" + sqltext(Date.Text.Trim()) + "\',\'" + sqltext(nationality.Text.Trim()) + "\',\'" + sqltext(height.Text.Trim()) + "\',\'" + sqltext(matrimony.SelectedValue.ToString()) + "\',\'" + sqltext(hukou.Text.Trim()) + "\',\'" + sqltext(xueli.Text.Trim()) + "\',\'" + sqltext(school.Text.Trim()) + "\',\'" + sqltext(zhuanye.Text.Trim()) + "\',\'" + sqltext(computer.Text.Trim()) + "\',\'" + sqltext(phone.Text.Trim()) + "\',\'" + sqltext(mail.Text.Trim()) + "\',\'" + sqltext(qq.Text.Trim()) + "\',\'" + sqltext(content.Value.ToString()) + "\',\'" + DateTime.Now.ToString() + "\',\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\')";
+        adds = "insert into userjob([sort],[name],[sex],[age],[date],[nationality],[height],[matrimony],[hukou],[xueli],[school],[zhuanye],[computer],[phone],[mail],[qq],[content],[sj],[username])values(\'" + sqltext(sort.SelectedValue.ToString()) + "\',\'" + sqltext(name.Text.Trim()) + "\',\'" + sqltext(sex.SelectedValue.ToString()) + "\',\'" + sqltext(age.Text.Trim()) + "\',\'" + sqltext(Date.Text.Trim()) + "\',\'" + sqltext(nationality.Text.Trim()) + "\',\'" + sqltext(height.Text.Trim()) + "\',\'" + sqltext(matrimony.SelectedValue.ToString()) + "\',\'" + sqltext(hukou.Text.Trim()) + "\',\'" + sqltext(xueli.Text.Trim()) + "\',\'" + sqltext(school.Text.Trim()) + "\',\'" + sqltext(zhuanye.Text.Trim()) + "\',\'" + sqltext(computer.Text.Trim()) + "\',\'" + sqltext(phone.Text.Trim()) + "\',\'" + sqltext(mail.Text.Trim()) + "\',\'" + sqltext(qq.Text.Trim()) + "\',\'" + sqltext(content.Value.ToString()) + "\',\'" + DateTime.Now.ToString() + "\',\'" + sqltext(Session["name"].ToString()) + "\')";
         db.executesql(adds);
         Response.Write("<table width=\'90\' height=\'150\' border=\'0\' align=\'center\' cellpadding=\'0\' cellspacing=\'0\'><tr><td>&nbsp;</td></tr></table><table width=\'350\' border=\'0\' align=\'center\' cellpadding=\'1\' cellspacing=\'1\' bgcolor=\'#00FFFF\' class=\'ts\'style=\'font-size:12px;color:#ff0000;\'><tr><td height=\'27\' bgcolor=\'#0099FF\' style=\'font-weight:bold; color:#FFFFFF; text-align:center;\'>操作提示</td></tr><tr><td bgcolor=\'#FFFFFF\'><table width=\'100%\' border=\'0\' cellpadding=\'0\' cellspacing=\'0\'><tr><td><div align=\'center\'><img border=\'0\' src=\'/image/ok.gif\'/></div></td><td style=\'font-size:12px; color:#FF0000;\'>恭喜，添加成功！</td></tr></table></td></tr><tr style=\'text-align:center;\'><td bgcolor=\'#FFFFFF\'><a href=\'job.aspx?action=add\'>&nbsp;继续添加</a>&nbsp;&nbsp;&nbsp;&nbsp;<a href=\'job.aspx?action=all\'>返回列表&nbsp;</a></td></tr></table>");
         actionbt.Text = "<script>ae.style.display=\"none\";</script>";
@@ -113,7 +114,7 @@ public partial class user_job : System.Web.UI.Page
         }
         //修改记录
         String edits; ;
-        edits = "update userjob set [sort]=\'" + sqltext(sort.SelectedValue.ToString()) + "\',[name]=\'" + sqltext(name.Text.Trim()) + "\',[sex]=\'" + sqltext(sex.SelectedValue.ToString()) + "\',[age]=\'" + sqltext(age.Text.Trim()) + "\',[date]=\'" + sqltext(Date.Text.Trim()) + "\',[nationality]=\'" + sqltext(nationality.Text.Trim()) + "\',[height]=\'" + sqltext(height.Text.Trim()) + "\',[matrimony]=\'" + sqltext(matrimony.SelectedValue.Trim()) + "\',[hukou]=\'" + sqltext(hukou.Text.Trim()) + "\',[xueli]=\'" + sqltext(xueli.Text.Trim()) + "\',[school]=\'" + sqltext(school.Text.Trim()) + "\',[zhuanye]=\'" + sqltext(zhuanye.Text.Trim()) + "\',[computer]=\'" + sqltext(computer.Text.Trim()) + "\',[phone]=\'" + sqltext(phone.Text.Trim()) + "\',[mail]=\'" + sqltext(mail.Text.Trim()) + "\',[qq]=\'" + sqltext(qq.Text.Trim()) + "\',[content]=\'" + sqltext(content.Value.ToString()) + "\' where id=" + sqlid(Request["id"]) + " and username=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\'";
+        edits = "update userjob set [sort]=\'" + sqltext(sort.SelectedValue.ToString()) + "\',[name]=\'" + sqltext(name.Text.Trim()) + "\',[sex]=\'" + sqltext(sex.SelectedValue.ToString()) + "\',[age]=\'" + sqltext(age.Text.Trim()) + "\',[date]=\'" + sqltext(Date.Text.Trim()) + "\',[nationality]=\'" + sqltext(nationality.Text.Trim()) + "\',[height]=\'" + sqltext(height.Text.Trim()) + "\',[matrimony]=\'" + sqltext(matrimony.SelectedValue.Trim()) + "\',[hukou]=\'" + sqltext(hukou.Text.Trim()) + "\',[xueli]=\'" + sqltext(xueli.Text.Trim()) + "\',[school]=\'" + sqltext(school.Text.Trim()) + "\',[zhuanye]=\'" + sqltext(zhuanye.Text.Trim()) + "\',[computer]=\'" + sqltext(computer.Text.Trim()) + "\',[phone]=\'" + sqltext(phone.Text.Trim()) + "\',[mail]=\'" + sqltext(mail.Text.Trim()) + "\',[qq]=\'" + sqltext(qq.Text.Trim()) + "\',[content]=\'" + sqltext(content.Value.ToString()) + "\' where id=" + sqlid(Request["id"]) + " and username=\'" + sqltext(Session["name"].ToString()) + "\'";
         db.executesql(edits);
         Response.Write("<table width=\'90\' height=\'150\' border=\'0\' align=\'center\' cellpadding=\'0\' cellspacing=\'0\'><tr><td>&nbsp;</td></tr></table><table width=\'350\' border=\'0\' align=\'center\' cellpadding=\'1\' cellspacing=\'1\' bgcolor=\'#00FFFF\' class=\'ts\'style=\'font-size:12px;color:#ff0000;\'><tr><td height=\'27\' bgcolor=\'#0099FF\' style=\'font-weight:bold; color:#FFFFFF; text-align:center;\'>操作提示</td></tr><tr><td bgcolor=\'#FFFFFF\'><table width=\'100%\' border=\'0\' cellpadding=\'0\' cellspacing=\'0\'><tr><td><div align=\'center\'><img border=\'0\' src=\'/image/ok.gif\'/></div></td><td style=\'font-size:12px; color:#FF0000;\'>恭喜，修改成功！</td></tr></table></td></tr><tr style=\'text-align:center;\'><td bgcolor=\'#FFFFFF\'><a href=\'" + HttpUtility.HtmlAttributeEncode(HttpContext.Current.Request.Url.ToString()) + "\'>&nbsp;返回上一页</a>&nbsp;&nbsp;&nbsp;&nbsp;<a href=\'job.aspx?action=all\'>返回列表&nbsp;</a></td></tr></table>");
         actionbt.Text = "<script>ae.style.display=\"none\";</script>";
@@ -164,7 +165,7 @@ public partial class user_job : System.Web.UI.Page
     protected void readjob()
     {
         String reads;
-        reads = "select * from userjob where username=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\' order by id desc";
+        reads = "select * from userjob where username=\'" + sqltext(Session["name"].ToString()) + "\' order by id desc";
         GridView1.DataSource = db.adaptersql(reads);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)
@@ -187,7 +188,7 @@ public partial class user_job : System.Web.UI.Page
     protected void delid()
     {
         String dels;
-        dels = "delete from userjob where id=" + sqlid(Request["id"]) + " and [username]=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\'";
+        dels = "delete from userjob where id=" + sqlid(Request["id"]) + " and [username]=\'" + sqltext(Session["name"].ToString()) + "\'";
         db.executesql(dels);
         Response.Write("<script>alert(\'删除成功！\')</script>");
         Response.Write("<script>location.href=\'job.aspx?action=all\'</script>");
@@ -196,7 +197,7 @@ public partial class user_job : System.Web.UI.Page
     protected void readid()
     {
         String reads;
-        reads = "select * from userjob where id=" + sqlid(Request["id"]) + " and username=\'" + sqltext(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "\'";
+        reads = "select * from userjob where id=" + sqlid(Request["id"]) + " and username=\'" + sqltext(Session["name"].ToString()) + "\'";
         OleDbDataReader read;
         read = db.readsql(reads);
         read.Read();

@@ -1231,18 +1231,18 @@ public partial class job : System.Web.UI.Page
     {
         int cpsortqx = 1;
         int cookieqx = 1;
-        if (Request.Cookies["name"] != null)
+        if (Session["name"] != null)
         {
 
-            System.Data.OleDb.OleDbDataReader qxread = db.readsql("select * from [user] where name='" + System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8")).Replace("'", "''") + "'");
+            System.Data.OleDb.OleDbDataReader qxread = db.readsql("select * from [user] where name='" + Session["name"].ToString().Replace("'", "''") + "'");
             qxread.Read();
             cookieqx = int.Parse(qxread["qx"].ToString());
             Response.Cookies["qx"].Value = qxread["qx"].ToString();
             qxread.Close();
         }
-        if (Request.Cookies["qx"] != null)
+        if (Session["qx"] != null)
         {
-            cookieqx = int.Parse(Request.Cookies["qx"].Value.ToString());
+            cookieqx = int.Parse(Session["qx"].ToString());
         }
 
         System.Data.OleDb.OleDbDataReader qx = db.readsql("select * from job where id=" + int.Parse(Request["id"]) + "");

@@ -39,7 +39,7 @@ public partial class user_login : System.Web.UI.Page
             HttpContext.Current.Session["ft"] = "cn";
         }
         //验证是否登陆操作
-        if (Request.Cookies["name"] == null)
+        if (Session["name"] == null)
         {
             nameno();
         }
@@ -104,11 +104,11 @@ zht+="</form>";
     {
         if (Session["language"] == "cn")
         {
-            Response.Write("<table  class=\"logintb\" style='font-size:12px; color:#000000;' cellpadding='3' cellspacing='1' width='100%' height='100%'><tr><td>欢迎您：" + HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8")) + "</td></tr><tr><td>已经登陆：" + Request.Cookies["djs"].Value.ToString() + "次</td></tr><tr><td>管理平台：<a href='/user/index.aspx' target=\"_blank\">点击进入</a></td></tr></table>");
+            Response.Write("<table  class=\"logintb\" style='font-size:12px; color:#000000;' cellpadding='3' cellspacing='1' width='100%' height='100%'><tr><td>欢迎您：" + Session["name"].ToString() + "</td></tr><tr><td>已经登陆：" + Request.Cookies["djs"].Value.ToString() + "次</td></tr><tr><td>管理平台：<a href='/user/index.aspx' target=\"_blank\">点击进入</a></td></tr></table>");
         }
         if (Session["language"] == "en")
         {
-            Response.Write("<table  class=\"logintb\" style='font-size:12px; color:#000000;' cellpadding='3' cellspacing='1' width='100%' height='100%'><tr><td>Welcome：" + HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8")) + "</td></tr><tr><td>LoginNumber：" + Request.Cookies["djs"].Value.ToString() + "次</td></tr><tr><td>Management：<a href='/user/index.aspx' target=\"_blank\">Go Enter</a></td></tr></table>");
+            Response.Write("<table  class=\"logintb\" style='font-size:12px; color:#000000;' cellpadding='3' cellspacing='1' width='100%' height='100%'><tr><td>Welcome：" + Session["name"].ToString() + "</td></tr><tr><td>LoginNumber：" + Request.Cookies["djs"].Value.ToString() + "次</td></tr><tr><td>Management：<a href='/user/index.aspx' target=\"_blank\">Go Enter</a></td></tr></table>");
         }
     }
     protected void userdl()//登陆操作
@@ -130,6 +130,7 @@ zht+="</form>";
             Response.Cookies["qx"].Value = sq["qx"].ToString();
             Session["name"] = sq["name"].ToString();
             Session["sf"] = sq["sortname"].ToString();
+            Session["qx"] = sq["qx"].ToString();
             Response.Write("<script>parent.location.href='/default.aspx';</script>");
             addnumb();
         }

@@ -12,9 +12,10 @@ public partial class user_message : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["name"] == null)
+        if (Session["name"] == null)
         {
             Response.Write("<script>location.href='/default.aspx'</script>");
+            Response.End();
             return;
         }
         if (Request["action"] == "add")
@@ -65,14 +66,14 @@ public partial class user_message : System.Web.UI.Page
             Response.Write("<script>location.href='message.aspx?action=add'</script>");
             return;
         }
-        string sql = "insert into message([titlel],[content],[sj],[send],[income],[sendzt],[incomezt])values('" + sqltext(titlel.Text.Trim()) + "','" + sqltext(content.Value.Trim()) + "','" + DateTime.Now.ToString() + "','" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "','" + sqltext(sjr.SelectedValue.Trim()) + "','发送','接收')";
+        string sql = "insert into message([titlel],[content],[sj],[send],[income],[sendzt],[incomezt])values('" + sqltext(titlel.Text.Trim()) + "','" + sqltext(content.Value.Trim()) + "','" + DateTime.Now.ToString() + "','" + sqltext(Session["name"].ToString()) + "','" + sqltext(sjr.SelectedValue.Trim()) + "','发送','接收')";
         db.executesql(sql);
         Response.Write("<script>alert('发送成功！');</script>");
         Response.Write("<script>location.href='message.aspx?action=fj'</script>");
     }
     protected void readuser()
     {
-        string sql = "select * from [user] where name<>'" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "' order by id desc";
+        string sql = "select * from [user] where name<>'" + sqltext(Session["name"].ToString()) + "' order by id desc";
         OleDbDataReader dr = db.readsql(sql);
         sjr.Items.Add(new ListItem("系统管理员", "admin"));
         while (dr.Read())
@@ -114,14 +115,14 @@ public partial class user_message : System.Web.UI.Page
             Response.Write("<script>location.href='message.aspx?action=add'</script>");
             return;
         }
-        string sql = "update message set [titlel]='" + sqltext(titlel.Text.Trim()) + "',[content]='" + sqltext(content.Value.Trim()) + "',[sj]='" + DateTime.Now.ToString() + "',[income]='" + sqltext(sjr.SelectedValue.Trim()) + "' where id=" + sqlid(Request["id"]) + " and send='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
+        string sql = "update message set [titlel]='" + sqltext(titlel.Text.Trim()) + "',[content]='" + sqltext(content.Value.Trim()) + "',[sj]='" + DateTime.Now.ToString() + "',[income]='" + sqltext(sjr.SelectedValue.Trim()) + "' where id=" + sqlid(Request["id"]) + " and send='" + sqltext(Session["name"].ToString()) + "'";
         db.executesql(sql);
         Response.Write("<script>alert('修改成功！');</script>");
         Response.Write("<script>location.href='message.aspx?action=fj'</script>");
     }
     protected void readfj()
     {
-        string sql = "select * from message where send='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "' and sendzt<>'删除' order by id desc";
+        string sql = "select * from message where send='" + sqltext(Session["name"].ToString()) + "' and sendzt<>'删除' order by id desc";
         GridView1.DataSource = db.adaptersql(sql);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)
@@ -140,14 +141,14 @@ public partial class user_message : System.Web.UI.Page
     {
         if (Request.Cookies["zt"] != null && Request.Cookies["zt"].Value.ToString() == "fj")
         {
-            string sql = "update message set [sendzt]='删除' where id=" + sqlid(Request["id"]) + " and send='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
+            string sql = "update message set [sendzt]='删除' where id=" + sqlid(Request["id"]) + " and send='" + sqltext(Session["name"].ToString()) + "'";
             db.executesql(sql);
             Response.Write("<script>alert('删除成功！');</script>");
             Response.Write("<script>location.href='message.aspx?action=fj'</script>");
         }
         else
         {
-            string sql = "update message set [incomezt]='删除' where id=" + sqlid(Request["id"]) + " and income='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
+            string sql = "update message set [incomezt]='删除' where id=" + sqlid(Request["id"]) + " and income='" + sqltext(Session["name"].ToString()) + "'";
             db.executesql(sql);
             Response.Write("<script>alert('删除成功！');</script>");
             Response.Write("<script>location.href='message.aspx?action=fj'</script>");
@@ -155,7 +156,7 @@ public partial class user_message : System.Web.UI.Page
     }
     protected void readsj()
     {
-        string sql = "select * from message where income='" + sqltext(System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "' and incomezt<>'删除' order by id desc";
+        string sql = "select * from message where income='" + sqltext(Session["name"].ToString()) + "' and incomezt<>'删除' order by id desc";
         GridView1.DataSource = db.adaptersql(sql);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)

@@ -1174,9 +1174,9 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
         int nwsqx = 1;//新闻权限
         int userqx=1;//用户权限
         //判断用户权限
-        if (Request.Cookies["name"] != null)
+        if (Session["name"] != null)
         {
-            System.Data.OleDb.OleDbDataReader dr = db.readsql("select * from [user] where name='" + System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8")).Replace("'", "''") + "'");
+            System.Data.OleDb.OleDbDataReader dr = db.readsql("select * from [user] where name='" + Session["name"].ToString().Replace("'", "''") + "'");
             dr.Read();
             userqx = int.Parse(dr["qx"].ToString());//权限
             Response.Cookies["qx"].Value = dr["qx"].ToString();

@@ -1108,9 +1108,9 @@ public partial class product : System.Web.UI.Page
  {
   int qxk = 1;
   int qxy = 1;
-  if (Request.Cookies["name"] != null)
+  if (Session["name"] != null)
   {
-   System.Data.OleDb.OleDbDataReader myruser = db.readsql("select * from [user] where name='" + System.Web.HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8")).Replace("'", "''") + "'");
+   System.Data.OleDb.OleDbDataReader myruser = db.readsql("select * from [user] where name='" + Session["name"].ToString().Replace("'", "''") + "'");
    myruser.Read();
    qxy = int.Parse(myruser["qx"].ToString());
    Response.Cookies["qx"].Value = myruser["qx"].ToString();

@@ -37,9 +37,10 @@ public partial class user_user : System.Web.UI.Page
         if (Request["action"] == "edit")
         {
             //页面权限验证
-            if (Request.Cookies["name"] == null)
+            if (Session["name"] == null)
             {
                 Response.Write("<script>location.href='/default.aspx'</script>");
+                Response.End();
                 return;
             }
             //页面修改显示
@@ -51,7 +52,7 @@ public partial class user_user : System.Web.UI.Page
             if (name.Text.Trim() == "")
             {
                 //页面权限验证
-                if (Request.Cookies["name"] == null)
+                if (Session["name"] == null)
                 {
                     Response.Write("<script>location.href='/default.aspx'</script>");
                     return;
@@ -175,6 +176,7 @@ public partial class user_user : System.Web.UI.Page
         Response.Cookies["sf"].Value = "新客户";
         Response.Cookies["qx"].Value = "2";
         Session["name"] = Request["name"].ToString();
+        Session["qx"] = "2";
         Response.Write("<script>location.href='/default.aspx'</script>");
     }
     protected void edituser_Click(object sender, EventArgs e)//编辑
@@ -197,15 +199,16 @@ public partial class user_user : System.Web.UI.Page
             xinmima = FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), "MD5");
         }
         //修改操作
-        string gai = "update [user] set [name]='" + safesql(name.Text.Trim()) + "',[password]='" + safesql(xinmima) + "',[question]='" + safesql(question.Text.Trim()) + "',[result]='" + safesql(result.Text.Trim()) + "',[reallyname]='" + safesql(reallyname.Text.Trim()) + "',[mail]='" + safesql(mail.Text.Trim()) + "',[sex]='" + safesql(sex.SelectedItem.Text.Trim()) + "',[qq]='" + safesql(qq.Text.Trim()) + "',[msn]='" + safesql(msn.Text.Trim()) + "',[corporation]='" + safesql(corporation.Text.Trim()) + "',[phone]='" + safesql(phone.Text.Trim()) + "',[address]='" + safesql(address.Text.Trim()) + "' where name='" + safesql(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
+        string gai = "update [user] set [name]='" + safesql(name.Text.Trim()) + "',[password]='" + safesql(xinmima) + "',[question]='" + safesql(question.Text.Trim()) + "',[result]='" + safesql(result.Text.Trim()) + "',[reallyname]='" + safesql(reallyname.Text.Trim()) + "',[mail]='" + safesql(mail.Text.Trim()) + "',[sex]='" + safesql(sex.SelectedItem.Text.Trim()) + "',[qq]='" + safesql(qq.Text.Trim()) + "',[msn]='" + safesql(msn.Text.Trim()) + "',[corporation]='" + safesql(corporation.Text.Trim()) + "',[phone]='" + safesql(phone.Text.Trim()) + "',[address]='" + safesql(address.Text.Trim()) + "' where name='" + safesql(Session["name"].ToString()) + "'";
         db.executesql(gai);
         Response.Cookies["name"].Value = HttpUtility.UrlEncode(name.Text.Trim(), System.Text.Encoding.GetEncoding("UTF-8"));
+        Session["name"] = name.Text.Trim();
         Response.Write("<script>alert('修改成功！')</script>");
         Response.Write("<script>window.location.href='user.aspx?action=edit'</script>");
     }
     protected void readuser()//读取会员资料
     {
-        string dqu = "select * from [user] where name='" + safesql(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.GetEncoding("UTF-8"))) + "'";
+        string dqu = "select * from [user] where name='" + safesql(Session["name"].ToString()) + "'";
         OleDbDataReader dedq = db.readsql(dqu);
         dedq.Read();
         name.Text = dedq["name"].ToString();

@@ -24,9 +24,10 @@ public class user_indexleft : System.Web.UI.Page
             }
             Session.Remove("name");
             Session.Remove("sf");
+            Session.Remove("qx");
             Response.Write("<script>parent.location.href='/default.aspx'</script>");
         }
-        if (Request.Cookies["name"] == null)
+        if (Session["name"] == null)
         {
             
             name.Text = "未登陆";
@@ -36,7 +37,7 @@ public class user_indexleft : System.Web.UI.Page
         }
         else
         {
-            name.Text = HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.UTF8);
+            name.Text = Session["name"].ToString();
            sf.Text = Request.Cookies["sf"].Value.ToString();
         }
         menu.Text = "<table class=\"cdbt\" border=\"0\" cellpadding=\"0\" cellspacing=\"1\" onclick=\"yc(lygl)\" style=\"cursor:hand;\">";

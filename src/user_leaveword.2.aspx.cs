@@ -22,9 +22,10 @@ public class user_leaveword : System.Web.UI.Page
     valtaria.database db = new valtaria.database();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["name"] == null)
+        if (Session["name"] == null)
         {
             Response.Write("<script>location.href='/default.aspx'</script>");
+            Response.End();
             return;
         }
         if (Request["action"] == "add")
@@ -88,7 +89,7 @@ public class user_leaveword : System.Web.UI.Page
                 }
                 else
                     {
-                        string sqlleave = "insert into leaveword([titlel],[content],[sj],[user],[hfcontent],[state])values('" + sqlstr(titlel.Text.Trim()) + "','" + sqlstr(content.Value.Trim()) + "','" + System.DateTime.Now.ToString() + "','" + sqlstr(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.UTF8)) + "','尚未回复！','yes')";
+                        string sqlleave = "insert into leaveword([titlel],[content],[sj],[user],[hfcontent],[state])values('" + sqlstr(titlel.Text.Trim()) + "','" + sqlstr(content.Value.Trim()) + "','" + System.DateTime.Now.ToString() + "','" + sqlstr(Session["name"].ToString()) + "','尚未回复！','yes')";
                         
                         db.executesql(sqlleave);
                         Response.Write("<script>alert('发表成功！')</script>");
@@ -101,7 +102,7 @@ public class user_leaveword : System.Web.UI.Page
     #region 读取用户的留言
     protected void readword()
     {
-        string sqluserleaveword = "select * from leaveword where [user]='" + sqlstr(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.UTF8)) + "' order by id desc";
+        string sqluserleaveword = "select * from leaveword where [user]='" + sqlstr(Session["name"].ToString()) + "' order by id desc";
        
         GridView1.DataSource = db.adaptersql(sqluserleaveword);
         GridView1.DataBind();
@@ -116,7 +117,7 @@ public class user_leaveword : System.Web.UI.Page
     }
     protected void readhfword()
     {
-        string sqluserleaveword = "select * from leaveword where [user]='" + sqlstr(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.UTF8)) + "' and not hfcontent like '%尚未回复！%' order by id desc";
+        string sqluserleaveword = "select * from leaveword where [user]='" + sqlstr(Session["name"].ToString()) + "' and not hfcontent like '%尚未回复！%' order by id desc";
 
         GridView1.DataSource = db.adaptersql(sqluserleaveword);
         GridView1.DataBind();
@@ -131,7 +132,7 @@ public class user_leaveword : System.Web.UI.Page
     }
     protected void readwhfword()
     {
-        string sqluserleaveword = "select * from leaveword where [user]='" + sqlstr(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.UTF8)) + "' and hfcontent like '%尚未回复！%' order by id desc";
+        string sqluserleaveword = "select * from leaveword where [user]='" + sqlstr(Session["name"].ToString()) + "' and hfcontent like '%尚未回复！%' order by id desc";
 
         GridView1.DataSource = db.adaptersql(sqluserleaveword);
         GridView1.DataBind();
@@ -148,7 +149,7 @@ public class user_leaveword : System.Web.UI.Page
     #region 删除留言
     protected void delid()
     {
-        string sqldelleaveword = "delete from leaveword where id=" + sqlid() + " and [user]='" + sqlstr(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.UTF8)) + "'";
+        string sqldelleaveword = "delete from leaveword where id=" + sqlid() + " and [user]='" + sqlstr(Session["name"].ToString()) + "'";
         db.executesql(sqldelleaveword);
         Response.Write("<script>alert('删除成功！')</script>");
         Response.Write("<script>location.href='leaveword.aspx?action=all'</script>");
@@ -157,7 +158,7 @@ public class user_leaveword : System.Web.UI.Page
     #region 修改留言
     protected void readedit()
     {
-        string sqlreadeditword = "select * from leaveword where id=" + sqlid() + " and [user]='" + sqlstr(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.UTF8)) + "'";
+        string sqlreadeditword = "select * from leaveword where id=" + sqlid() + " and [user]='" + sqlstr(Session["name"].ToString()) + "'";
         OleDbDataReader readeditword = db.readsql(sqlreadeditword);
         if (readeditword.Read())
         {
@@ -180,7 +181,7 @@ public class user_leaveword : System.Web.UI.Page
                 }
                 else 
                     {
-                        string sqlleave = "update leaveword set [titlel]='" + sqlstr(titlel.Text.Trim()) + "',[content]='" + sqlstr(content.Value.Trim()) + "' where id=" + sqlid() + " and [user]='" + sqlstr(HttpUtility.UrlDecode(Request.Cookies["name"].Value.ToString(), System.Text.Encoding.UTF8)) + "'";
+                        string sqlleave = "update leaveword set [titlel]='" + sqlstr(titlel.Text.Trim()) + "',[content]='" + sqlstr(content.Value.Trim()) + "' where id=" + sqlid() + " and [user]='" + sqlstr(Session["name"].ToString()) + "'";
                             db.executesql(sqlleave);
                             Response.Write("<script>alert('修改成功！')</script>");
                             Response.Write("<script>location.href='leaveword.aspx?action=all'</script>");

@@ -24,9 +24,9 @@ public class FrontTests
         site.Sql($"insert into [user] (name, password, qx, sortname, sj) values ('{name}', '{Forms.Md5("pass123")}', {qx}, '', '2026-1-1 0:00:00')");
 
     /// <summary>A client logged in through the template's member login (default.aspx?action=dl).</summary>
-    private Client Member(string name)
+    private Client Member(string name, int qx = 2)
     {
-        AddMember(name, 2);
+        AddMember(name, qx);
         var client = site.NewClient();
         client.Post("/default.aspx?action=dl", new Dictionary<string, string> { ["name"] = name, ["password"] = "pass123" });
         return client;
@@ -89,20 +89,19 @@ public class FrontTests
     [Fact]
     public void ACategoryAboveTheMembersLevelRefusesTheDetailWithoutShowingOrCountingIt()
     {
-        AddMember("前台低级会员", 2);
-        AddMember("前台高级会员", 3);
+        var low = Member("前台低级会员");
+        var high = Member("前台高级会员", 3);
+        var ended = high.SessionEnded();
         foreach (string kind in Kinds)
         {
             string id = Item(kind, Sort(kind, "前台会员类" + kind, qx: 3), "前台会员条目" + kind);
-            var low = site.NewClient();
-            low.SetCookie("name", Uri.EscapeDataString("前台低级会员"));
-            string refused = low.Get($"/{kind}-{id}.aspx");
-            Assert.Contains("对不起，你没有浏览该页面的权限！", refused);
-            Assert.DoesNotContain("前台会员条目" + kind, refused);
+            foreach (var refusedClient in new[] { low, ended })
+            {
+                string refused = refusedClient.Get($"/{kind}-{id}.aspx");
+                Assert.Contains("对不起，你没有浏览该页面的权限！", refused);
+                Assert.DoesNotContain("前台会员条目" + kind, refused);
+            }
             Assert.Equal("0", site.Sql($"select looknumber from {kind} where id={id}"));
-            var high = site.NewClient();
-            high.SetCookie("name", Uri.EscapeDataString("前台高级会员"));
-            high.SetCookie("qx", "3");
             Assert.Contains($"<title>前台会员条目{kind}</title>", high.Get($"/{kind}-{id}.aspx"));
         }
     }

@@ -144,6 +144,7 @@ public class UserCentreTests
         Assert.Contains("value=\"订单产品一\"", page);
         member.PostBack("/user/buy.aspx?action=edit&id=" + id, page, Order("订单产品一", "9"), "edit");
         Assert.Equal("9", site.Sql("select number from buy where id=" + id));
+        Assert.DoesNotContain("订单产品一", member.SessionEnded().Get("/user/buy.aspx?action=all"));
         site.Sql("update buy set state='完成' where name='订单产品二'");
         Assert.Contains("订单产品二", member.Get("/user/buy.aspx?action=yes"));
         Assert.DoesNotContain("订单产品二", member.Get("/user/buy.aspx?action=no"));

@@ -84,6 +84,7 @@ public partial class database
 		{
 			HttpContext.Current.Session["name"]=dr["name"].ToString();
 			HttpContext.Current.Session["sf"] = dr["sortname"].ToString();
+			HttpContext.Current.Session["qx"] = dr["qx"].ToString();
 			HttpContext.Current.Response.Cookies["name"].Value = HttpUtility.UrlEncode(dr["name"].ToString(), System.Text.Encoding.GetEncoding("UTF-8"));
 			HttpContext.Current.Response.Cookies["sf"].Value = dr["sortname"].ToString();
 			HttpContext.Current.Response.Cookies["djs"].Value = dr["number"].ToString();
