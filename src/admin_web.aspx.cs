@@ -26,6 +26,7 @@ public partial class admin_web : System.Web.UI.Page
         if (Session["midlx"].ToString() == "每日客户")
         {
             Response.Write("<script>alert('你无权限更改该帐户的信息!')</script>");
+            Response.End();
             return;
         }
         if (dqsj.Text.Trim() == "")
