@@ -18,7 +18,7 @@ public class job : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionS
     protected void jobsort()
     {
         if(Request["sortid"] != null)
-            sortcondition = " and jobsort3='" + Session["jobsort3"].ToString() + "'" + Request["sortid"].Replace("'", "''") + "";
+            sortcondition = " and jobsort3='" + Session["jobsort3"].ToString() + "'" + int.Parse(Request["sortid"]) + "";
         else
             sortcondition = " and jobsort3='" + Session["jobsort3"].ToString() + "'";
         string sql = "";

@@ -118,6 +118,7 @@ public class admin_job : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
         job.Visible = true;
         readsorttree();
         sorttree.CollapseAll();
+        condition = " where ownadmin='"+sqlsafe(Session["admin"].ToString())+"' ";
         readjobtable();
      }
      else if (Request["action"] == "add") 

@@ -44,6 +44,11 @@ public partial class reg : System.Web.UI.Page
             return;
 
         }
+        if (username.Text.Trim().IndexOfAny(new char[] { '/', '\\', ':' }) >= 0 || username.Text.Trim().Contains(".."))//账户名即案例的目录名
+        {
+            Response.Write("<script>alert('账户名不能含有路径字符！')</script>");
+            return;
+        }
         if (password.Text.Trim() == "")//判断密码
         {
             Response.Write(lx.xbl.tsmm);

@@ -97,7 +97,7 @@ public class admin_sort : System.Web.UI.Page
             {
                 sorttablename = "sort";
                 indexsortname = "删除";
-                aoshuosql.executesql("delete from " + sorttablename + " where id=" + sqlint(Request["id"]) + " or sortid=" + sqlint(Request["id"]) + "");
+                aoshuosql.executesql("delete from " + sorttablename + " where docid=" + Session["docid"].ToString() + " and (id=" + sqlint(Request["id"]) + " or sortid=" + sqlint(Request["id"]) + ")");
                 Response.Write("栏目删除成功!");
                 Response.Write("<script language=Javascript>location.href=\"index.aspx?action=" + indexsortname + "\";</script>");
             }
@@ -149,7 +149,7 @@ public class admin_sort : System.Web.UI.Page
             {
                 sorttablename = "sorttable";
                 indexsortname = "删除";
-                aoshuosql.executesql("delete from " + sorttablename + " where id=" + sqlint(Request["id"]) + " or sortid=" + sqlint(Request["id"]) + "");
+                aoshuosql.executesql("delete from " + sorttablename + " where docid=" + Session["docid"].ToString() + " and (id=" + sqlint(Request["id"]) + " or sortid=" + sqlint(Request["id"]) + ")");
                 Response.Write("分类删除成功!");
                 Response.Write("<script language=Javascript>location.href=\"index.aspx?action=" + indexsortname + "\";</script>");
             }
@@ -201,7 +201,7 @@ public class admin_sort : System.Web.UI.Page
             {
                 sorttablename = "productsort";
                 indexsortname = "删除";
-                aoshuosql.executesql("delete from " + sorttablename + " where id=" + sqlint(Request["id"]) + " or sortid=" + sqlint(Request["id"]) + "");
+                aoshuosql.executesql("delete from " + sorttablename + " where docid=" + Session["docid"].ToString() + " and (id=" + sqlint(Request["id"]) + " or sortid=" + sqlint(Request["id"]) + ")");
                 Response.Write("分类删除成功!");
                 Response.Write("<script language=Javascript>location.href=\"index.aspx?action=" + indexsortname + "\";</script>");
             }
@@ -253,7 +253,7 @@ public class admin_sort : System.Web.UI.Page
             {
                 sorttablename = "newssort";
                 indexsortname = "删除";
-                aoshuosql.executesql("delete from " + sorttablename + " where id=" + sqlint(Request["id"]) + " or sortid=" + sqlint(Request["id"]) + "");
+                aoshuosql.executesql("delete from " + sorttablename + " where docid=" + Session["docid"].ToString() + " and (id=" + sqlint(Request["id"]) + " or sortid=" + sqlint(Request["id"]) + ")");
                 Response.Write("分类删除成功!");
                 Response.Write("<script language=Javascript>location.href=\"index.aspx?action=" + indexsortname + "\";</script>");
             }
