@@ -257,6 +257,24 @@ public class AdminContentTests
     }
 
     [Fact]
+    public void ListSettingsRefuseOnlyTheKindWhoseRightIsMissing()
+    {
+        AddAdmin("AC4nolist", "'True','False'," + string.Join(",", Enumerable.Repeat("'True'", 13)));
+        try
+        {
+            var client = Admin("AC4nolist", "pw");
+            Assert.StartsWith("<script>alert('没有此项操作权限", client.Get("/admin/list.aspx?action=news"));
+            string page = client.Get("/admin/list.aspx?action=product");
+            Assert.DoesNotContain("没有此项操作权限", page);
+            Assert.Contains("产品参数设置", page);
+        }
+        finally
+        {
+            site.Sql("delete from admin where name='AC4nolist'");
+        }
+    }
+
+    [Fact]
     public void PicturesAreAddedListedByPageEditedWithTheirSizeDeletedAndTheirAddressesListed()
     {
         site.Sql("insert into picsort (name, attributeid) values ('AC4图类', 0)");

@@ -326,25 +326,6 @@ public class AdminSiteTests
     }
 
     [Fact]
-    public void ListSettingsRefuseOnlyTheKindWhoseRightIsMissing()
-    {
-        site.Sql($"insert into admin (name, password, configure, news, product, down, job, buy, leaveword, message, user, admingl, mail, templet, data, flash, tag, sj, admin) values ('AS无新闻', '{Md5("pw")}', 'True', 'False', {string.Join(",", Enumerable.Repeat("'True'", 13))}, '2026-1-1 0:00:00', 'admin')");
-        try
-        {
-            var admin = site.NewClient();
-            admin.AdminLogin("AS无新闻", "pw");
-            Assert.StartsWith("<script>alert('没有此项操作权限", admin.Get("/admin/list.aspx?action=news"));
-            string page = admin.Get("/admin/list.aspx?action=product");
-            Assert.DoesNotContain("没有此项操作权限", page);
-            Assert.Contains("产品参数设置", page);
-        }
-        finally
-        {
-            site.Sql("delete from admin where name='AS无新闻'");
-        }
-    }
-
-    [Fact]
     public void AdminPagesRefuseABrowserWhoseSessionHasEndedThoughItKeepsTheAdminCookies()
     {
         var admin = Admin();
