@@ -74,7 +74,7 @@ public class web_file : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
     {
         table.Text = "";
         table.Text += "<table width='100%' border='0' cellspacing='1' cellpadding='0'>";
-        if (Directory.Exists(Server.MapPath("/upload/" + lj + "/")) == true)
+        if (Directory.Exists(Server.MapPath("/upload/" + lj + "/")) == true && InUploadFolder(Server.MapPath("/upload/" + lj + "/")))
         {
             string[] er;//子目录
             er = Directory.GetDirectories(Server.MapPath("/upload/" + lj + "/"));

@@ -118,6 +118,7 @@ public class OtherVersionsTests
         string listing = client.Get(inside);
         Assert.Contains("<a href='?minpath=/dir7/sub7'>sub7</a>", listing);
         Assert.Contains("filename=/dir7/in7.txt'", listing);
+        Assert.Contains("文件夹不存在", client.Get("/web/file.aspx?minpath=/dir7/../.."));
     }
 
     [Fact]
