@@ -56,7 +56,7 @@ public partial class down : System.Web.UI.Page
         if (Request["action"] == "pl" && Request["wzid"] != null)
         {
             pingluntable();
-            Session["url"] = HttpContext.Current.Request.Url.ToString();
+            Session["url"] = HttpUtility.JavaScriptStringEncode(HttpContext.Current.Request.Url.ToString());
         }
         else
             if (Request["action"] == "xrpl")
@@ -1137,7 +1137,7 @@ public partial class down : System.Web.UI.Page
     protected void pingluntable()
     {
         string pinglunstr = "";
-        pinglunstr = pinglunstr + "<form id=\"form1\" name=\"form1\" method=\"post\" action=\"/down.aspx?action=xrpl&name&content&id=" + Request["wzid"].ToString() + "\">";
+        pinglunstr = pinglunstr + "<form id=\"form1\" name=\"form1\" method=\"post\" action=\"/down.aspx?action=xrpl&name&content&id=" + HttpUtility.HtmlAttributeEncode(Request["wzid"].ToString()) + "\">";
         string username = "";
         if (Session["name"] != null)
         {
@@ -1163,7 +1163,7 @@ public partial class down : System.Web.UI.Page
             while (rdtb.Read())
             {
                 nm++;
-                tb = tb + "<tr bgcolor='#F7F7F7'><td>用户名：" + rdtb["user"].ToString() + "&nbsp;&nbsp;&nbsp;发表于：" + rdtb["sj"].ToString() + "</td><td  style='text-align:right;'>" + nm + "楼</td></tr><tr><td style='text-align:left;'>" + rdtb["content"].ToString() + "</td></tr>";
+                tb = tb + "<tr bgcolor='#F7F7F7'><td>用户名：" + HttpUtility.HtmlEncode(rdtb["user"].ToString()) + "&nbsp;&nbsp;&nbsp;发表于：" + rdtb["sj"].ToString() + "</td><td  style='text-align:right;'>" + nm + "楼</td></tr><tr><td style='text-align:left;'>" + HttpUtility.HtmlEncode(rdtb["content"].ToString()) + "</td></tr>";
 
 
             }

@@ -85,7 +85,7 @@ public partial class job : System.Web.UI.Page
         if (Request["action"] == "pl" && Request["wzid"] != null)
         {
             pingluntable();
-            Session["url"] = System.Web.HttpContext.Current.Request.Url.ToString(); 
+            Session["url"] = System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpContext.Current.Request.Url.ToString()); 
             return;
         }
         if (Request["action"] == "xrpl")
@@ -1142,7 +1142,7 @@ public partial class job : System.Web.UI.Page
     protected void pingluntable()
     {
         string pingluntable = "";
-        pingluntable = pingluntable + "<form id=\"form1\" name=\"form1\" method=\"post\" action=\"/job.aspx?action=xrpl&name&content&id=" + Request["wzid"].ToString() + "\">";
+        pingluntable = pingluntable + "<form id=\"form1\" name=\"form1\" method=\"post\" action=\"/job.aspx?action=xrpl&name&content&id=" + HttpUtility.HtmlAttributeEncode(Request["wzid"].ToString()) + "\">";
 
         string pinglunames="";
         if (Session["name"] != null)
@@ -1168,7 +1168,7 @@ public partial class job : System.Web.UI.Page
             while (pinglunbqread.Read())
             {
                 i = i + 1;
-                pingluncomment = pingluncomment + "<tr bgcolor='#F7F7F7'><td>用户名：" + pinglunbqread["user"].ToString() + "&nbsp;&nbsp;&nbsp;发表于：" + pinglunbqread["sj"].ToString() + "</td><td  style='text-align:right;'>" + i + "楼</td></tr><tr><td style='text-align:left;'>" + pinglunbqread["content"].ToString() + "</td></tr>";
+                pingluncomment = pingluncomment + "<tr bgcolor='#F7F7F7'><td>用户名：" + HttpUtility.HtmlEncode(pinglunbqread["user"].ToString()) + "&nbsp;&nbsp;&nbsp;发表于：" + pinglunbqread["sj"].ToString() + "</td><td  style='text-align:right;'>" + i + "楼</td></tr><tr><td style='text-align:left;'>" + HttpUtility.HtmlEncode(pinglunbqread["content"].ToString()) + "</td></tr>";
             }
             pingluncomment = pingluncomment + "</table>";
             pingluncomment = pingluncomment + " <iframe src='/job.aspx?action=pl&wzid=" + Request["id"].ToString() + "' frameborder='0' width=100%' scrolling='no' height='170'></iframe>";

@@ -52,7 +52,7 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
         if (Request["action"] == "pl" && Request["wzid"] != null)
         {
             pingluntable();
-            Session["url"] = System.Web.HttpContext.Current.Request.Url.ToString();////用于留言成功以后返回
+            Session["url"] = System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpContext.Current.Request.Url.ToString());////用于留言成功以后返回
         }
         else if (Request["action"] == "xrpl")
         {
@@ -1082,7 +1082,7 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
     protected void pingluntable()
     {
         string table = "";
-        table = table + "<form id=\"form1\" name=\"form1\" method=\"post\" action=\"/news.aspx?action=xrpl&name&content&id=" + Request["wzid"].ToString() + "\">";
+        table = table + "<form id=\"form1\" name=\"form1\" method=\"post\" action=\"/news.aspx?action=xrpl&name&content&id=" + HttpUtility.HtmlAttributeEncode(Request["wzid"].ToString()) + "\">";
         string yoname = "";
         if (Session["name"] != null)
         {
@@ -1112,7 +1112,7 @@ public partial class news :System.Web.UI.Page//页面类必须继承System.Web.U
             while (dr.Read())
             {
                 i++;
-                table = table + "<tr bgcolor='#F7F7F7'><td>" + System.Text.Encoding.GetEncoding("utf-8").GetString(System.Text.Encoding.GetEncoding("utf-8").GetBytes("用户名：")) + "" + dr["user"].ToString() + "&nbsp;&nbsp;&nbsp;" + System.Text.Encoding.GetEncoding("utf-8").GetString(System.Text.Encoding.GetEncoding("utf-8").GetBytes("发表于：")) + "" + dr["sj"].ToString() + "</td><td  style='text-align:right;'>" + i + "" + System.Text.Encoding.GetEncoding("utf-8").GetString(System.Text.Encoding.GetEncoding("utf-8").GetBytes("楼")) + "</td></tr><tr><td style='text-align:left;'>" + dr["content"].ToString() + "</td></tr>";
+                table = table + "<tr bgcolor='#F7F7F7'><td>" + System.Text.Encoding.GetEncoding("utf-8").GetString(System.Text.Encoding.GetEncoding("utf-8").GetBytes("用户名：")) + "" + HttpUtility.HtmlEncode(dr["user"].ToString()) + "&nbsp;&nbsp;&nbsp;" + System.Text.Encoding.GetEncoding("utf-8").GetString(System.Text.Encoding.GetEncoding("utf-8").GetBytes("发表于：")) + "" + dr["sj"].ToString() + "</td><td  style='text-align:right;'>" + i + "" + System.Text.Encoding.GetEncoding("utf-8").GetString(System.Text.Encoding.GetEncoding("utf-8").GetBytes("楼")) + "</td></tr><tr><td style='text-align:left;'>" + HttpUtility.HtmlEncode(dr["content"].ToString()) + "</td></tr>";
             }
             table = table + "</table>";
             table = table + " <iframe src='/news.aspx?action=pl&wzid=" + Request["id"].ToString() + "' frameborder='0' width=100%' scrolling='no' height='170'></iframe>";

@@ -45,7 +45,7 @@ public partial class product : System.Web.UI.Page
   if (Request["action"] == "pl" && Request["wzid"] != null)
   {
    pingluntable();
-   Session["url"] = System.Web.HttpContext.Current.Request.Url.ToString();
+   Session["url"] = System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpContext.Current.Request.Url.ToString());
   }
   else if (Request["action"] == "xrpl")
   {
@@ -1026,7 +1026,7 @@ public partial class product : System.Web.UI.Page
  protected void pingluntable()
  {
   string pl = "";
-  pl = pl + "<form id=\"form1\" name=\"form1\" method=\"post\" action=\"/product.aspx?action=xrpl&name&content&id=" + Request["wzid"].ToString() + "\">";
+  pl = pl + "<form id=\"form1\" name=\"form1\" method=\"post\" action=\"/product.aspx?action=xrpl&name&content&id=" + System.Web.HttpUtility.HtmlAttributeEncode(Request["wzid"].ToString()) + "\">";
   string name = "";
   if (Session["name"] != null)
   {
@@ -1051,7 +1051,7 @@ public partial class product : System.Web.UI.Page
    while (myrpinglun.Read())
    {
     k++;
-    pinglun = pinglun + "<tr bgcolor='#F7F7F7'><td>用户名：" + myrpinglun["user"].ToString() + "&nbsp;&nbsp;&nbsp;发表于：" + myrpinglun["sj"].ToString() + "</td><td  style='text-align:right;'>" + k + "楼</td></tr><tr><td style='text-align:left;'>" + myrpinglun["content"].ToString() + "</td></tr>";
+    pinglun = pinglun + "<tr bgcolor='#F7F7F7'><td>用户名：" + System.Web.HttpUtility.HtmlEncode(myrpinglun["user"].ToString()) + "&nbsp;&nbsp;&nbsp;发表于：" + myrpinglun["sj"].ToString() + "</td><td  style='text-align:right;'>" + k + "楼</td></tr><tr><td style='text-align:left;'>" + System.Web.HttpUtility.HtmlEncode(myrpinglun["content"].ToString()) + "</td></tr>";
    }
    pinglun = pinglun + "</table>";
    pinglun = pinglun + " <iframe src='/product.aspx?action=pl&wzid=" + Request["id"].ToString() + "' frameborder='0' width=100%' scrolling='no' height='170'></iframe>";

@@ -121,6 +121,8 @@ public class FrontTests
             Assert.Contains("评论成功", member.Post($"/{kind}.aspx?action=xrpl&name&content&id={id}", new Dictionary<string, string> { ["content"] = "会员说" + kind }));
             Assert.Equal("前台评论会员", site.Sql($"select user from pinglun where sf='{kind}' and bh='{id}' and content='会员说{kind}'"));
             Assert.Contains("会员说" + kind, guest.Get($"/{kind}-{id}.aspx"));
+            guest.Post($"/{kind}.aspx?action=xrpl&name&content&id={id}", new Dictionary<string, string> { ["name"] = "前台访客", ["content"] = "1 < 2" });
+            Assert.Contains("1 &lt; 2", guest.Get($"/{kind}-{id}.aspx"));
         }
         site.WithData("news", 16, "no", () =>
         {
