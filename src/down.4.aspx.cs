@@ -175,7 +175,7 @@ public partial class admin_down : System.Web.UI.Page
         string canshu = "";
         if (Request["sortid"] != null)
         {
-            canshu = "&sortid=" + Request["sortid"].ToString() + "";
+            canshu = "&sortid=" + HttpUtility.HtmlAttributeEncode(Request["sortid"].ToString()) + "";
         }
         else
         {

@@ -212,7 +212,7 @@ public partial class admin_job : System.Web.UI.Page
         string chl = "";
         if (Request["sortid"] != null)
         {
-            chl = "&sortid=" + Request["sortid"].ToString() + "";
+            chl = "&sortid=" + HttpUtility.HtmlAttributeEncode(Request["sortid"].ToString()) + "";
         }
         else
         {

@@ -212,7 +212,7 @@ public partial class admin_news : System.Web.UI.Page
         string condition1 = "";
         if (Request["sortid"] != null)
         {
-            condition1 = "&sortid=" + Request["sortid"].ToString() + "";
+            condition1 = "&sortid=" + HttpUtility.HtmlAttributeEncode(Request["sortid"].ToString()) + "";
         }
         else
         {

@@ -226,7 +226,7 @@ public class admin_product : System.Web.UI.Page
         string sortid = "";
         if (Request["sortid"] != null)
         {
-            sortid = "&sortid=" + Request["sortid"].ToString() + "";
+            sortid = "&sortid=" + HttpUtility.HtmlAttributeEncode(Request["sortid"].ToString()) + "";
         }
         else
         {
