@@ -37,7 +37,7 @@ public class admin_adminlogin : System.Web.UI.Page
             Response.Write("<script language='javascript'>alert('请输入密码！！')</script>");
             return;
         }
-        if (Request.Cookies["CheckCode"] == null || String.Compare(Request.Cookies["CheckCode"].Value, validate.Text, true) != 0)
+        if (Session["CheckCode"] == null || String.Compare(Session["CheckCode"].ToString(), validate.Text, true) != 0)
         {
             Response.Write("<script language='javascript'>alert('验证码错误！')</script>");
             return;

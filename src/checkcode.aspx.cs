@@ -61,6 +61,7 @@ public partial class checkcode : System.Web.UI.Page
             checkCode += code.ToString();
         }
         Response.Cookies.Add(new System.Web.HttpCookie("CheckCode", checkCode));
+        Session["CheckCode"] = checkCode;
         return checkCode;
     }
 

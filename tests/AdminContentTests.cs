@@ -86,6 +86,8 @@ public class AdminContentTests
         client.GetBytes("/checkcode.aspx");
         Assert.Contains("验证码错误", client.PostBack("/admin/adminlogin.aspx", page, F("name", "admin", "password", "admin", "validate", "WRONG"), "login"));
         Assert.Contains("用户名或密码错误", client.AdminLogin("admin", "wrong"));
+        var ended = client.SessionEnded();
+        Assert.Contains("验证码错误", ended.PostBack("/admin/adminlogin.aspx", page, F("name", "admin", "password", "admin", "validate", client.Cookie("CheckCode")), "login"));
         client.Get("/admin/adminmain.aspx");
         Assert.EndsWith("/admin/adminlogin.aspx", client.Last.RequestMessage.RequestUri.AbsolutePath);
         Assert.Contains("parent.location.href='admin.aspx'", client.AdminLogin());
