@@ -132,7 +132,7 @@ bj.executesql(strsql);
                         {
                             String strsql = "update placard set title='" + sqlstr(titlel.Text.Trim()) + "',englishtitle='" + sqlstr(entitlel.Text.Trim()) + "',content='" + sqlstr(content.Value.Trim()) + "',endate='" + sqlstr(encontent.Value.Trim()) + "',plavarchar='" + sqlstr(Session["belderixadmin"].ToString()) + "',enabled='true' where number='" + sqlnum(Request["number"]) + "' and uploadusername='" + sqlstr(Session["belderixadmin"].ToString()) + "'";
                             bj.executesql(strsql);
-                            Response.Write("<script language='javascript'>alert('信息已保存!');window.location='" + System.Web.HttpContext.Current.Request.Url.ToString() + "';</script>");
+                            Response.Write("<script language='javascript'>alert('信息已保存!');window.location='" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpContext.Current.Request.Url.ToString()) + "';</script>");
                             actionbt.Text = "修改信息";
                         }
                     }

@@ -427,7 +427,7 @@ public class system_stylel : System.Web.UI.Page
         {
             string ex = ("update conserver set name='" + sqlstr(index.Text.Trim()) + "',mbindex='" + sqlstr(enindex.Text.Trim()) + "',mbindexen='" + sqlstr(news.Text.Trim()) + "',mbnews='" + sqlstr(ennews.Text.Trim()) + "',mbnewsen='" + sqlstr(ncontent.Text.Trim()) + "',mbncontent='" + sqlstr(enncontent.Text.Trim()) + "',mbnencontent='" + sqlstr(product.Text.Trim()) + "',mbproduct='" + sqlstr(enproduct.Text.Trim()) + "',mbproducten='" + sqlstr(pcontent.Text.Trim()) + "',mbpcontent='" + sqlstr(enpcontent.Text.Trim()) + "',mbpencontent='" + sqlstr(down.Text.Trim()) + "',mbdown='" + sqlstr(endown.Text.Trim()) + "',mbdownen='" + sqlstr(dcontent.Text.Trim()) + "',mbdcontent='" + sqlstr(endcontent.Text.Trim()) + "',mbdencontent='" + sqlstr(job.Text.Trim()) + "',mbjob='" + sqlstr(enjob.Text.Trim()) + "',mbjoben='" + sqlstr(jcontent.Text.Trim()) + "',mbjcontent='" + sqlstr(enjcontent.Text.Trim()) + "',mbjencontent='" + sqlstr(lylist.Text.Trim()) + "',mblist='" + sqlstr(enlylist.Text.Trim()) + "',mblisten='" + sqlstr(share.Text.Trim()) + "',css='" + sqlstr(enshare.Text.Trim()) + "',encss='" + sqlstr(css.Text.Trim()) + "',name='" + sqlstr(encss.Text.Trim()) + "',mbyl='" + sqlstr(mbyl.Text) + "' where " + Request["upfile"] + "");
             w365.executesql(ex);
-            Response.Write("<script>alert('模板编辑成功拉..');window.location='" + System.Web.HttpContext.Current.Request.Url.ToString() + "';</script>");
+            Response.Write("<script>alert('模板编辑成功拉..');window.location='" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpContext.Current.Request.Url.ToString()) + "';</script>");
             actionbt.Text = "修改";
         }
     }
