@@ -39,7 +39,7 @@ public partial class admin_alladmin : System.Web.UI.Page
             Response.Write(multiLanguage.getValue("addicense"));
             return;
         }
-        if (Session[multiLanguage.getValue("sessionpower")] == multiLanguage.getValue("powerfalse"))
+        if (Session[multiLanguage.getValue("sessionpower")].ToString() == multiLanguage.getValue("powerfalse"))
         {
             Response.Write(multiLanguage.getValue("adminpower"));
             return;

@@ -51,7 +51,7 @@ public class admin_sendermail : System.Web.UI.Page
             Response.Write("<script>alert('无权访问')</script>");
             return;
         }
-        if (Session["computer_table"] == (object)"guest")
+        if (Session["computer_table"].ToString() == "guest")
         {
             Response.Write("<script>alert('无权访问')</script>");
             return;

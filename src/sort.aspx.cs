@@ -51,6 +51,12 @@ public class admin_sort : System.Web.UI.Page
             Response.Write("<script language=Javascript>alert('非法操作!请登录后台操作!');");
             Response.Write("window.parent.location=\"login.aspx\"</script>");
         }
+        else if ((string)Session["rethan"] == "demo")
+        {
+            Response.Write("<script language=Javascript>alert('演示帐号不能管理栏目!');</script>");
+            sort.Visible = false;
+            return;
+        }
         else
         {
             if (Session["rethan"] == null || Session["purview"] == null)
@@ -108,7 +114,7 @@ public class admin_sort : System.Web.UI.Page
             Response.Write("<script language=Javascript>alert('非法操作!请登录后台操作!');");
             Response.Write("window.parent.location=\"login.aspx\"</script>");
         }
-        else if (Session["rethan"] == "demo")
+        else if ((string)Session["rethan"] == "demo")
         {
             Response.Write("<script language=Javascript>alert('演示帐号不能管理栏目!');</script>");
             sort.Visible = false;
@@ -160,7 +166,7 @@ public class admin_sort : System.Web.UI.Page
             Response.Write("<script language=Javascript>alert('非法操作!请登录后台操作!');");
             Response.Write("window.parent.location=\"login.aspx\"</script>");
         }
-        else if (Session["rethan"] == "demo")
+        else if ((string)Session["rethan"] == "demo")
         {
             Response.Write("<script language=Javascript>alert('演示帐号不能管理栏目!');</script>");
             sort.Visible = false;
@@ -212,7 +218,7 @@ public class admin_sort : System.Web.UI.Page
             Response.Write("<script language=Javascript>alert('非法操作!请登录后台操作!');");
             Response.Write("window.parent.location=\"login.aspx\"</script>");
         }
-        else if (Session["rethan"] == "demo")
+        else if ((string)Session["rethan"] == "demo")
         {
             Response.Write("<script language=Javascript>alert('演示帐号不能管理栏目!');</script>");
             sort.Visible = false;
