@@ -137,7 +137,7 @@ public partial class admin_menu : System.Web.UI.Page
         menutable = "<table cellpadding='3' class='menucss' cellspacing='0'><tr bgcolor='#0099FF' style='font-weight:bold; color:#FFFFFF;' height='22px'><td >菜单中文名称</td><td>菜单英文名称</td><td>连接地址</td><td></td><td></td><td></td><td></td></tr>";
         while(sdr.Read())
         {
-            menutable += "<tr bgcolor='#FFFFCC'><td><a href='menu.aspx?action=edit&id=" + sdr["id"].ToString() + "'>" + sdr["name"].ToString() + "</a></td><td>" + sdr["enname"].ToString() + "</td><td><a href='" + sdr["url"].ToString() + "' target='_blank'>" + sdr["url"].ToString() + "</a></td><td><a href='menu.aspx?action=addchild&id=" + sdr["id"].ToString() + "'>添加子菜单</a></td><td><a href='menu.aspx?action=edit&id="+sdr["id"].ToString()+"'>编辑</a></td><td><a href='menu.aspx?action=del&id="+sdr["id"].ToString()+"'  onclick=\"return confirm('删除将不可恢复，您确认要删除吗？')\">删除</a></td><td><a href='menu.aspx?action=up&id=" + sdr["id"].ToString() + "&px="+sdr["px"].ToString()+"'>上移</a></td><td><a href='menu.aspx?action=down&id=" + sdr["id"].ToString() + "&px=" + sdr["px"].ToString() + "'>下移</a></td></tr>";
+            menutable += "<tr bgcolor='#FFFFCC'><td><a href='menu.aspx?action=edit&id=" + sdr["id"].ToString() + "'>" + HttpUtility.HtmlEncode(sdr["name"].ToString()) + "</a></td><td>" + HttpUtility.HtmlEncode(sdr["enname"].ToString()) + "</td><td><a href='" + HttpUtility.HtmlAttributeEncode(sdr["url"].ToString()) + "' target='_blank'>" + HttpUtility.HtmlEncode(sdr["url"].ToString()) + "</a></td><td><a href='menu.aspx?action=addchild&id=" + sdr["id"].ToString() + "'>添加子菜单</a></td><td><a href='menu.aspx?action=edit&id="+sdr["id"].ToString()+"'>编辑</a></td><td><a href='menu.aspx?action=del&id="+sdr["id"].ToString()+"'  onclick=\"return confirm('删除将不可恢复，您确认要删除吗？')\">删除</a></td><td><a href='menu.aspx?action=up&id=" + sdr["id"].ToString() + "&px="+sdr["px"].ToString()+"'>上移</a></td><td><a href='menu.aspx?action=down&id=" + sdr["id"].ToString() + "&px=" + sdr["px"].ToString() + "'>下移</a></td></tr>";
             sortid =int.Parse(sdr["id"].ToString());
             readchildmenu();
         }
@@ -157,7 +157,7 @@ public partial class admin_menu : System.Web.UI.Page
 
         while(sdr.Read())
         {
-            menutable +="<tr><td><a href='menu.aspx?action=edit&id="+sdr["id"].ToString()+"'>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;"+sdr["name"].ToString()+"</a></td><td>"+sdr["enname"].ToString()+"</td><td>"+sdr["url"].ToString()+"</td><td></td><td><a href='menu.aspx?action=edit&id="+sdr["id"].ToString()+"'>编辑</a></td><td><a href='menu.aspx?action=del&id="+sdr["id"].ToString()+"' onclick=\"return confirm('删除将不可恢复，您确认要删除吗？')\">删除</a></td></tr>";
+            menutable +="<tr><td><a href='menu.aspx?action=edit&id="+sdr["id"].ToString()+"'>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;"+HttpUtility.HtmlEncode(sdr["name"].ToString())+"</a></td><td>"+HttpUtility.HtmlEncode(sdr["enname"].ToString())+"</td><td>"+HttpUtility.HtmlEncode(sdr["url"].ToString())+"</td><td></td><td><a href='menu.aspx?action=edit&id="+sdr["id"].ToString()+"'>编辑</a></td><td><a href='menu.aspx?action=del&id="+sdr["id"].ToString()+"' onclick=\"return confirm('删除将不可恢复，您确认要删除吗？')\">删除</a></td></tr>";
 
         }
         sdr.Close();

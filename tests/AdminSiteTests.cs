@@ -349,6 +349,8 @@ public class AdminSiteTests
         string a = site.Sql("select id from menu where name='菜单甲'"), b = site.Sql("select id from menu where name='菜单乙'");
         Submit(admin, $"/admin/menu.aspx?action=addchild&id={a}", F("name", "子菜单", "enname", "Child", "url", "/child"), "add");
         Assert.Equal(a, site.Sql("select attributeid from menu where name='子菜单'"));
+        Submit(admin, "/admin/menu.aspx?action=add", F("name", "研发 R&D", "enname", "R&D", "url", "/rd"), "add");
+        Assert.Contains(">研发 R&amp;D</a></td><td>R&amp;D</td>", admin.Get("/admin/menu.aspx?action=menu"));
         Assert.Contains($"menu{a}.addItem(\" &nbsp;&nbsp; 子菜单\", \"/child\" );", Gb("js", "menu.js"));
         Assert.Contains($"menu{a}.addItem(\" &nbsp;&nbsp; Child\"", Gb("js", "enmenu.js"));
         Submit(admin, $"/admin/menu.aspx?action=edit&id={b}", F("name", "菜单丙", "ct", "_blank"), "edit");
