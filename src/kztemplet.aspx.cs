@@ -117,7 +117,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
     }
     protected void black_Click(object sender, EventArgs e)
     {
-        Response.Write("<script>alert('操作成功');location.replace('kztemplet.aspx?bt=Edit'+'-'+'-'+'-" + Request["page"] + "');</script>");
+        Response.Write("<script>alert('操作成功');location.replace('kztemplet.aspx?bt=Edit'+'-'+'-'+'-" + HttpUtility.JavaScriptStringEncode(Request["page"]) + "');</script>");
         
     }
     protected void save_Click(object sender, EventArgs e)
@@ -135,7 +135,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
         sw.Close();
         sw.Dispose();
         Response.Write("<script>alert('操作成功');</script>");
-        Response.Write("<script>location.replace('kztemplet.aspx?bt=Edit'+'-'+'-'+'-" + Request["page"] + "');</script>");
+        Response.Write("<script>location.replace('kztemplet.aspx?bt=Edit'+'-'+'-'+'-" + HttpUtility.JavaScriptStringEncode(Request["page"]) + "');</script>");
     }
     protected void onedit_Click(object sender, EventArgs e)
     {

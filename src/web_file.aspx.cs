@@ -114,7 +114,7 @@ public class web_file : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
         Response.Write("<script>alert('删除成功！');</script>");
         if (Session["filecs"] != null)
         {
-            Response.Write("<script>location.href='?MinPathValue=" + Session["filecs"].ToString() + "';</script>");
+            Response.Write("<script>location.href='?MinPathValue=" + HttpUtility.JavaScriptStringEncode(Session["filecs"].ToString()) + "';</script>");
         }
         else
         {
@@ -169,7 +169,7 @@ public class web_file : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
             }
             fileup.PostedFile.SaveAs(savepath);//上传
             Response.Write("<script>alert('上传成功！');</script>");
-            Response.Write("<script>location.href='?MinPathValue=" + Session["filecs"].ToString() + "';</script>");
+            Response.Write("<script>location.href='?MinPathValue=" + HttpUtility.JavaScriptStringEncode(Session["filecs"].ToString()) + "';</script>");
             return;
         }
         else
@@ -213,7 +213,7 @@ public class web_file : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
         Response.Write("<script>alert('删除成功！');</script>");
         if (Session["filecs"] != null)
         {
-            Response.Write("<script>location.href='?MinPathValue=" + Session["filecs"].ToString() + "';</script>");
+            Response.Write("<script>location.href='?MinPathValue=" + HttpUtility.JavaScriptStringEncode(Session["filecs"].ToString()) + "';</script>");
         }
         else
         {
@@ -248,7 +248,7 @@ public class web_file : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
             }
             if (Session["filecs"] != null)
             {
-                Response.Write("<script>alert('创建文件夹成功！');location.href='?MinPathValue=" + Session["filecs"].ToString() + "';</script>");
+                Response.Write("<script>alert('创建文件夹成功！');location.href='?MinPathValue=" + HttpUtility.JavaScriptStringEncode(Session["filecs"].ToString()) + "';</script>");
             }
             else
             {
