@@ -518,7 +518,7 @@ public partial class admin_down : System.Web.UI.Page
         shj2 = shj2 + "" + Session["cms"].ToString();
         shj2 = shj2 + "" + sqlid(Request[""]) + "";
         con.executesql(shj2);
-        Response.Write("<script language='javascript'>location.href='" + Request.Url.ToString() + "';</script>");
+        Response.Write("<script language='javascript'>location.href='" + System.Web.HttpUtility.JavaScriptStringEncode(Request.Url.ToString()) + "';</script>");
         actionbt.Text = "";
     }
 

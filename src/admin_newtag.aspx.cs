@@ -144,7 +144,7 @@ public class admin_tag : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
                     + "' and id=" + sqlid(Request["id"])
                     + "";
                 newdatabase.executesql(sql);
-                Response.Write(" 标签更改成功." + System.Web.HttpContext.Current.Request.Url.ToString() + " asdghf");
+                Response.Write(" 标签更改成功." + HttpUtility.HtmlEncode(System.Web.HttpContext.Current.Request.Url.ToString()) + " asdghf");
                 actiontag.Text = "编辑标签";
             }
         }

@@ -115,7 +115,7 @@ public partial class user_job : Page
         }
         string mysql = "update [job] set fl_id=" + sqlint(sort.SelectedValue.ToString()) +",cname='" + sqlstr(name.Text.Trim()) + "',csex='" + sqlstr(sex.SelectedValue.ToString()) + "',cage=" + sqlint(age.Text.Trim()) + ",cdate='" + sqlstr(Date.Text.Trim()) + "',cguoji='" + sqlstr(nationality.Text.Trim()) + "',cheight='" + sqlstr(height.Text.Trim()) + "',cmatri='" + sqlstr(matrimony.SelectedValue.Trim()) + "',chukou='" + sqlstr(hukou.Text.Trim()) + "',cxueli='" + sqlstr(xueli.Text.Trim()) + "',cschool='" + sqlstr(school.Text.Trim()) + "',czy='" + sqlstr(zhuanye.Text.Trim()) + "',ccomputer='" + sqlstr(computer.Text.Trim()) + "',ctel='" + sqlstr(phone.Text.Trim()) + "',cemail='" + sqlstr(mail.Text.Trim()) + "',cqq='" + sqlstr(qq.Text.Trim()) + "',czhineng='" + sqlstr(content.Value.ToString()) + "',WeiKeUserId='" + Session["userId"].ToString() + "' where id=" + sqlint(Request["id"]) + " and mdcode=" + Session["webid"].ToString() + " and WeiKeUserId=" + Session["userId"].ToString() + "";
         myc.executesql(mysql);
-        Response.Write("<meta http-equiv='refresh' content='0; url=" + System.Web.HttpContext.Current.Request.Url.ToString() + "'>");
+        Response.Write("<meta http-equiv='refresh' content='0; url=" + HttpUtility.HtmlAttributeEncode(System.Web.HttpContext.Current.Request.Url.ToString()) + "'>");
         actionbt.Text = "添加简历";
     }
 

@@ -203,7 +203,7 @@ public partial class admin_menu : System.Web.UI.Page
         string insert = "update blmenu set bl_name='" + sqlstr(name.Text.Trim()) + "',bl_enname='" + sqlstr(enname.Text.Trim()) + "',bl_url='" + sqlstr(url.Text.Trim()) + "',bl_menu='" + sqlstr(ct.SelectedItem.Value.ToString()) + "',bl_classname='" + Session["blclass"].ToString() + "' where bl_menuid=" + int.Parse(Request["sortid"].ToString()) + "";
         db.executesql(insert);
         result();
-        Response.Write("<script>alert('뫘劤냥묘！');location.href='" + HttpContext.Current.Request.Url.ToString() + "'</script>");
+        Response.Write("<script>alert('뫘劤냥묘！');location.href='" + HttpUtility.JavaScriptStringEncode(HttpContext.Current.Request.Url.ToString()) + "'</script>");
         actionbt.Text = "눗왯젤꽃";
     }
     protected void sx_Click(object sender, EventArgs e)

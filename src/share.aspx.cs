@@ -158,7 +158,7 @@ public partial class admin_share : System.Web.UI.Page
                     int id;
                     int.TryParse(Request["id"], out id);
                     dat.executesql("update calmero_url_content set url='" + sqltext(url.Text.Trim()) + "',name='" + sqltext(name.Text.Trim()) + "',enname='" + sqltext(enname.Text.Trim()) + "',keywords='" + sqltext(keywords.Text.Trim()) + "',enkeywords='" + sqltext(enkeywords.Text.Trim()) + "',description='" + sqltext(description.Text.Trim()) + "',endescription='" + sqltext(endescription.Text.Trim()) + "',content='" + sqltext(content.Value.Trim()) + "',encontent='" + sqltext(encontent.Value.Trim()) + "',emailsp='" + sqltext(Session["admin"].ToString()) + "' where namesp='" + sqltext(Session["admin"].ToString()) + "' and id=" + id + "");
-                    Response.Write("<script>location.href='" + HttpContext.Current.Request.Url.ToString() + "'</script>");
+                    Response.Write("<script>location.href='" + HttpUtility.JavaScriptStringEncode(HttpContext.Current.Request.Url.ToString()) + "'</script>");
 
                     actionbt.Text = "Điều chỉnh dữ liệu";
                 }

@@ -415,7 +415,7 @@ public class admin_stylel : System.Web.UI.Page
     else{
     string sql="update templet set [index]='"+sqlstr(index.Text.Trim())+"',enindex='"+sqlstr(enindex.Text.Trim())+"',news='"+sqlstr(news.Text.Trim())+"',ennews='"+sqlstr(ennews.Text.Trim())+"',ncontent='"+sqlstr(ncontent.Text.Trim())+"',enncontent='"+sqlstr(enncontent.Text.Trim())+"',product='"+sqlstr(product.Text.Trim())+"',enproduct='"+sqlstr(enproduct.Text.Trim())+"',pcontent='"+sqlstr(pcontent.Text.Trim())+"',enpcontent='"+sqlstr(enpcontent.Text.Trim())+"',[down]='"+sqlstr(down.Text.Trim())+"',endown='"+sqlstr(endown.Text.Trim())+"',dcontent='"+sqlstr(dcontent.Text.Trim())+"',endcontent='"+sqlstr(endcontent.Text.Trim())+"',job='"+sqlstr(job.Text.Trim())+"',enjob='"+sqlstr(enjob.Text.Trim())+"',jcontent='"+sqlstr(jcontent.Text.Trim())+"',enjcontent='"+sqlstr(enjcontent.Text.Trim())+"',lylist='"+sqlstr(lylist.Text.Trim())+"',enlylist='"+sqlstr(enlylist.Text.Trim())+"',share='"+sqlstr(share.Text.Trim())+"',enshare='"+sqlstr(enshare.Text.Trim())+"',css='"+sqlstr(css.Text.Trim())+"',encss='"+sqlstr(encss.Text.Trim())+"',templets='"+sqlstr(mbyl.Text.Trim())+"' where type='"+sqlstr(Session["thded"].ToString())+"' and name='"+sqlstr(Request["name"])+"'";
     com.executesql(sql);
-    Response.Write("<script language=javascript>alert('修改模板成功');location='"+Request.Url.ToString()+"'</script>");
+    Response.Write("<script language=javascript>alert('修改模板成功');location='"+HttpUtility.JavaScriptStringEncode(Request.Url.ToString())+"'</script>");
     actionbt.Text="模板编辑";    
     }
     }
