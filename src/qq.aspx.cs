@@ -169,7 +169,7 @@ public class admin_qq : System.Web.UI.Page
             }
             else
             {
-                string qqedit = "update qq set qq='" + sqlstr(qqhm.Text) + "',nc='" + sqlstr(nc.Text) + "',user='" + sqlstr(Session["admin_user"].ToString()) + "',shezhi='0' where id = " + sqlid(Request["id"]) + "";
+                string qqedit = "update qq set qq='" + sqlstr(qqhm.Text) + "',nc='" + sqlstr(nc.Text) + "',user='" + sqlstr(Session["admin_user"].ToString()) + "',shezhi='0' where `user`='" + sqlstr(Session["admin_user"].ToString()) + "' and id = " + sqlid(Request["id"]) + "";
                 sh.executesql(qqedit);
                 wrjs();
                 Response.Write("<script>alert('修改成功!');window.location.href='qq.aspx';</script></script>");
