@@ -130,7 +130,7 @@ public partial class admin_alladmin : System.Web.UI.Page
     }
     protected void jerquename()
     {
-        string sql = multiLanguage.getValue("usersub") + Session[multiLanguage.getValue("sessionname")].ToString() + multiLanguage.getValue("usertwo") + safesql(name.Text.Trim()) + multiLanguage.getValue("mdb");
+        string sql = multiLanguage.getValue("usersub") + safesql(Session[multiLanguage.getValue("sessionname")].ToString()) + multiLanguage.getValue("usertwo") + safesql(name.Text.Trim()) + multiLanguage.getValue("mdb");
         System.Data.OleDb.OleDbDataReader dr = mydudu.readsql(sql);
         if (dr.Read())
         {
@@ -145,14 +145,14 @@ public partial class admin_alladmin : System.Web.UI.Page
     }
     protected void addadmin()
     {
-        string sql = multiLanguage.getValue("insertintoadminone") + safesql(name.Text.Trim()) + multiLanguage.getValue("insertintoadmintwo") + System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), multiLanguage.getValue("birthdatastring")) + multiLanguage.getValue("insertintoadminfour") + configure.Checked.ToString() + multiLanguage.getValue("insertintoadminfive") + this.news.Checked.ToString() + multiLanguage.getValue("insertintoadminsix") + this.product.Checked.ToString() + multiLanguage.getValue("insertintoadminsixsmall") + this.down.Checked.ToString() + multiLanguage.getValue("insertintoadminseven") + this.job.Checked.ToString() + multiLanguage.getValue("buytelegram") + buy.Checked.ToString() + multiLanguage.getValue("leavewordstring") + this.leaveword.Checked.ToString() + multiLanguage.getValue("insertintoadminnine") + user.Checked.ToString() + multiLanguage.getValue("insertintoadminten") + admingl.Checked.ToString() + multiLanguage.getValue("tenandthree") + mail.Checked.ToString() + multiLanguage.getValue("insertintoadmineleven") + templet.Checked.ToString() + multiLanguage.getValue("insertintoadmintwele") + data.Checked.ToString() + multiLanguage.getValue("insertintoadmintwelethree") + flash.Checked.ToString() + multiLanguage.getValue("insertintoadmintwelfour") + tag.Checked.ToString() + multiLanguage.getValue("insertintoadmintwelfive") + DateTime.Now.ToString()  + multiLanguage.getValue("addjkl") + Session[multiLanguage.getValue("sessionname")].ToString() + multiLanguage.getValue("addoiju") + message.Checked.ToString() + multiLanguage.getValue("addmessage") + Session[multiLanguage.getValue("sessionname")].ToString() + multiLanguage.getValue("addmessageend");
+        string sql = multiLanguage.getValue("insertintoadminone") + safesql(name.Text.Trim()) + multiLanguage.getValue("insertintoadmintwo") + System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(password.Text.Trim().ToLower(), multiLanguage.getValue("birthdatastring")) + multiLanguage.getValue("insertintoadminfour") + configure.Checked.ToString() + multiLanguage.getValue("insertintoadminfive") + this.news.Checked.ToString() + multiLanguage.getValue("insertintoadminsix") + this.product.Checked.ToString() + multiLanguage.getValue("insertintoadminsixsmall") + this.down.Checked.ToString() + multiLanguage.getValue("insertintoadminseven") + this.job.Checked.ToString() + multiLanguage.getValue("buytelegram") + buy.Checked.ToString() + multiLanguage.getValue("leavewordstring") + this.leaveword.Checked.ToString() + multiLanguage.getValue("insertintoadminnine") + user.Checked.ToString() + multiLanguage.getValue("insertintoadminten") + admingl.Checked.ToString() + multiLanguage.getValue("tenandthree") + mail.Checked.ToString() + multiLanguage.getValue("insertintoadmineleven") + templet.Checked.ToString() + multiLanguage.getValue("insertintoadmintwele") + data.Checked.ToString() + multiLanguage.getValue("insertintoadmintwelethree") + flash.Checked.ToString() + multiLanguage.getValue("insertintoadmintwelfour") + tag.Checked.ToString() + multiLanguage.getValue("insertintoadmintwelfive") + DateTime.Now.ToString()  + multiLanguage.getValue("addjkl") + safesql(Session[multiLanguage.getValue("sessionname")].ToString()) + multiLanguage.getValue("addoiju") + message.Checked.ToString() + multiLanguage.getValue("addmessage") + safesql(Session[multiLanguage.getValue("sessionname")].ToString()) + multiLanguage.getValue("addmessageend");
         mydudu.executesql(sql);
         Response.Write(multiLanguage.getValue("add"));
         Response.Write(multiLanguage.getValue("addgoread"));
     }
     protected void readadmin()
     {
-        string sql = multiLanguage.getValue("selectadmin") + Session[multiLanguage.getValue("sessionname")].ToString() + multiLanguage.getValue("mdb");
+        string sql = multiLanguage.getValue("selectadmin") + safesql(Session[multiLanguage.getValue("sessionname")].ToString()) + multiLanguage.getValue("mdb");
         GridView1.DataSource = mydudu.adaptersql(sql);
         GridView1.DataBind();
         if (GridView1.Rows.Count == 0)
@@ -164,7 +164,7 @@ public partial class admin_alladmin : System.Web.UI.Page
     }
     protected void readdminid()
     {
-        string sql = multiLanguage.getValue("selectwherealladmin") + Session[multiLanguage.getValue("sessionname")].ToString() + multiLanguage.getValue("userwhere") + safesql(Request["id"]) + "'";
+        string sql = multiLanguage.getValue("selectwherealladmin") + safesql(Session[multiLanguage.getValue("sessionname")].ToString()) + multiLanguage.getValue("userwhere") + safesql(Request["id"]) + "'";
         System.Data.OleDb.OleDbDataReader dr=mydudu.readsql(sql);
         dr.Read();
         name.Text = dr[multiLanguage.getValue("mdbname")].ToString();
@@ -188,7 +188,7 @@ public partial class admin_alladmin : System.Web.UI.Page
     }
     protected void delid()
     {
-        string sql = multiLanguage.getValue("deladmin") + Session[multiLanguage.getValue("sessionname")].ToString() + multiLanguage.getValue("delname") + safesql(Request["id"]) + "'";
+        string sql = multiLanguage.getValue("deladmin") + safesql(Session[multiLanguage.getValue("sessionname")].ToString()) + multiLanguage.getValue("delname") + safesql(Request["id"]) + "'";
         mydudu.executesql(sql);
         Response.Write(multiLanguage.getValue("del"));
         Response.Write(multiLanguage.getValue("delgoread"));
@@ -211,7 +211,7 @@ public partial class admin_alladmin : System.Web.UI.Page
             {
                 if (newpassword.Text.Trim() == newpasswordtwo.Text.Trim())
                 {
-                    string sql = multiLanguage.getValue("updatewherechangepassword") + System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(newpassword.Text.Trim().ToLower(), multiLanguage.getValue("birthdatastring")) + multiLanguage.getValue("paswed") + Session[multiLanguage.getValue("sessionname")].ToString() + multiLanguage.getValue("paswedwhere") + Session[multiLanguage.getValue("sessionname")].ToString() + "'";
+                    string sql = multiLanguage.getValue("updatewherechangepassword") + System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(newpassword.Text.Trim().ToLower(), multiLanguage.getValue("birthdatastring")) + multiLanguage.getValue("paswed") + safesql(Session[multiLanguage.getValue("sessionname")].ToString()) + multiLanguage.getValue("paswedwhere") + safesql(Session[multiLanguage.getValue("sessionname")].ToString()) + "'";
                     mydudu.executesql(sql);
                     Response.Write(multiLanguage.getValue("changepasswordsuccess"));
                     Response.Write(multiLanguage.getValue("clearlogin"));
@@ -247,7 +247,7 @@ public partial class admin_alladmin : System.Web.UI.Page
         }
         string[] sqln = new string[35];
         sqln[0]=multiLanguage.getValue("updatealladminwhere");
-        sqln[1] = Session[multiLanguage.getValue("sessionname")].ToString();
+        sqln[1] = safesql(Session[multiLanguage.getValue("sessionname")].ToString());
         sqln[2]= multiLanguage.getValue("updatealladminas");
         sqln[3] = configure.Checked.ToString();
         sqln[4]= multiLanguage.getValue("updatealladminson");

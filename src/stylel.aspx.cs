@@ -595,6 +595,7 @@ public class admin_stylel : System.Web.UI.Page
     {
     string srcPath = Server.MapPath("/member/" + Request["name"].ToString().Remove(Request["name"].ToString().LastIndexOf("/")));
 	string aimPath = Server.MapPath("/member/templet/" + Session["thded"].ToString() + "/" + Request["name"].ToString().Remove(Request["name"].ToString().LastIndexOf("/")));
+	if (Path.GetFullPath(srcPath + "/").StartsWith(Path.GetFullPath(Server.MapPath("/member/") + "/")) && Path.GetFullPath(aimPath + "/").StartsWith(Path.GetFullPath(Server.MapPath("/member/templet/" + Session["thded"].ToString()) + "/")))
 	CopyDir (srcPath,aimPath);
     }
     }
