@@ -91,6 +91,7 @@ public class system_stylel : System.Web.UI.Page
         else if (Session["xs"].ToString() == "sxz")
         {
             Response.Write("<script>alert('用户没有操作权限!!');history.go(-1);</script>");
+            Response.End();
         }
         else
         {

@@ -33,7 +33,7 @@ namespace valtaria
 				{
 					if(HttpContext.Current.Session["surveytype"].ToString()=="单选")
 					{
-						surveytable=surveytable+"<tr><td height=25 bgcolor=#FFFFFF><strong>"+reader["surveyname"].ToString()+"</strong></td></tr>";
+						surveytable=surveytable+"<tr><td height=25 bgcolor=#FFFFFF><strong>"+HttpUtility.HtmlEncode(reader["surveyname"].ToString())+"</strong></td></tr>";
 					}
 					if(HttpContext.Current.Session["surveyshoworresult"].ToString()=="是")
 					{
@@ -44,11 +44,11 @@ namespace valtaria
 				{
 					if(HttpContext.Current.Session["surveytype"].ToString()=="单选")
 					{
-						surveytable=surveytable+"<tr><td height=25 bgcolor=#FFFFFF><input type=radio name=checksurvey value="+reader["id"].ToString()+">"+reader["surveyname"].ToString()+"</td></tr>";
+						surveytable=surveytable+"<tr><td height=25 bgcolor=#FFFFFF><input type=radio name=checksurvey value="+reader["id"].ToString()+">"+HttpUtility.HtmlEncode(reader["surveyname"].ToString())+"</td></tr>";
 					}
 					if(HttpContext.Current.Session["surveyshoworresult"].ToString()=="是")
 					{
-						surveytable=surveytable+"<tr><td height=25 bgcolor=#FFFFFF> 投票数："+reader["surveycount"].ToString()+"   提交用户："+reader["submitname"].ToString()+"</td></tr>";
+						surveytable=surveytable+"<tr><td height=25 bgcolor=#FFFFFF> 投票数："+reader["surveycount"].ToString()+"   提交用户："+HttpUtility.HtmlEncode(reader["submitname"].ToString())+"</td></tr>";
 					}
 				}
 			}
