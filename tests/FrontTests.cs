@@ -47,7 +47,7 @@ public class FrontTests
             Assert.DoesNotContain("前台父类新闻", first);
             Assert.Contains("前台父类新闻", client.Get($"/news.aspx?page=2&sortid={top}"));
         });
-        Assert.Contains("前台父类新闻", client.Get("/news.aspx"));
+        Assert.Contains("title=\"前台父类新闻\"", client.Get("/news.aspx"));
         string detail = client.Get($"/news-{b}.aspx");
         Assert.Contains("<h1>前台子类新闻</h1>", detail);
         Assert.Contains("前台子类新闻内容", detail);

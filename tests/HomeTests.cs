@@ -19,7 +19,7 @@ public class HomeTests
         Assert.Equal(HttpStatusCode.OK, client.Last.StatusCode);
         Assert.Contains("<title>示例企业网站</title>", cn);
         Assert.Contains("content=\"企业,产品,新闻\"", cn);
-        Assert.Contains("首页新闻条目", cn);
+        Assert.Contains("title=\"首页新闻条目\"", cn);
         Assert.Contains("版权所有 示例企业", cn);
         Assert.DoesNotContain("{$", cn);
         string en = client.Get("/default.aspx?action=en");

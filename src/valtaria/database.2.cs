@@ -158,26 +158,26 @@ namespace valtaria
                                 if (HttpContext.Current.Request["makehtml"] == "1")
                                     content += "<span class=\"" + itemstyle + "\"></span>" + linkhtml + "<a href=\"" + cndirectory + "/" + Dt.Rows[index]["urlpath"].ToString() + kzm + "\"" + markhtml
                                         + " target=\"" + Dt.Rows[index]["opentype"].ToString() + "\" style=\"color:" + Dt.Rows[index]["topcolor"].ToString()
-                                        + "\" title=\"" + Dt.Rows[index]["title"].ToString() + "\" rel=\"" + Dt.Rows[index]["keywords"].ToString() + "\">"
-                                        + Dt.Rows[index]["title"].ToString().PadRight(200).Remove(int.Parse(titlecutlength)) + "</a>" + timehtml + hitshtml + pichtml;
+                                        + "\" title=\"" + HttpUtility.HtmlAttributeEncode(Dt.Rows[index]["title"].ToString()) + "\" rel=\"" + HttpUtility.HtmlAttributeEncode(Dt.Rows[index]["keywords"].ToString()) + "\">"
+                                        + HttpUtility.HtmlEncode(Dt.Rows[index]["title"].ToString().PadRight(200).Remove(int.Parse(titlecutlength))) + "</a>" + timehtml + hitshtml + pichtml;
                                 else
                                     content += "<span class=\"" + itemstyle + "\"></span>" + linkhtml + "<a href=\"news.aspx?id=" + Dt.Rows[index]["id"].ToString() + "\"" + markhtml
                                         + " target=\"" + Dt.Rows[index]["opentype"].ToString() + "\" style=\"color:" + Dt.Rows[index]["topcolor"].ToString()
-                                        + "\" title=\"" + Dt.Rows[index]["title"].ToString() + "\" rel=\"" + Dt.Rows[index]["keywords"].ToString() + "\">"
-                                        + Dt.Rows[index]["title"].ToString().PadRight(200).Remove(int.Parse(titlecutlength)) + "</a>" + timehtml + hitshtml + pichtml;
+                                        + "\" title=\"" + HttpUtility.HtmlAttributeEncode(Dt.Rows[index]["title"].ToString()) + "\" rel=\"" + HttpUtility.HtmlAttributeEncode(Dt.Rows[index]["keywords"].ToString()) + "\">"
+                                        + HttpUtility.HtmlEncode(Dt.Rows[index]["title"].ToString().PadRight(200).Remove(int.Parse(titlecutlength))) + "</a>" + timehtml + hitshtml + pichtml;
                             }
                             if (HttpContext.Current.Session["language"].ToString() == "en" && Dt.Rows[index]["entitle"].ToString().Trim() != "")
                             {
                                 if (HttpContext.Current.Request["makehtml"] == "1")
                                     content += "<span class=\"" + itemstyle + "\"></span>" + linkhtml + "<a href=\"" + endirectory + "/" + Dt.Rows[index]["urlpath"].ToString() + kzm + "\"" + markhtml
                                         + " target=\"" + Dt.Rows[index]["opentype"].ToString() + "\" style=\"color:" + Dt.Rows[index]["topcolor"].ToString()
-                                        + "\" title=\"" + Dt.Rows[index]["entitle"].ToString() + "\" rel=\"" + Dt.Rows[index]["keywords"].ToString() + "\">"
-                                        + Dt.Rows[index]["entitle"].ToString().PadRight(200).Remove(int.Parse(titlecutlength)) + "</a>" + timehtml + hitshtml + pichtml;
+                                        + "\" title=\"" + HttpUtility.HtmlAttributeEncode(Dt.Rows[index]["entitle"].ToString()) + "\" rel=\"" + HttpUtility.HtmlAttributeEncode(Dt.Rows[index]["keywords"].ToString()) + "\">"
+                                        + HttpUtility.HtmlEncode(Dt.Rows[index]["entitle"].ToString().PadRight(200).Remove(int.Parse(titlecutlength))) + "</a>" + timehtml + hitshtml + pichtml;
                                 else
                                     content += "<span class=\"" + itemstyle + "\"></span>" + linkhtml + "<a href=\"ennews.aspx?id=" + Dt.Rows[index]["id"].ToString() + "\"" + markhtml
                                         + " target=\"" + Dt.Rows[index]["opentype"].ToString() + "\" style=\"color:" + Dt.Rows[index]["topcolor"].ToString()
-                                        + "\" title=\"" + Dt.Rows[index]["entitle"].ToString() + "\" rel=\"" + Dt.Rows[index]["keywords"].ToString() + "\">"
-                                        + Dt.Rows[index]["entitle"].ToString().PadRight(200).Remove(int.Parse(titlecutlength)) + "</a>" + timehtml + hitshtml + pichtml;
+                                        + "\" title=\"" + HttpUtility.HtmlAttributeEncode(Dt.Rows[index]["entitle"].ToString()) + "\" rel=\"" + HttpUtility.HtmlAttributeEncode(Dt.Rows[index]["keywords"].ToString()) + "\">"
+                                        + HttpUtility.HtmlEncode(Dt.Rows[index]["entitle"].ToString().PadRight(200).Remove(int.Parse(titlecutlength))) + "</a>" + timehtml + hitshtml + pichtml;
                             }
                         }
                         index++;

@@ -238,12 +238,12 @@ namespace valtaria
                                             // length over 200 throws and skips the tag. When
                                             // html=yes, links point to static pages under the
                                             // language directory, with the kzm extension.
-                                            newsstring += "<td><table cellpadding='3' cellspacing='1' border='0'><tr><td><a href='/" + cndirectory + "/news/news-" + dr.Rows[x]["id"].ToString() + "" + kzm + "' " + targetstring + "><img " + imgwidthstring + " " + imgheightstring + " " + pas + " src='" + dr.Rows[x]["spic"].ToString() + "' /></a></td></tr><tr><td align='center'><a href='/" + cndirectory + "/news/news-" + dr.Rows[x]["id"].ToString() + "" + kzm + "'>" + dr.Rows[x]["titlel"].ToString().PadRight(200).Remove(int.Parse(titlelen)) + "</a></td></tr></table></td>";
+                                            newsstring += "<td><table cellpadding='3' cellspacing='1' border='0'><tr><td><a href='/" + cndirectory + "/news/news-" + dr.Rows[x]["id"].ToString() + "" + kzm + "' " + targetstring + "><img " + imgwidthstring + " " + imgheightstring + " " + pas + " src='" + dr.Rows[x]["spic"].ToString() + "' /></a></td></tr><tr><td align='center'><a href='/" + cndirectory + "/news/news-" + dr.Rows[x]["id"].ToString() + "" + kzm + "'>" + HttpUtility.HtmlEncode(dr.Rows[x]["titlel"].ToString().PadRight(200).Remove(int.Parse(titlelen))) + "</a></td></tr></table></td>";
 
                                         }
                                         else
                                         {
-                                            newsstring += "<td><table cellpadding='3' cellspacing='1' border='0'><tr><td><a href='/news-" + dr.Rows[x]["id"].ToString() + ".aspx' " + targetstring + "><img " + imgwidthstring + " " + imgheightstring + " " + pas + " src='" + dr.Rows[x]["spic"].ToString() + "' /></a></td></tr><tr><td align='center'><a href='news-" + dr.Rows[x]["id"].ToString() + ".aspx'>" + dr.Rows[x]["titlel"].ToString().PadRight(200).Remove(int.Parse(titlelen)) + "</a></td></tr></table></td>";
+                                            newsstring += "<td><table cellpadding='3' cellspacing='1' border='0'><tr><td><a href='/news-" + dr.Rows[x]["id"].ToString() + ".aspx' " + targetstring + "><img " + imgwidthstring + " " + imgheightstring + " " + pas + " src='" + dr.Rows[x]["spic"].ToString() + "' /></a></td></tr><tr><td align='center'><a href='news-" + dr.Rows[x]["id"].ToString() + ".aspx'>" + HttpUtility.HtmlEncode(dr.Rows[x]["titlel"].ToString().PadRight(200).Remove(int.Parse(titlelen))) + "</a></td></tr></table></td>";
                                         }
 
                                     }
@@ -256,12 +256,12 @@ namespace valtaria
 
                                         if (System.Web.HttpContext.Current.Request["html"] == "yes")
                                         {
-                                            newsstring += "<td><table cellpadding='3' cellspacing='1' border='0'><tr><td><a href='/" + endirectory + "/news/news-" + dr.Rows[x]["id"].ToString() + "" + kzm + "' " + targetstring + "><img " + imgwidthstring + " " + imgheightstring + " " + pas + " src='" + dr.Rows[x]["spic"].ToString() + "' /></a></td></tr><tr><td align='center'><a href='/" + endirectory + "/news/news-" + dr.Rows[x]["id"].ToString() + "" + kzm + "'>" + dr.Rows[x]["entitlel"].ToString().PadRight(200).Remove(int.Parse(titlelen)) + "</a></td></tr></table></td>";
+                                            newsstring += "<td><table cellpadding='3' cellspacing='1' border='0'><tr><td><a href='/" + endirectory + "/news/news-" + dr.Rows[x]["id"].ToString() + "" + kzm + "' " + targetstring + "><img " + imgwidthstring + " " + imgheightstring + " " + pas + " src='" + dr.Rows[x]["spic"].ToString() + "' /></a></td></tr><tr><td align='center'><a href='/" + endirectory + "/news/news-" + dr.Rows[x]["id"].ToString() + "" + kzm + "'>" + HttpUtility.HtmlEncode(dr.Rows[x]["entitlel"].ToString().PadRight(200).Remove(int.Parse(titlelen))) + "</a></td></tr></table></td>";
 
                                         }
                                         else
                                         {
-                                            newsstring += "<td><table cellpadding='3' cellspacing='1' border='0'><tr><td><a href='/news-" + dr.Rows[x]["id"].ToString() + ".aspx' " + targetstring + "><img " + imgwidthstring + " " + imgheightstring + " " + pas + " src='" + dr.Rows[x]["spic"].ToString() + "' /></a></td></tr><tr><td align='center'><a href='news-" + dr.Rows[x]["id"].ToString() + ".aspx'>" + dr.Rows[x]["entitlel"].ToString().PadRight(200).Remove(int.Parse(titlelen)) + "</a></td></tr></table></td>";
+                                            newsstring += "<td><table cellpadding='3' cellspacing='1' border='0'><tr><td><a href='/news-" + dr.Rows[x]["id"].ToString() + ".aspx' " + targetstring + "><img " + imgwidthstring + " " + imgheightstring + " " + pas + " src='" + dr.Rows[x]["spic"].ToString() + "' /></a></td></tr><tr><td align='center'><a href='news-" + dr.Rows[x]["id"].ToString() + ".aspx'>" + HttpUtility.HtmlEncode(dr.Rows[x]["entitlel"].ToString().PadRight(200).Remove(int.Parse(titlelen))) + "</a></td></tr></table></td>";
                                         }
 
                                     }
