@@ -156,7 +156,7 @@ public partial class admin_kztemplet : System.Web.UI.Page
         catch
         {
             Response.Write("<script>");
-            Response.Write("alert('没有发现模板文件:" + Request["filename"] + "，是否已经被删除？可直接保存重建模板');</script>");
+            Response.Write("alert('没有发现模板文件:" + HttpUtility.JavaScriptStringEncode(Request["filename"]) + "，是否已经被删除？可直接保存重建模板');</script>");
         }
     }
     private string templetpath()

@@ -401,6 +401,7 @@ public class AdminContentTests
         Assert.Contains("bt=onlinetemplet", client.Last.RequestMessage.RequestUri.Query);
         Assert.Contains("操作成功", client.PostBack(client.Last.RequestMessage.RequestUri.PathAndQuery, editor, F("content", "AC4扩展内容"), "save"));
         Assert.Contains("AC4扩展内容", System.IO.File.ReadAllText(Path.Combine(site.WebRoot, "templet", "default", "ac4kz.html")));
+        Assert.Contains("没有发现模板文件:templet/default/ac4\\u0027s.html，", client.Get("/admin/kztemplet.aspx?bt=onlinetemplet&filename=templet/default/ac4's.html&page=1"));
         Assert.Contains("操作成功", client.Get($"/admin/kztemplet.aspx?bt=Del&id={id}"));
         Assert.Equal("", One($"select id from kztemplet where id={id}"));
     }
