@@ -537,6 +537,7 @@ public class system_stylel : System.Web.UI.Page
                 Response.Write("<script>window.close();</script>");
                 return;
             }
+            if (!Path.GetFullPath(Server.MapPath("templatefile/" + Request["id"] + "")).StartsWith(Path.GetFullPath(Server.MapPath("templatefile/") + "/"), StringComparison.OrdinalIgnoreCase)) { throw new UnauthorizedAccessException(); }
             m = new StreamReader(Server.MapPath("templatefile/" + Request["id"] + ""), encoding);
             if (Request["id"].ToString() == "onlinetempletadd")
             {
@@ -558,7 +559,7 @@ public class system_stylel : System.Web.UI.Page
         catch
         {
             Response.Write("<script>alert('读取模板出错!');window.close();</script>");
-            Response.Write("<script>alert('请提交错误报告:" + Request["id"] + ",谢谢!');window.close();</script>");
+            Response.Write("<script>alert('请提交错误报告:" + HttpUtility.JavaScriptStringEncode(Request["id"]) + ",谢谢!');window.close();</script>");
         }
     }
     protected void save_Click(object sender, EventArgs e)
@@ -578,6 +579,11 @@ public class system_stylel : System.Web.UI.Page
         {
             Response.Write("<script>alert('模板类型转换错误,请更换模板类型!');</script>");
             Response.Write("<script>window.close();</script>");
+            return;
+        }
+        if (!Path.GetFullPath(Server.MapPath("templatefile/" + Request["id"] + "")).StartsWith(Path.GetFullPath(Server.MapPath("templatefile/") + "/"), StringComparison.OrdinalIgnoreCase))
+        {
+            Response.Write("<script>alert('模板文件路径无效');window.close();</script>");
             return;
         }
         StreamWriter m = new StreamWriter(Server.MapPath("templatefile/" + Request["id"] + ""), false, encoding);
