@@ -537,8 +537,9 @@ public class system_stylel : System.Web.UI.Page
                 Response.Write("<script>window.close();</script>");
                 return;
             }
-            if (!Path.GetFullPath(Server.MapPath("templatefile/" + Request["id"] + "")).StartsWith(Path.GetFullPath(Server.MapPath("templatefile/") + "/"), StringComparison.OrdinalIgnoreCase)) { throw new UnauthorizedAccessException(); }
-            m = new StreamReader(Server.MapPath("templatefile/" + Request["id"] + ""), encoding);
+            string path = templatefilepath();
+            if (path == null) { throw new UnauthorizedAccessException(); }
+            m = new StreamReader(path, encoding);
             if (Request["id"].ToString() == "onlinetempletadd")
             {
                 if (textcss.Text.Trim() == "")
@@ -581,12 +582,13 @@ public class system_stylel : System.Web.UI.Page
             Response.Write("<script>window.close();</script>");
             return;
         }
-        if (!Path.GetFullPath(Server.MapPath("templatefile/" + Request["id"] + "")).StartsWith(Path.GetFullPath(Server.MapPath("templatefile/") + "/"), StringComparison.OrdinalIgnoreCase))
+        string path = templatefilepath();
+        if (path == null)
         {
             Response.Write("<script>alert('模板文件路径无效');window.close();</script>");
             return;
         }
-        StreamWriter m = new StreamWriter(Server.MapPath("templatefile/" + Request["id"] + ""), false, encoding);
+        StreamWriter m = new StreamWriter(path, false, encoding);
         if (Request["id"] == "onlinetempletadd")
         {
             m.Write(textcss.Text);
@@ -604,6 +606,12 @@ public class system_stylel : System.Web.UI.Page
     protected void black_Click(object sender, EventArgs e)
     {
         Response.Write("<meta http-equiv=\"Refresh\" content=\"1;URL=" + Request["upfile"] + "\">");
+    }
+    private string templatefilepath()
+    {
+        string basePath = Path.GetFullPath(Server.MapPath("templatefile/") + "/");
+        string fullPath = Path.GetFullPath(Server.MapPath("templatefile/" + Request["id"] + ""));
+        return fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase) ? fullPath : null;
     }
     protected void editnews_Click(object sender, EventArgs e)
     {
